@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BloodMaker : MonoBehaviour
+{
+
+	public GameObject
+		blood;
+	public int
+		times = 3;
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+
+	void OnCollisionEnter2D (Collision2D coll)
+	{
+		// The check allows hits while times is 0, so one more stain than times is made, four with
+		// the default 3.
+		if (times < 0) {
+			return;
+		}
+		if (LayerMask.LayerToName (coll.gameObject.layer) == "Road") {
+			GameObject a = (GameObject)Instantiate (blood, transform.position, Quaternion.Euler (0, 0, 0));
+			a.transform.localScale = Vector3.one * Random.Range (0.1f, 1f);
+			times--;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder component with no members.
+/// </summary>
+public class ParseProjectSetting : MonoBehaviour {
+}
