@@ -19,6 +19,7 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float mass = 1, gravityScale = 1, drag, angularDrag = 0.05f;
 		public bool fixedAngle, simulated = true;
+		public Vector2 centerOfMass;
 		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 		public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
 		public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);

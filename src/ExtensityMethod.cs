@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace ExtensityMethodLibrary
+{
+	public static class ExtensityMethod
+	{
+		public static void DestroyObject(GameObject target)
+		{
+			Object.Destroy(target);
+		}
+
+		public static void SetGameObjectLayer(GameObject target, int layer, bool withChildren)
+		{
+			target.layer = layer;
+			if (!withChildren)
+			{
+				return;
+			}
+			for (int i = 0; i < target.transform.childCount; i++)
+			{
+				SetGameObjectLayer(target.transform.GetChild(i).gameObject, layer, true);
+			}
+		}
+	}
+}
