@@ -10,7 +10,22 @@ public static partial class World
 	{
 		Engine.Reset();
 		UnityEngine.Random.InitState(1);
+		Engine.BuildAsset(() => { RegisterMain(); RegisterRunPrefabs(); RegisterWindows(); return null; });
+		RegisterCover();
+		RegisterGarage();
+		RegisterGame();
+		RegisterDemo();
 	}
+
+	// Each is written in its own file: the Main prefab and the car parts (MainPrefab.cs), the run's
+	// prefabs (RunPrefabs.cs), the windows (Windows.cs), and each scene (CoverScene.cs, ...).
+	static partial void RegisterMain();
+	static partial void RegisterRunPrefabs();
+	static partial void RegisterWindows();
+	static partial void RegisterCover();
+	static partial void RegisterGarage();
+	static partial void RegisterGame();
+	static partial void RegisterDemo();
 
 	/// <summary>A named object under a parent at a local position.</summary>
 	public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0)
