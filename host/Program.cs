@@ -14,12 +14,13 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "worm-road", "prefs.txt");
+		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "worm-road", "prefs.txt"), scene = "Cover";
 		for (int i = 0; i < args.Length; i++)
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else if (args[i] == "--scene" && i + 1 < args.Length) scene = args[++i];
 		if (args.Contains("--fresh") && File.Exists(prefs)) File.Delete(prefs);
 		var host = new Host(prefs);
-		Console.Write(host.Start());
+		Console.Write(host.Start(scene));
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -39,11 +40,12 @@ public class Host
 
 	public Host(string prefsPath) { this.prefsPath = prefsPath; }
 
-	public string Start()
+	/// <summary>Loads the Cover scene, or another one (the SDK demo: "SDKDemo").</summary>
+	public string Start(string scene = "Cover")
 	{
 		World.Setup();
 		if (prefsPath != null) Engine.LoadPrefs(prefsPath);
-		Engine.LoadScene("Cover");
+		Engine.LoadScene(scene);
 		Engine.Step();
 		return Gained();
 	}
@@ -122,7 +124,7 @@ public class Host
 		return "";
 	}
 
-	/// <summary>What a player would read: the scene, and every visible text with its object.</summary>
+	/// <summary>What a player would read: the scene, and every visible text with its object (not shrunk to nothing, not in a hidden UITween panel).</summary>
 	public static string ScreenText()
 	{
 		var lines = new List<string> { "scene: " + Application.loadedLevelName };
@@ -144,7 +146,10 @@ public class Host
 	static bool Visible(Component c)
 	{
 		var r = c.GetComponent<Renderer>();
-		return (r == null || r.enabled) && (!(c is Behaviour b) || b.enabled);
+		if ((r != null && !r.enabled) || (c is Behaviour b && !b.enabled) || c.transform.lossyScale.x == 0) return false;
+		for (var t = c.transform; t != null; t = t.parent)
+			if (t.GetComponent<UITween>() is UITween u && !u.isTweening) return false;
+		return true;
 	}
 
 	string Gained()

@@ -7,6 +7,13 @@ public class TopView : MonoBehaviour {
 
 	public float removeDistance = 400f;
 
+	void Start()
+	{
+		// BgCtrl places it relative to itself, and BgCtrl keeps up with the camera; the decoration
+		// stays where it was put.
+		transform.parent = null;
+	}
+
 	void Update()
 	{
 		if (InGame.single == null)

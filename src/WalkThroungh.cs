@@ -51,6 +51,7 @@ public class WalkThroungh : MonoBehaviour {
     void Buy()
     {
         Main.Sington().Play2DSound("BuyBook", 1, 1, 0);
+        Main.Sington().ChangeCoin(-saveItem.money);
         saveItem.SetUnLock();
         nowId = saveItem.id;
         Choose();

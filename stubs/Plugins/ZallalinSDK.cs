@@ -137,6 +137,7 @@ public static class FaceBookButton
     public static void OpenFacebook()
     {
         Application.OpenURL(PageUrl);
+        AnalyticsEvent.LogEvent("Click Facebook Button", Application.loadedLevelName, string.Empty, 0);
     }
 }
 
@@ -146,6 +147,7 @@ public static class MoreGameButton
     {
         if (publisherPage) VascoGames.Common.Singleton<VascoGames.MoreGames.MoreGamesManager>.GetInstance().GoToPublisherPage();
         else VascoGames.Common.Singleton<VascoGames.MoreGames.MoreGamesManager>.GetInstance().Show();
+        AnalyticsEvent.LogEvent(publisherPage ? "Click Publisher Button" : "Click More Games Button", Application.loadedLevelName, source, 0);
     }
 }
 

@@ -233,8 +233,8 @@ namespace UnityEngine
 			{
 				foreach (var ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				bool active = g.activeInHierarchy;
-				foreach (var c in g.components.ToArray()) DestroyComponent(c, active);
-				g.destroyed = true;
+				foreach (var c in g.components.ToArray()) if (!(c is Transform)) DestroyComponent(c, active);
+				g.destroyed = g.transform.destroyed = true;
 				g.transform.parent_?.children.Remove(g.transform);
 				objects.Remove(g);
 				invokes.RemoveAll(i => i.target.gameObject == null || ReferenceEquals(i.target.gameObject, g));

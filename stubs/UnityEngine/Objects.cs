@@ -46,9 +46,17 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-		public static Object[] FindObjectsOfType(Type t) => Engine.Live(true)
-			.SelectMany(g => t == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>())
-			.ToArray();
+		public static Object[] FindObjectsOfType(Type t)
+		{
+			var found = Engine.Live(true)
+				.SelectMany(g => t == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>())
+				.ToArray();
+			if (!typeof(Object).IsAssignableFrom(t)) return found;
+			// As the engine does, the array is of the type asked for, so `as Rigidbody[]` works.
+			var typed = (Object[])Array.CreateInstance(t, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 	}
 
 	public class GameObject : Object

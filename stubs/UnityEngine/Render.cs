@@ -52,7 +52,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Shader shader;
 		public Material(Shader s) { shader = s; }
-		public Material(Material m) { color = m.color; shader = m.shader; }
+		public Material(Material m) { color = m.color; shader = m.shader; textures = new Dictionary<string, Texture>(m.textures); offsets = new Dictionary<string, Vector2>(m.offsets); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 		public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
@@ -68,10 +68,16 @@ namespace UnityEngine
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		public Material sharedMaterial;
+		[NonSerialized] bool ownMaterial;
+		/// <summary>This renderer's own copy of its material, made on first use as the engine does.</summary>
 		public Material material
 		{
-			get { if (sharedMaterial == null) sharedMaterial = new Material((Shader)null); return sharedMaterial; }
-			set => sharedMaterial = value;
+			get
+			{
+				if (!ownMaterial) { sharedMaterial = sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial); ownMaterial = true; }
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; ownMaterial = true; }
 		}
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);

@@ -1,0 +1,572 @@
+using System;
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	readonly Host host = new Host(null);
+	static InGame Game => InGame.single;
+	static Car Car => InGame.single.car;
+	static Worm Worm => InGame.single.worm.GetComponent<Worm>();
+	static MissionSystem Missions => MissionSystem.Sington();
+
+	public RunTests() => World.Setup();
+
+	string Do(params string[] commands) => string.Concat(commands.Select(host.Execute));
+
+	/// <summary>The Game scene loaded with that pet, no tutorial unless asked, the intro skipped unless asked.</summary>
+	void Run(int pet = -1, bool tutorial = false, bool skip = true, bool zombies = true)
+	{
+		if (!tutorial) PlayerPrefs.SetInt("Isjiaocheng0", 0);
+		Main.Sington().pet = pet;
+		Engine.LoadScene("Game");
+		Engine.Step();
+		if (skip) Do("tap SkipButton");
+		if (!zombies) Game.sceneCtrl.StopFreashZombie();
+	}
+
+	/// <summary>The car put at a height, upright and still, where the test stands in for the engine.</summary>
+	static void Place(float y, float dx = 0)
+	{
+		Car.transform.position = Car.transform.position + new Vector3(dx, y - Car.transform.position.y, 0);
+		Car.transform.rotation = Quaternion.identity;
+		Car.rigidbody2D.angularVelocity = 0;
+	}
+
+	static Zombie SpawnZombie(float x) =>
+		PoolManager.Pools["Pool"].Spawn(Game.sceneCtrl.zombies[0], new Vector3(x, 100, 0), Quaternion.identity).GetComponent<Zombie>();
+
+	static float Alpha(SpriteRenderer r) => r.color.a;
+
+	[Fact]
+	public void IntroWakesTheWormAfterFiveSecondsAndStartsTheRunTwoLater()
+	{
+		Run(skip: false);
+		Do("wait 4.9");
+		Assert.Equal("run", Worm.animator.AnimationName);
+		Assert.Equal(Vector3.zero, Game.ui.ui.localScale);
+		Do("wait 0.2");
+		Assert.Equal("runangry", Worm.animator.AnimationName);
+		Assert.Equal(InGame.GameState.Animat, Game.gamestate);
+		Do("wait 2");
+		Assert.Equal(InGame.GameState.Run, Game.gamestate);
+		Assert.Equal(Vector3.one, Game.ui.ui.localScale);
+		Assert.NotEmpty(Game.sceneCtrl.sceneZombieList);
+		Assert.Contains("DistanceText: 50m", Do("screen"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void SkipStartsTheRunAtOnce()
+	{
+		Run(skip: false);
+		Assert.Contains("SkipButton", Do("screen"));
+		Do("tap SkipButton");
+		Assert.Equal(InGame.GameState.Run, Game.gamestate);
+		Assert.Equal(Worm.WormType.scare, Worm.wormType);
+		Assert.InRange(Worm.transform.position.x, 166, 167);
+		Assert.Equal(1, Car.carMotoDir);
+		Assert.Equal("nothing named SkipButton is shown\n", Do("tap SkipButton"));
+	}
+
+	[Fact]
+	public void ButtonsAndKeysTiltAndDriveTheCarAndFBoostsIt()
+	{
+		PlayerPrefs.SetInt("car1Moto", 2);
+		Run();
+		Do("press LeftButton");
+		Assert.Equal(-1, Car.carRotateDir);
+		Do("release LeftButton", "press RightButton");
+		Assert.Equal(1, Car.carRotateDir);
+		Place(5);
+		Do("wait 0.2");
+		Assert.True(Car.rigidbody2D.angularVelocity < 0);
+		Place(1);
+		Do("release RightButton", "key UpArrow down", "key UpArrow up");
+		Assert.Equal(0, Car.carMotoDir);
+		Do("key UpArrow down", "wait 0.1");
+		Assert.Equal(15 + 2 + 1, Car.carSpeed);
+		Assert.All(Car.wheelList, w => Assert.Equal(-Car.carSpeed / (0.5f * 0.017375f), w.wheelJoint.motor.motorSpeed, 2));
+		Assert.All(Car.wheelList, w => Assert.Equal(0.5f, w.GetComponent<CircleCollider2D>().sharedMaterial.friction));
+		Do("key F down");
+		Assert.Equal(Car.bigBoostSpeed, Car.rigidbody2D.velocity.x);
+		Do("key F up", "wait 1.1");
+		Assert.True(Car.nowBigBoostTime <= 0);
+		Game.ctrlByPc = true;
+		Do("key LeftArrow down");
+		Assert.Equal(-1, Car.carRotateDir);
+	}
+
+	[Fact]
+	public void StatsAreTheRecordPlusLevelsPlusTheSceneThenTheShellsBonus()
+	{
+		var car2 = Main.Sington().GetData().GetCarDateByName("car2");
+		car2.scenes[0].carSpeed = -1;
+		car2.scenes[0].wheelFriction = 0.5f;
+		PlayerPrefs.SetInt("car2Wheel", 3);
+		PlayerPrefs.SetInt("car2Nos", 4);
+		Main.Sington().nowCar = "car2";
+		Run();
+		Assert.Equal(17 - 1 + 1, Car.carSpeed);
+		Assert.Equal(0.35f + 0.15f + 0.5f, Car.wheelFriction, 4);
+		Assert.Equal(1.2f + 0.8f, Car.bigBoostTime, 4);
+		Assert.Equal(0.06f + 0.04f, Car.addBoostSpeed, 4);
+	}
+
+	[Fact]
+	public void EachShellAddsItsBonus()
+	{
+		var checks = new (string hull, string car, Func<float> value, float expected)[]
+		{
+			("hull1", "car1", () => Car.carSpeed, 16),
+			("hull2", "car1", () => Game.killAddcoin, 1),
+			("hull3", "car1", () => Car.gun.transform.Find("line(Clone)") != null ? 1 : 0, 1),
+			("hull4", "car2", () => Car.gun.shotTime, 0.95f),
+			("hull5", "car1", () => Car.addBoostSpeed, 0.07f),
+			("hull6", "car2", () => Car.bigBoostTime + Car.smallBoostTime, 2.2f + 1.6f),
+			("hull7", "car1", () => Car.resetTime, 2),
+			("hull8", "car1", () => Car.subSpeedScale, 0.5f),
+			("hull9", "car3", () => Car.rotatePower, 114),
+			("hull10", "car1", () => Worm.addSpeed, 0.099f),
+			("hull11", "car1", () => Game.sceneCtrl.nosItemChance, 0.7f),
+			("hull12", "car2", () => Game.sceneCtrl.nosItemChance, 0.3f),
+		};
+		foreach (var c in checks)
+		{
+			Main.Sington().nowHull = c.hull;
+			Main.Sington().nowCar = c.car;
+			Run();
+			Assert.True(Math.Abs(c.expected - c.value()) < 1e-4f, c.hull + ": " + c.value());
+		}
+		Main.Sington().nowHull = "hull1";
+		Main.Sington().nowCar = "car1";
+		Run();
+		Assert.Equal(0.5f, Car.wheelFriction);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AFlipInTheAirShowsItsTextAndLandingBanksItIntoTheBarAndMissions()
+	{
+		Run(zombies: false);
+		Place(10);
+		Do("press RightButton", "wait 1.4");
+		Assert.Equal("Frontflip", Game.ui.carStuntText.Text);
+		Assert.NotNull(Car.transform.Find("rotateEffect 1(Clone)"));
+		Do("release RightButton", "wait 0.2");
+		Assert.Equal(0, Missions.nowFrontFlip);
+		Place(1);
+		Do("wait 0.1");
+		Assert.Equal(1, Missions.nowFrontFlip);
+		Assert.Equal(Car.addBoostSpeed, Car.boostBar, 4);
+		Assert.True(Car.nowSmallBoostTime > 0);
+		Assert.Equal(Car.smallBoostSpeed, Car.rigidbody2D.velocity.x);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void FlipsCountPast340DegreesFromTheTakeOffAngle()
+	{
+		Run(zombies: false);
+		Place(10);
+		Car.transform.eulerAngles = new Vector3(0, 0, 30);
+		Do("wait 0.05");
+		Assert.Equal(30, Car.carAngle, 1);
+		Car.carAngle = 339;
+		Do("wait 0.02");
+		Assert.Equal("", Game.ui.carStuntText.Text);
+		Car.carAngle = 341;
+		Do("wait 0.02");
+		Car.carAngle = -341;
+		Do("wait 0.02");
+		Car.carAngle = -341;
+		Do("wait 0.02");
+		Assert.Equal("Frontflip(x2)+Backfilp", Game.ui.carStuntText.Text);
+		Place(1);
+		Do("wait 0.05");
+		Assert.Equal((2, 1), (Missions.nowFrontFlip, Missions.nowBackFilp));
+		Assert.Equal(3 * Car.addBoostSpeed, Car.boostBar, 4);
+	}
+
+	[Fact]
+	public void TheBarIsCappedAtOneAndAFullBarFiresTheBigBoost()
+	{
+		Run(zombies: false);
+		Car.boostBar = 0.9f;
+		Car.AddBoostBar(3);
+		Assert.Equal(1, Car.boostBar);
+		Do("wait 0.05");
+		Assert.Equal(0, Car.boostBar);
+		Assert.True(Car.nowBigBoostTime > 0);
+		Assert.Equal(Car.bigBoostSpeed, Car.rigidbody2D.velocity.x);
+	}
+
+	[Fact]
+	public void TheGunFiresABurstCoolsDownAndItsBulletsSparkOnTheRoad()
+	{
+		Main.Sington().nowGun = "gun2";
+		Run(zombies: false);
+		Assert.Contains("sound: gun2", Do("key A down", "key A up", "wait 0.35"));
+		Assert.Equal(3 * 2, UnityEngine.Object.FindObjectsOfType<Bullet>().Length);
+		Assert.DoesNotContain("gun2", Do("tap ShotButton", "wait 0.3"));
+		Do("wait 0.5");
+		Assert.NotNull(GameObject.Find("spark(Clone)"));
+		Do("wait 0.2", "tap ShotButton", "wait 0.1");
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Bullet>());
+	}
+
+	[Fact]
+	public void ZombiesComeAheadAndDieToBulletsTheCarAndTheSaw()
+	{
+		Run(pet: 0);
+		Assert.All(Game.sceneCtrl.sceneZombieList, z => Assert.True(z.transform.position.x >= Game.gameCamera.transform.position.x - 5));
+		Game.sceneCtrl.StopFreashZombie();
+		var zombie = SpawnZombie(Car.transform.position.x + 12);
+		Assert.Equal(0, zombie.transform.position.y);
+		Do("tap ShotButton", "wait 0.6");
+		Assert.False(zombie.gameObject.activeSelf);
+		Assert.Equal(1, Missions.nowKill);
+		Assert.Equal("1", Game.ui.coinstxt.Text);
+		Assert.NotNull(GameObject.Find("zombie1Dead(Clone)"));
+
+		SpawnZombie(Car.transform.position.x + 1.8f);
+		Do("wait 0.05");
+		Assert.Equal(0, Car.carMotoDir);
+		Assert.True(Alpha(Car.GetComponentInChildren<CarHull>().blood.GetComponent<SpriteRenderer>()) > 0.5f);
+
+		var saw = GameObject.Find("saw");
+		var sawn = SpawnZombie(saw.transform.position.x);
+		Do("wait 0.05");
+		Assert.False(sawn.gameObject.activeSelf);
+		Assert.True(Alpha(saw.GetComponent<Pet1>().bloodshow.GetComponent<SpriteRenderer>()) > 0.5f);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AHitBetweenTheHeadPointsIsAHeadshotAndSomethingAboveMakesADecapitation()
+	{
+		Run(zombies: false);
+		var zombie = SpawnZombie(Car.transform.position.x + 10);
+		UnityEngine.Object.Instantiate(Car.gun.bullet, zombie.transform.position + new Vector3(0, 1.75f, 0), Quaternion.identity);
+		Do("wait 0.05");
+		Assert.Equal(1, Missions.nowHeadShot);
+		zombie = SpawnZombie(Car.transform.position.x + 10);
+		UnityEngine.Object.Instantiate(Car.gun.bullet, zombie.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
+		Do("wait 0.05");
+		Assert.Equal((2, 1), (Missions.nowKill, Missions.nowHeadShot));
+
+		SpawnZombie(Car.transform.position.x);
+		Do("wait 0.05");
+		Assert.Equal(1, Missions.nowDecapotation);
+		Assert.True(Car.nowSmallBoostTime > 0);
+		Assert.Equal(2, Missions.nowKill);
+	}
+
+	[Fact]
+	public void RunOversPayOnlySometimes()
+	{
+		Run(zombies: false);
+		int paid = 0;
+		for (int i = 0; i < 30; i++)
+		{
+			int before = Missions.nowKill;
+			SpawnZombie(Car.transform.position.x + 1.8f);
+			Do("wait 0.05");
+			paid += Missions.nowKill - before;
+			Do("wait 1");
+		}
+		Assert.InRange(paid, 1, 14);
+	}
+
+	[Fact]
+	public void KillsWithin08SecondsCountDoubleAndTriple()
+	{
+		Run(zombies: false);
+		Game.KillOneZombie(1);
+		Do("wait 0.7");
+		Game.KillOneZombie(1);
+		Assert.Equal(1, Missions.nowDouble);
+		Do("wait 0.7");
+		Game.KillOneZombie(1);
+		Assert.Equal(1, Missions.nowTrip);
+		Do("wait 0.9");
+		Game.KillOneZombie(1);
+		Do("wait 0.9");
+		Game.KillOneZombie(1);
+		Assert.Equal((1, 1, 5), (Missions.nowDouble, Missions.nowTrip, Missions.nowKill));
+		Assert.Equal(2, Game.ui.carkillCtrl.infos.Count);
+	}
+
+	[Fact]
+	public void DeadBodiesBreakAndGoBackToThePool()
+	{
+		Run(zombies: false);
+		SpawnZombie(Car.transform.position.x + 1.8f);
+		Do("wait 0.05");
+		var body = GameObject.Find("zombie1Dead(Clone)");
+		Do("wait 5");
+		Assert.False(body.activeSelf);
+		SpawnZombie(Car.transform.position.x + 1.8f);
+		Do("wait 0.05");
+		Assert.True(body.activeSelf);
+	}
+
+	[Fact]
+	public void TheWormCatchesAStandingCarAndTheResultsShowThreeSecondsLater()
+	{
+		Run();
+		int coins = Main.Sington().coins;
+		float far = Game.ui.danger.transform.localScale.x;
+		string log = "";
+		for (int i = 0; i < 30 && Game.gamestate != InGame.GameState.GameOver; i++) log += Do("wait 0.5");
+		Assert.Contains("sound: EatCar", log);
+		Assert.True(Game.ui.danger.transform.localScale.x > far);
+		Assert.Equal("", Game.ui.gameOvertxt.Text);
+		Do("wait 3");
+		string screen = Do("screen");
+		Assert.Contains("GameOverText: " + Game.ui.gameOvertxt.Text.Replace("\n", " / "), screen);
+		Assert.StartsWith(Missions.score + "\n" + (int)Game.distance + "m\n" + Game.coin, Game.ui.gameOvertxt.Text);
+		Assert.Equal(coins + Game.coin, Main.Sington().coins);
+		Assert.Equal((int)Game.distance, Missions.distance);
+		Assert.Contains("SubmitButton", screen);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheScoreSumsKillsDistanceCombosAndFlipsAndOnlyATopTenScoreMaySubmit()
+	{
+		for (int i = 0; i < 10; i++) TopTenCtrl.AddNewScore("p", 900, 9000);
+		Run(zombies: false);
+		Place(1, 300 - (Car.transform.position.x - 205));
+		Do("wait 0.05");
+		(Missions.nowKill, Missions.nowDouble, Missions.nowTrip, Missions.nowFrontFlip, Missions.nowBackFilp) = (2, 1, 0, 1, 1);
+		Game.Gameover();
+		Do("wait 3.1");
+		Assert.Equal("650\n300m\n0", Game.ui.gameOvertxt.Text);
+		Assert.Equal(650, Missions.score);
+		Assert.False(Game.ui.submitButton.activeSelf);
+	}
+
+	[Fact]
+	public void TheDangerSignGrowsAsTheWormNears()
+	{
+		Run(zombies: false);
+		foreach (var (distance, scale) in new[] { (40f, 0f), (35f, 0f), (17.5f, 0.75f), (7f, 1.2f) })
+		{
+			Worm.SetToAnimate();
+			Worm.nowSpeed = 0;
+			Worm.transform.position = new Vector3(Car.transform.position.x - distance, 0, 0);
+			Do("wait 0.04");
+			Assert.Equal(scale, Game.ui.danger.transform.localScale.x, 3);
+		}
+	}
+
+	[Fact]
+	public void TheCarsTopOnTheRoadExplodesItAndItComesBackLiftedFlashingAndSlowed()
+	{
+		Run(zombies: false);
+		Do("wait 0.2");
+		Car.transform.eulerAngles = new Vector3(0, 0, 180);
+		string log = Do("wait 0.05");
+		Assert.Contains("sound: explo", log);
+		Assert.False(Car.gameObject.activeSelf);
+		var pieces = GameObject.Find("carExplode(Clone)").GetComponent<CarExplorer>().pieces;
+		Assert.All(pieces, p => Assert.NotEqual(Vector2.zero, p.velocity));
+		float y = Car.transform.position.y;
+		Do("wait " + (Car.resetTime - 0.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Assert.False(Car.gameObject.activeSelf);
+		Do("wait 0.15");
+		Assert.True(Car.gameObject.activeSelf);
+		Assert.Equal(y + 1, Car.transform.position.y, 3);
+		Assert.Equal(0, Car.carMotoDir);
+		var body = Car.GetComponent<SpriteRenderer>();
+		var seen = Enumerable.Range(0, 20).Select(_ => { Do("wait 0.02"); return body.enabled; }).Distinct().Count();
+		Assert.Equal(2, seen);
+		Do("wait 2");
+		Assert.True(body.enabled);
+		Assert.Equal(1, Car.carMotoDir);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ACrashBehindTheWormsPointIsGameOver()
+	{
+		Run(zombies: false);
+		Worm.SetToAnimate();
+		Worm.transform.position = new Vector3(Car.transform.position.x - 3, 0, 0);
+		Game.CarExplo();
+		Assert.Equal(InGame.GameState.GameOver, Game.gamestate);
+	}
+
+	[Fact]
+	public void PastTheChangeDistanceTheParkStopsTheCarAndASwapRebuildsItForTheNewScene()
+	{
+		Main.Sington().GetData().GetCarDateByName("car2").SetIsUnLock();
+		Run(zombies: false);
+		var bg = Game.sceneCtrl;
+		bg.changeDistance = 80;
+		Car.rigidbody2D.velocity = new Vector2(50, 0);
+		for (int i = 0; i < 60 && !bg.parkStage.GetComponent<ParkStage>().isCarin; i++) Do("wait 0.25");
+		Assert.Equal("desert", Main.Sington().nowScene);
+		Assert.Equal(Vector2.zero, Car.rigidbody2D.velocity);
+		Assert.Equal(Worm.WormType.moveTofar, Worm.wormType);
+		Do("wait 3.1");
+		Assert.True(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
+		Assert.Equal(new[] { "car1", "car2" }, Game.ui.carChangeUi.sideL.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
+		Assert.Equal(new[] { "hull1" }, Game.ui.carChangeUi.sideR.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
+		Do("tap car2Box", "wait 0.1");
+		Assert.Equal("car2", Main.Sington().nowCar);
+		Assert.Equal("car2(Clone)", Car.name);
+		Assert.Equal(bg.parkStage.position.x, Car.transform.position.x, 3);
+		Do("tap ExitParkButton", "wait 0.6");
+		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
+		Assert.Equal(1, Car.carMotoDir);
+		Assert.False(bg.parkStage.GetComponent<BoxCollider2D>().enabled);
+		Assert.Equal(Main.Sington().GetData().GetSceneDateByName("desert").bgTexture, bg.bg.renderer.material.GetTexture("_MainTex"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheStationSignIsPlacedOnce500AfterTheLastExit()
+	{
+		Run(zombies: false);
+		var station = Game.sceneCtrl.nextstation;
+		Place(1, 440);
+		Do("wait 0.05");
+		Assert.Equal("", station.distanceText.text);
+		Place(1, 20);
+		Do("wait 0.05");
+		Assert.Equal("1000m", station.distanceText.text);
+		Assert.Equal(805, station.transform.position.x);
+		station.transform.position = Vector3.zero;
+		Place(1, 300);
+		Do("wait 0.05");
+		Assert.Equal(Vector3.zero, station.transform.position);
+	}
+
+	[Fact]
+	public void RoadAndBackgroundsAreAddedAheadAndDroppedBehind()
+	{
+		Run(zombies: false);
+		var bg = Game.sceneCtrl;
+		var skin = bg.sceneDate.roadSkin;
+		Car.rigidbody2D.velocity = new Vector2(60, 0);
+		Do("wait 8");
+		float x = Game.gameCamera.transform.position.x;
+		Assert.True(bg.road[bg.road.Count - 1].transform.position.x - x >= 40);
+		Assert.True(x - bg.road[0].transform.position.x <= 300);
+		Assert.DoesNotContain(bg.road, r => r.name == "road");
+		Assert.All(bg.road, r => Assert.Same(skin, r.GetComponent<Ferr2DT_PathTerrain>().terrainMaterial));
+		Assert.True(bg.bg3s[bg.bg3s.Count - 1].transform.position.x - x >= 0);
+		Assert.True(x - bg.bg3s[0].transform.position.x <= 400);
+		Assert.Equal(bg.bg1s.Count, bg.bg3s.Count);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void WhileTheCameraIsFarPickupsFlyInNosGivesABoostOf7AndTheSawRidesOnTheCar()
+	{
+		Run(zombies: false);
+		Game.sceneCtrl.itemAddChance = 1;
+		Game.sceneCtrl.nosItemChance = 1;
+		Place(12);
+		Assert.Contains("sound: robotin", Do("wait 0.5"));
+		var fly = UnityEngine.Object.FindObjectOfType<FlyItem>();
+		Assert.Equal("nosItem(Clone)", fly.name);
+		fly.transform.position = Car.transform.position;
+		Assert.Contains("sound: getitem", Do("wait 0.1"));
+		Assert.InRange(Car.nowSmallBoostTime, 6.8f, 7);
+
+		Game.sceneCtrl.nosItemChance = 0;
+		Do("wait 5");
+		fly = UnityEngine.Object.FindObjectsOfType<FlyItem>().Single(f => f.name == "sawItem(Clone)");
+		fly.transform.position = Car.transform.position;
+		Do("wait 0.1");
+		var saw = GameObject.Find("saw");
+		Assert.Same(saw, Game.saw);
+		Assert.Equal(Car.GetSawTarget().position, saw.transform.position);
+		Place(1);
+		Do("wait 0.05");
+		var zombie = SpawnZombie(saw.transform.position.x);
+		Do("wait 0.05");
+		Assert.False(zombie.gameObject.activeSelf);
+		Assert.Equal(1, Missions.nowKill);
+		Game.CarExplo();
+		Do("wait 0.05");
+		Assert.Null(GameObject.Find("saw"));
+	}
+
+	[Fact]
+	public void TheChosenPetComesWithTheCarAndPet2GoesForFlyingPickups()
+	{
+		Run(pet: 2, zombies: false);
+		Assert.Equal(-1, Main.Sington().pet);
+		var pet = GameObject.Find("pet2");
+		Do("wait 1");
+		Assert.True(Vector3.Distance(Car.transform.position + pet.GetComponent<Pet2>().offset, pet.transform.position) < 0.5f);
+		var fly = ((GameObject)UnityEngine.Object.Instantiate(Game.sceneCtrl.items[0], Car.transform.position + new Vector3(-10, 6, 0), Quaternion.identity)).GetComponent<FlyItem>();
+		Assert.Contains("sound: robotHit", Do("wait 0.5"));
+		Assert.True(fly.ishit);
+	}
+
+	[Fact]
+	public void ForegroundDecorationsComeEverySoOftenAndDustFollowsTheWheelsAtSpeed()
+	{
+		Run(zombies: false);
+		Game.sceneCtrl.topViewAddDistance = 2;
+		var dust = Car.GetComponentsInChildren<JianRoot>().Select(j => j.effect).ToArray();
+		Do("wait 0.5");
+		Assert.All(dust, d => Assert.Equal(Vector3.zero, d.localScale));
+		Car.rigidbody2D.velocity = new Vector2(20, 0);
+		Assert.Contains(Enumerable.Range(0, 20).Select(_ => { Do("wait 0.1"); return dust[0].localScale; }).ToList(), s => s == Vector3.one);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<TopView>());
+	}
+
+	[Fact]
+	public void PauseFreezesTheRunAndDimsItAndResumeUndoesIt()
+	{
+		Run(zombies: false);
+		Do("tap PauseButton");
+		Assert.Equal(0, Time.timeScale);
+		float x = Worm.transform.position.x;
+		Assert.Contains("ResumeButton: Resume", Do("wait 1", "screen"));
+		Assert.Equal(x, Worm.transform.position.x);
+		Assert.True(UITweenCtrl.SingTon().Get("DarkBg").isTweening);
+		Do("tap ResumeButton", "wait 1");
+		Assert.Equal(1, Time.timeScale);
+		Assert.NotEqual(x, Worm.transform.position.x);
+		Assert.DoesNotContain("ResumeButton", Do("screen"));
+	}
+
+	[Fact]
+	public void TheFirstRunsTwoTutorialPanelsFreezeTimeUntilATap()
+	{
+		Run(tutorial: true, zombies: false);
+		Assert.Contains("jiaocheng0: ", Do("wait 2.1", "screen"));
+		Assert.Equal(0, Time.timeScale);
+		Do("mouse 0 0 down", "mouse 0 0 up");
+		Assert.Equal(0, Time.timeScale);
+		Do("wait 1", "mouse 0 0 down", "mouse 0 0 up");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Null(GameObject.Find("jiaocheng0"));
+		Place(10);
+		Do("wait 0.05");
+		Car.carAngle = -341;
+		Assert.Contains("jiaocheng1: ", Do("wait 0.2", "screen"));
+		Assert.Equal(0, Time.timeScale);
+		Do("wait 1", "mouse 0 0 down", "mouse 0 0 up");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal((0, 0), (PlayerPrefs.GetInt("Isjiaocheng0"), PlayerPrefs.GetInt("Isjiaocheng1")));
+	}
+
+	[Fact]
+	public void TheGarageButtonLoadsTheGarageWithTimeRunning()
+	{
+		Run(zombies: false);
+		Do("tap PauseButton", "tap GarageButton");
+		Assert.Equal("Garage", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
+	}
+}
