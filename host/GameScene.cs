@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static partial class World
 {
-	/// <summary>Where the scene's road starts, where the car is made and the worm waits (x = 205 is 0 m).</summary>
+	/// <summary>Where the scene's road starts (a valley at 300 to 330), where the car is made and the worm waits (x = 205 is 0 m).</summary>
 	public const float RoadStart = 60, CarStartX = 255, WormStartX = 150;
 
 	static partial void RegisterGame()
@@ -35,6 +35,7 @@ public static partial class World
 				w.eatEffect = Add<ParticleSystem>("eatEffect", w.transform, 5, 2);
 				w.blood = wormBlood;
 				w.animator = Add<SkeletonAnimation>("wormSkeleton", w.transform);
+				w.animator.gameObject.AddComponent<SpineEvent>();
 			});
 			var wormBox = worm.gameObject.AddComponent<BoxCollider2D>();
 			wormBox.size = new Vector2(10, 12);
@@ -54,7 +55,7 @@ public static partial class World
 			bg.bg2s = bg.bg1s.GetRange(1, 1);
 			bg.bg3s = bg.bg1s.GetRange(2, 1);
 			bg.bg1s = bg.bg1s.GetRange(0, 1);
-			bg.road = Enumerable.Range(0, 9).Select(i => RoadPiece("road", 40, 0, null, RoadStart + 40 * i).gameObject).ToList();
+			bg.road = Enumerable.Range(0, 10).Select(i => RoadPiece("road", i == 6 ? 30 : 40, i == 6 ? -8 : 0, null, RoadStart + 40 * i - (i > 6 ? 10 : 0)).gameObject).ToList();
 			bg.zombies = zombies;
 			bg.items = pickups;
 			var park = Add<ParkStage>("parkStage", null, -500, 0);
@@ -105,7 +106,16 @@ public static partial class World
 			ui.sharectrl = Add<ShareCtrl>("Share", over, 3, -2);
 			RunButton("ShareFacebook", ui.sharectrl.transform, ui.sharectrl.gameObject, "ShowTF", label: "Share");
 			RunButton("ShareTwitter", ui.sharectrl.transform, ui.sharectrl.gameObject, "ShowTw", 0, -0.8f, label: "Tweet");
-			ui.rate = over.gameObject.AddComponent<ZallalinItemShowCtrl>();
+			RunButton("OverMissionButton", over, inGame.gameObject, "ShowMission", 2, -2, label: "Missions");
+			var rate = RunPanel("Rate", ui.transform, false);
+			ui.rate = rate.gameObject.AddComponent<ZallalinItemShowCtrl>();
+			rate.gameObject.AddComponent<Rate>();
+			RunButton("RateButton", rate, rate.gameObject, "OnRate", 0, 0.5f, label: "Rate");
+			RunButton("LaterButton", rate, rate.gameObject, "OnLate", 0, -0.5f, label: "Later");
+			RunButton("NeverButton", rate, rate.gameObject, "OnNo", 0, -1.5f, label: "Never");
+			var removeAd = RunButton("RemoveAd", pause, null, "OnClick", 0, -1.5f, label: "Remove Ads");
+			removeAd.sendMessageTarget = removeAd.gameObject;
+			removeAd.gameObject.AddComponent<RemoveAd>();
 
 			var change = RunPanel("ChangeCar", ui.transform, false);
 			ui.carChangeUi = change.gameObject.AddComponent<CarChangeUI>();
@@ -174,5 +184,25 @@ public class PartLabel : MonoBehaviour
 	void Update()
 	{
 		gameObject.name = GetComponent<CarBox>().resouceName + "Box";
+	}
+}
+
+/// <summary>What the worm's skeleton data holds for its "eat" animation: the bite event half a second in.</summary>
+public class SpineEvent : MonoBehaviour
+{
+	public string animationName = "eat", eventName = "bite";
+	public float at = 0.5f;
+	bool raised;
+
+	void Update()
+	{
+		var state = GetComponent<SkeletonAnimation>().state;
+		var entry = state.GetCurrent(0);
+		if (entry == null || entry.Animation.Name != animationName) raised = false;
+		else if (!raised && entry.Time >= at)
+		{
+			raised = true;
+			state.RaiseEvent(eventName);
+		}
 	}
 }

@@ -30,8 +30,8 @@ public static partial class World
 				garage.jiaochengs[i] = Label("Jiaocheng" + (i + 1), null, hints[i], 0, -1).gameObject;
 				garage.jiaochengs[i].SetActive(false);
 			}
-			garage.leftButton = Add<tk2dUIItem>("LeftButton", null, -3.5f, -2.5f);
-			garage.rightButton = Add<tk2dUIItem>("RightButton", null, 3.5f, -2.5f);
+			garage.leftButton = Obj("LeftButton", null, -3.5f, -2.5f).Button(null, "", "<");
+			garage.rightButton = Obj("RightButton", null, 3.5f, -2.5f).Button(null, "", ">");
 
 			var parts = Panel("Parts", new Vector3(0, -2.5f, 0), true);
 			garage.choosePartsCtrl = Add<ChoosePartsCtrl>("PartMenu", parts, 0, 0, c =>
@@ -45,7 +45,7 @@ public static partial class World
 				c.txtSprites = System.Array.ConvertAll(pages, p => Blank(p + "Title"));
 				c.txtSprites2 = System.Array.ConvertAll(pages, p => Blank(p + "Title2"));
 			});
-			Tap("ChooseButton", parts, garage.choosePartsCtrl.gameObject, "OnChoose");
+			Tap("ChooseButton", parts, garage.choosePartsCtrl.gameObject, "OnChoose", 0, 0, "Choose");
 
 			var items = Panel("Items", new Vector3(0, -2, 0), false);
 			garage.carHullsCtrl = Add<ChooseItemCtrl>("ItemList", items, 0, 0, c => c.ItemList = new List<GameObject>());
@@ -65,8 +65,8 @@ public static partial class World
 				Art("Pet_coins", row.transform, 0.5f);
 			}
 
-			Panel("Back", new Vector3(-3.5f, 2, 0), false).gameObject.AddComponent<tk2dUIItem>().Wire(go, "BackUpMenu");
-			Panel("Play", new Vector3(3.5f, -1, 0), true).gameObject.AddComponent<tk2dUIItem>().Wire(go, "ShowPet");
+			Panel("Back", new Vector3(-3.5f, 2, 0), false).gameObject.Button(go, "BackUpMenu", "Back");
+			Panel("Play", new Vector3(3.5f, -1, 0), true).gameObject.Button(go, "ShowPet", "Play");
 			var pet = Panel("Pet", Vector3.zero, false).gameObject.AddComponent<ChoosePetCtrl>();
 			pet.nowPet = -1;
 			pet.coins = new[] { 300, 500, 800 };
@@ -77,19 +77,19 @@ public static partial class World
 				pet.pets[i] = Art("Pet" + (i + 1) + "Mark", b.transform, 0, 0, 0).transform;
 				Label("Pet" + (i + 1) + "Price", b.transform, pet.coins[i].ToString(), 0, -0.8f);
 			}
-			Tap("Go", pet.transform, pet.gameObject, "OnPlay", 2.5f, -1.5f);
-			Tap("PetBack", pet.transform, pet.gameObject, "OnBack", -2.5f, -1.5f);
+			Tap("Go", pet.transform, pet.gameObject, "OnPlay", 2.5f, -1.5f, "Go");
+			Tap("PetBack", pet.transform, pet.gameObject, "OnBack", -2.5f, -1.5f, "Back");
 
-			var main = Tap("MainButton", null, go, "ShowBar", -3.5f, 2.3f);
+			var main = Tap("MainButton", null, go, "ShowBar", -3.5f, 2.3f, "Menu");
 			var mainImage = Art("MainButtonImage", main.transform);
 			var bar = Panel("BarTween", new Vector3(-1, 2.3f, 0), false);
-			Tap("TopTenButton", bar, go, "OpenTopTen");
-			var books = Tap("BooksButton", bar, go, "ShowWalkThroungh", 0.7f);
+			Tap("TopTenButton", bar, go, "OpenTopTen", 0, 0, "Top 10");
+			var books = Tap("BooksButton", bar, go, "ShowWalkThroungh", 0.7f, 0, "Walkthrough");
 			var help = Add<RemindPoint>("Helptrmindpoint", books.transform, 0.2f, 0.2f, r => r.type = 1);
-			var missions = Tap("MissionButton", bar, go, "ShowMission", 1.4f);
+			var missions = Tap("MissionButton", bar, go, "ShowMission", 1.4f, 0, "Missions");
 			var remind = Add<RemindPoint>("Missionremindpoint", missions.transform, 0.2f, 0.2f);
-			Tap("CoinsButton", bar, go, "ShowCoins", 2.1f);
-			Tap("BarBack", bar, go, "HideBar", 3.5f);
+			Tap("CoinsButton", bar, go, "ShowCoins", 2.1f, 0, "Coins");
+			Tap("BarBack", bar, go, "HideBar", 3.5f, 0, "Close");
 			Add<MainButtonTmind>("MainButtonRemind", main.transform, 0.2f, 0.2f, t =>
 			{
 				t.rminds = new[] { remind.transform, help.transform };
@@ -97,16 +97,16 @@ public static partial class World
 				t.remin = t.gameObject.AddComponent<SpriteRenderer>();
 			});
 			var sound = Add<SoundSetting>("SoundSetting");
-			Tap("SettingButton", bar, sound.gameObject, "OnSettButton", 2.8f);
+			Tap("SettingButton", bar, sound.gameObject, "OnSettButton", 2.8f, 0, "Settings");
 			var setting = Panel("setting", new Vector3(2, 1.2f, 0), false);
-			sound.soundoff = Art("SoundOff", Tap("SoundButton", setting, sound.gameObject, "OnSound").transform).transform;
-			sound.musicoff = Art("MusicOff", Tap("MusicButton", setting, sound.gameObject, "OnMusic", 0.7f).transform).transform;
+			sound.soundoff = Art("SoundOff", Tap("SoundButton", setting, sound.gameObject, "OnSound", 0, 0, "Sound").transform).transform;
+			sound.musicoff = Art("MusicOff", Tap("MusicButton", setting, sound.gameObject, "OnMusic", 0.7f, 0, "Music").transform).transform;
 
-			Add<RemoveAd>("RemoveAd", null, 3.5f, 1.2f, r => r.isinGarage = true).gameObject.AddComponent<tk2dUIItem>().Wire(null, "OnClick");
+			Add<RemoveAd>("RemoveAd", null, 3.5f, 1.2f, r => r.isinGarage = true).gameObject.Button(null, "OnClick", "Remove Ads");
 			var purchase = Add<PurchaseTargetItem>("NoAdsPack", null, 3.5f, 0.6f, p => p.purchaseId = "noads");
 			purchase.testInfoText = Add<Text>("PurchaseInfo", purchase.transform, 0, -0.3f);
 			purchase.firstPurchaseReward.AddListener(() => Main.Sington().ChangeCoin(1000));
-			purchase.gameObject.AddComponent<tk2dUIItem>().Wire(null, "OnPurchase");
+			purchase.gameObject.Button(null, "OnPurchase", "No Ads");
 			Add<FirstPurchaseRewardButton>("FirstPurchaseReward", null, 3.5f, 0);
 		});
 	}

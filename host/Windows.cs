@@ -26,10 +26,15 @@ public static partial class World
 		var d = Add<Dialog>("Dialog");
 		d.body = Obj("body", d.transform).transform;
 		d.info = Add<EasyFontTextMesh>("DialogText", d.body);
-		tk2dButton Button(string name, float x) => Add<tk2dButton>(name, d.body, x, -1);
-		d.yes = Button("Yes", -1);
-		d.no = Button("No", 1);
-		d.ok = Button("OK", 0);
+		tk2dButton Answer(string name, float x)
+		{
+			var b = Add<tk2dButton>(name, d.body, x, -1);
+			b.gameObject.AddComponent<tk2dTextMesh>().text = name;
+			return b;
+		}
+		d.yes = Answer("Yes", -1);
+		d.no = Answer("No", 1);
+		d.ok = Answer("OK", 0);
 		return d.gameObject;
 	}
 
@@ -42,7 +47,7 @@ public static partial class World
 			var buy = Tap("Buy" + (i + 1), shop.transform, shop.gameObject, "OnBuy" + (i + 1), 0, 1 - i * 0.6f);
 			shop.list[i] = buy.gameObject.AddComponent<EasyFontTextMesh>();
 		}
-		Tap("ShopBack", shop.transform, shop.gameObject, "OnBack", 2, 1.5f);
+		Tap("ShopBack", shop.transform, shop.gameObject, "OnBack", 2, 1.5f, "Back");
 		return shop.gameObject;
 	}
 
@@ -55,7 +60,7 @@ public static partial class World
 		var top = Add<TopTenCtrl>("Top10", null, 0, 0, t => t.scoreBar = bar.gameObject);
 		top.gameObject.AddComponent<Canvas>();
 		top.page = Obj("Rows", top.transform, 0, 150).transform;
-		Tap("CloseTop10", top.transform, top.gameObject, "CloseWindow", 200, 200);
+		Tap("CloseTop10", top.transform, top.gameObject, "CloseWindow", 200, 200, "Close");
 		return top.gameObject;
 	}
 
@@ -64,7 +69,7 @@ public static partial class World
 		var n = Add<NewScore>("NewScore");
 		n.gameObject.AddComponent<Canvas>();
 		n.text = Add<InputField>("NameInput", n.transform);
-		Tap("NameOK", n.transform, n.gameObject, "OK", 0, -60);
+		Tap("NameOK", n.transform, n.gameObject, "OK", 0, -60, "OK");
 		return n.gameObject;
 	}
 
@@ -87,8 +92,8 @@ public static partial class World
 			w.bookList[i] = book;
 			w.pages[i] = Label("Page" + (i + 1), w.booktween.transform, "Walkthrough book " + (i + 1)).gameObject;
 		}
-		Tap("CloseBook", w.booktween.transform, w.gameObject, "CloseBook", 2.5f, 1.5f);
-		Tap("CloseWalkThrough", w.transform, w.gameObject, "Close", 3, 1.8f);
+		Tap("CloseBook", w.booktween.transform, w.gameObject, "CloseBook", 2.5f, 1.5f, "Close");
+		Tap("CloseWalkThrough", w.transform, w.gameObject, "Close", 3, 1.8f, "Close");
 		return w.gameObject;
 	}
 
@@ -109,7 +114,7 @@ public static partial class World
 			t.SendMessageOnDownMethodName = "OnTouch";
 			t.SendMessageOnReleaseMethodName = "OutTouch";
 		});
-		Tap("CloseMissions", m.transform, m.gameObject, "DestroySelf", 2.8f, 1.8f);
+		Tap("CloseMissions", m.transform, m.gameObject, "DestroySelf", 2.8f, 1.8f, "Close");
 		return m.gameObject;
 	}
 
@@ -132,7 +137,7 @@ public static partial class World
 		d.today = Blank("today");
 		d.finalBoxsprite = Blank("finalBoxOpen");
 		d.finalMoney = Blank("finalMoney");
-		d.closeButton = Tap("CloseBonus", d.transform, d.gameObject, "Close", 2.5f, 1.5f).gameObject;
+		d.closeButton = Tap("CloseBonus", d.transform, d.gameObject, "Close", 2.5f, 1.5f, "Close").gameObject;
 		d.closeButton.transform.localScale = Vector3.zero;
 		return d.gameObject;
 	}
@@ -156,7 +161,7 @@ public static partial class World
 			c.list[i].hasImage = Add<Image>("Day" + (i + 1) + "Got", item.transform, 0, 0, g => g.enabled = false);
 			c.list[i].sound = new AudioClip { name = "getcoins" };
 		}
-		c.closeButton = Tap("CloseDaily", c.transform, c.gameObject, "Close", 250, 150).gameObject;
+		c.closeButton = Tap("CloseDaily", c.transform, c.gameObject, "Close", 250, 150, "Close").gameObject;
 		c.closeButton.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
 		return root;
 	}
@@ -165,9 +170,7 @@ public static partial class World
 	static GameObject ItemPrefab()
 	{
 		var item = Add<ChooseItem>("item");
-		var button = item.gameObject.AddComponent<tk2dUIItem>();
-		button.sendMessageTarget = item.gameObject;
-		button.SendMessageOnClickMethodName = "OnClick";
+		item.gameObject.Button(null, "OnClick");
 		item.gameObject.AddComponent<ItemName>();
 		item.image = Art("Image", item.transform);
 		item.money = Obj("Money", item.transform, 0, -0.4f).transform;
@@ -197,14 +200,18 @@ public class ItemName : MonoBehaviour
 /// <summary>The small builders the windows and the garage share.</summary>
 static class WindowParts
 {
-	/// <summary>A button (tk2dUIItem) sending its click to the target's scripts.</summary>
-	internal static tk2dUIItem Tap(string name, Transform parent, GameObject target, string message, float x = 0, float y = 0) =>
-		World.Add<tk2dUIItem>(name, parent, x, y, b => b.Wire(target, message));
+	/// <summary>A new button (tk2dUIItem) sending its click to the target's scripts, with its label if given.</summary>
+	internal static tk2dUIItem Tap(string name, Transform parent, GameObject target, string message, float x = 0, float y = 0, string label = null) =>
+		World.Obj(name, parent, x, y).Button(target, message, label);
 
-	internal static void Wire(this tk2dUIItem button, GameObject target, string message)
+	/// <summary>Makes the object a button sending its click to the target's scripts (its own when null).</summary>
+	internal static tk2dUIItem Button(this GameObject obj, GameObject target, string message, string label = null)
 	{
-		button.sendMessageTarget = target ?? button.gameObject;
+		var button = obj.AddComponent<tk2dUIItem>();
+		button.sendMessageTarget = target ?? obj;
 		button.SendMessageOnClickMethodName = message;
+		if (label != null) obj.AddComponent<tk2dTextMesh>().text = label;
+		return button;
 	}
 
 	internal static tk2dTextMesh Label(string name, Transform parent, string text, float x = 0, float y = 0) =>

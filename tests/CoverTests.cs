@@ -16,7 +16,7 @@ public class CoverTests
 		Assert.StartsWith("scene: Cover", host.Start());
 		Assert.Contains("  StartButton: Play", Do("screen"));
 		Assert.Contains("scene: Game", Do("tap StartButton"));
-		Assert.Equal(1, Main.Sington().pet);
+		Assert.NotNull(GameObject.Find("pet3"));
 		Engine.LoadScene("Cover");
 		Assert.Contains("scene: Garage", Do("wait 0.1", "tap StartButton"));
 		Assert.Empty(Engine.Exceptions);

@@ -324,7 +324,9 @@ public class RunTests
 		Assert.Contains("sound: EatCar", log);
 		Assert.True(Game.ui.danger.transform.localScale.x > far);
 		Assert.Equal("", Game.ui.gameOvertxt.Text);
-		Do("wait 3");
+		Do("wait 0.6");
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<CarExplorer>().Length);
+		Do("wait 2.4");
 		string screen = Do("screen");
 		Assert.Contains("GameOverText: " + Game.ui.gameOvertxt.Text.Replace("\n", " / "), screen);
 		Assert.StartsWith(Missions.score + "\n" + (int)Game.distance + "m\n" + Game.coin, Game.ui.gameOvertxt.Text);
@@ -420,9 +422,10 @@ public class RunTests
 		Assert.Equal("car2", Main.Sington().nowCar);
 		Assert.Equal("car2(Clone)", Car.name);
 		Assert.Equal(bg.parkStage.position.x, Car.transform.position.x, 3);
-		Do("tap ExitParkButton", "wait 0.6");
-		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
+		Do("tap ExitParkButton");
 		Assert.Equal(1, Car.carMotoDir);
+		Do("wait 0.6");
+		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
 		Assert.False(bg.parkStage.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(Main.Sington().GetData().GetSceneDateByName("desert").bgTexture, bg.bg.renderer.material.GetTexture("_MainTex"));
 		Assert.Empty(Engine.Exceptions);

@@ -106,7 +106,8 @@ namespace UnityEngine
 			RunRoutines(true);
 			Input.EndFrame();
 			foreach (var d in doomed.Where(d => d.at <= Time.time).ToArray()) { doomed.Remove(d); DestroyNow(d.obj); }
-			if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); }
+			// A new scene's scripts start before anything can touch it, as they do on the engine's next frame.
+			if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); RunStarts(); }
 		}
 		public static void Run(float seconds)
 		{
