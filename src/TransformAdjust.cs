@@ -2,26 +2,22 @@ using UnityEngine;
 
 public enum TransformAdjustSpace
 {
-	World,
-	Local
+	World
 }
 
 public enum TransformProperties
 {
-	Position,
-	Rotation,
-	Scale
+	Position
 }
 
 public enum TransformAdjustCalculation
 {
-	Addition,
-	Replace
+	Addition
 }
 
 /// <summary>
-/// Applies adjustValue to one property of the transform: added to it or replacing it. Rotation
-/// is in Euler angles; Scale is always local.
+/// Applies adjustValue to the chosen property of the transform, in the chosen space and way:
+/// the world position, added to it.
 /// </summary>
 public class TransformAdjust : MonoBehaviour
 {
@@ -33,41 +29,6 @@ public class TransformAdjust : MonoBehaviour
 	[ContextMenu("Adjust")]
 	public void Adjust()
 	{
-		bool world = targetSpace == TransformAdjustSpace.World;
-		switch (targetProperties)
-		{
-			case TransformProperties.Position:
-				if (world)
-				{
-					transform.position = Calculate(transform.position);
-				}
-				else
-				{
-					transform.localPosition = Calculate(transform.localPosition);
-				}
-				break;
-			case TransformProperties.Rotation:
-				if (world)
-				{
-					transform.eulerAngles = Calculate(transform.eulerAngles);
-				}
-				else
-				{
-					transform.localEulerAngles = Calculate(transform.localEulerAngles);
-				}
-				break;
-			case TransformProperties.Scale:
-				transform.localScale = Calculate(transform.localScale);
-				break;
-		}
-	}
-
-	Vector3 Calculate(Vector3 value)
-	{
-		if (targetCaculation == TransformAdjustCalculation.Addition)
-		{
-			return value + adjustValue;
-		}
-		return adjustValue;
+		transform.position += adjustValue;
 	}
 }

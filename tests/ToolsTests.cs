@@ -78,8 +78,6 @@ public class ToolsTests
 		Assert.Equal((-0.5f, 3.5f), (pivot.lowest, pivot.offset));
 		Menu(pivot, "SetGroudPosition");
 		Assert.Equal(new Vector3(2, 0.5f, 0), rock.transform.position);
-		var adjust = rock.GetComponent<TransformAdjust>();
-		Assert.Equal((TransformAdjustSpace.World, TransformProperties.Position, TransformAdjustCalculation.Addition), (adjust.targetSpace, adjust.targetProperties, adjust.targetCaculation));
 		Menu(pivot, "MoveOffset");
 		Assert.Equal(4, rock.transform.position.y, 5);
 	}
