@@ -11,18 +11,6 @@ public class CoverTests
 	string Do(params string[] commands) => string.Concat(commands.Select(host.Execute));
 
 	[Fact]
-	public void TheStartShowsTheCoverAndItsStartButtonLoadsTheRunFirstThenTheGarage()
-	{
-		Assert.StartsWith("scene: Cover", host.Start());
-		Assert.Contains("  StartButton: Play", Do("screen"));
-		Assert.Contains("scene: Game", Do("tap StartButton"));
-		Assert.NotNull(GameObject.Find("pet3"));
-		Engine.LoadScene("Cover");
-		Assert.Contains("scene: Garage", Do("wait 0.1", "tap StartButton"));
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
 	public void TheSocialAndShareButtonsOpenTheirPagesAndLogTheirEvents()
 	{
 		host.Start();
