@@ -102,7 +102,7 @@ public class Host
 	static string Pointer(string name, string kind)
 	{
 		var target = Find(name);
-		if (target == null) return "nothing named " + name + " is shown\n";
+		if (target == null || !Shown(target.transform)) return "nothing named " + name + " is shown\n";
 		var data = new PointerEventData { position = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) : Vector2.zero };
 		bool handled = false;
 		foreach (var c in target.GetComponents<Component>())
@@ -146,9 +146,15 @@ public class Host
 	static bool Visible(Component c)
 	{
 		var r = c.GetComponent<Renderer>();
-		if ((r != null && !r.enabled) || (c is Behaviour b && !b.enabled) || c.transform.lossyScale.x == 0) return false;
-		for (var t = c.transform; t != null; t = t.parent)
-			if (t.GetComponent<UITween>() is UITween u && !u.isTweening) return false;
+		return (r == null || r.enabled) && (!(c is Behaviour b) || b.enabled) && Shown(c.transform);
+	}
+
+	/// <summary>Not shrunk to nothing, nor inside a panel its UITween keeps hidden away.</summary>
+	static bool Shown(Transform t)
+	{
+		if (t.lossyScale.x == 0) return false;
+		for (; t != null; t = t.parent)
+			if (t.GetComponent<UITween>() is UITween u && !u.isTweening && t.localPosition == u.hidePosition) return false;
 		return true;
 	}
 

@@ -55,22 +55,6 @@ public class CoverTests
 	}
 
 	[Fact]
-	public void TheRatePromptRatesPutsOffOrRefusesForGood()
-	{
-		var panel = World.Add<UITween>("RatePanel", null, 0, 0, t => { t.tweenName = "Rate"; t.showPosition = Vector3.zero; t.hidePosition = Vector3.up * 10; });
-		var rate = panel.gameObject.AddComponent<Rate>();
-		foreach (var (answer, norate) in new[] { ("OnLate", 0), ("OnRate", 1), ("OnNo", 1) })
-		{
-			PlayerPrefs.DeleteKey("norate");
-			UITweenCtrl.SingTon().Show("Rate");
-			rate.SendMessage(answer);
-			Assert.Equal((false, Vector3.up * 10), (panel.isTweening, panel.transform.localPosition));
-			Assert.Equal(norate, PlayerPrefs.GetInt("norate"));
-		}
-		Assert.Single(Engine.LogLines, "url: market://details?id=com.example.app");
-	}
-
-	[Fact]
 	public void TheExpiryCheckQuitsFromMay2015AndTheQuitEndsTheRun()
 	{
 		host.Start();

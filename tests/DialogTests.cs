@@ -26,7 +26,7 @@ public class DialogTests
 		PlayerPrefs.SetInt("CoverIsFirst", 0);
 		Do("tap StartButton");
 		int coins = Main.Sington().coins;
-		Do("tap UpNos");
+		Do("wait 0.1", "tap RightButton", "tap RightButton", "tap RightButton", "tap ChooseButton", "wait 0.5", "tap UpNos");
 		var dialog = Object.FindObjectOfType<Dialog>();
 		Assert.Contains("  DialogText: Do you want to spend 200 / coins upgrading the NOS?", Do("screen"));
 		Assert.Equal(GameObject.Find("tk2dCamera").transform.position + Vector3.forward, dialog.transform.position);

@@ -310,7 +310,7 @@ public class GarageTests : IDisposable
 	public void TheShopAsksBillingAndOnlyAnApprovedPurchasePaysAndEndsAds()
 	{
 		Visit(0);
-		Assert.Contains("billing: mzpack2 pending", Do("tap CoinsButton", "tap Buy2"));
+		Assert.Contains("billing: mzpack2 pending", Do("tap MainButton", "tap CoinsButton", "tap Buy2"));
 		Assert.Contains("Buy2: 4000+No Ads", Do("wait 0.1", "screen"));
 		Assert.Equal(0, M.coins);
 		Assert.True(ZallalinSDK.ApprovePendingPurchase());

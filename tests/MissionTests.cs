@@ -169,7 +169,7 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void AnEmptyNameIsEnteredAsPlayerAndClosingAFullTableInTheRunShowsTheRatePrompt()
+	public void AnEmptyNameIsEnteredAsPlayerAndClosingAFullTableInTheRunShowsTheRatePromptWhichRatesPutsOffOrRefuses()
 	{
 		host.Start();
 		StartRun();
@@ -183,6 +183,15 @@ public class MissionTests : IDisposable
 		Assert.Equal("Ann", PlayerPrefs.GetString("LastSaveName"));
 		Do("tap CloseTop10");
 		Assert.Equal(new Vector3(0, 0, -3.33f), InGame.single.ui.rate.transform.localPosition);
+		Assert.Contains("  LaterButton: Later", Do("screen"));
+		foreach (var (answer, norate) in new[] { ("LaterButton", 0), ("RateButton", 1), ("NeverButton", 1) })
+		{
+			PlayerPrefs.DeleteKey("norate");
+			InGame.single.ui.rate.transform.localPosition = new Vector3(0, 0, -3.33f);
+			Assert.DoesNotContain("RateButton", Do("tap " + answer, "screen"));
+			Assert.Equal(norate, PlayerPrefs.GetInt("norate"));
+		}
+		Assert.Single(Engine.LogLines, "url: market://details?id=com.example.app");
 	}
 
 	[Fact]
