@@ -18,9 +18,6 @@ namespace Spine
     {
         public Event(EventData data) { Data = data; }
         public EventData Data { get; private set; }
-        public int Int;
-        public float Float;
-        public string String;
         public override string ToString() { return Data.Name; }
     }
 

@@ -141,7 +141,6 @@ namespace UnityEngine
 					.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 			return methods[(t, name)] = m;
 		}
-		internal static bool Has(Component c, string name) => Find(c.GetType(), name) != null;
 		public static object Call(Component c, string name, object arg = null)
 		{
 			var m = Find(c.GetType(), name);
@@ -278,13 +277,12 @@ namespace UnityEngine
 			Advance(co);
 			return co;
 		}
-		internal static void StopCoroutines(MonoBehaviour m) => routines.RemoveAll(r => ReferenceEquals(r.owner, m));
 		static void RunRoutines(bool endOfFrame)
 		{
 			foreach (var co in routines.ToArray())
 			{
 				bool atEnd = co.routine.Current is WaitForEndOfFrame;
-				if (atEnd != endOfFrame || co.wait > Time.time) continue;
+				if (atEnd != endOfFrame) continue;
 				Advance(co);
 			}
 		}
@@ -292,8 +290,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (co.owner.destroyed || !co.routine.MoveNext()) { routines.Remove(co); return; }
-				if (co.routine.Current is WaitForSeconds w) co.wait = Time.time + w.seconds;
+				if (co.owner.destroyed || !co.routine.MoveNext()) routines.Remove(co);
 			}
 			catch (Exception e) { routines.Remove(co); Report(e); }
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None, HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -18,8 +17,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objName = "";
 		public virtual string name { get => objName; set => objName = value; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
 
 		static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
 		public static bool operator ==(Object a, Object b)
@@ -40,7 +37,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation, null);
 		public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0);
 		public static void DontDestroyOnLoad(Object obj) => Engine.KeepOnLoad(obj);
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -128,10 +124,6 @@ namespace UnityEngine
 
 		public void SendMessage(string method, object value = null, SendMessageOptions opt = SendMessageOptions.RequireReceiver) => Engine.Send(this, method, value);
 		public void SendMessage(string method, SendMessageOptions opt) => Engine.Send(this, method, null);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions opt = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var g in GetComponentsInChildren<Transform>()) Engine.Send(g.gameObject, method, value);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -148,8 +140,6 @@ namespace UnityEngine
 			return Engine.Live(true).FirstOrDefault(g => g.name == name);
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live(true).Where(g => g.tag == tag).ToArray();
-		public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
@@ -177,7 +167,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 		public void SendMessage(string method, object value = null, SendMessageOptions opt = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value);
-		public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
 		public Rigidbody2D rigidbody2D => gameObject.rigidbody2D;
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Renderer renderer => gameObject.renderer;
@@ -201,7 +190,6 @@ namespace UnityEngine
 				if (gameObject != null && gameObject.activeInHierarchy) Engine.EnabledChanged(this, value);
 			}
 		}
-		public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -212,14 +200,10 @@ namespace UnityEngine
 		public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
 		public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
-		public static void print(object message) => Debug.Log(message);
 	}
 
-	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; internal float wait; }
-	public class YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
+	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
+	public class WaitForEndOfFrame { }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -270,8 +254,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, localScale_.x), Div(v.y, localScale_.y), Div(v.z, localScale_.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
 		public Vector3 position
 		{
@@ -301,12 +283,10 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
-		public void LookAt(Transform target) => forward = target.position - position;
 
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public Transform root => parent_ == null ? this : parent_.root;
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent_) if (ReferenceEquals(t, p)) return true; return false; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -325,9 +305,6 @@ namespace UnityEngine
 			parent_.children.Remove(this);
 			parent_.children.Insert(Mathf.Clamp(i, 0, parent_.children.Count), this);
 		}
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
 
@@ -339,16 +316,8 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int l) { } }
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float h) { } }
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)] public class ContextMenu : Attribute { public ContextMenu(string item) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type a, Type b) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
 	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
 	public class Rigidbody2D : Component
 	{
@@ -26,11 +25,6 @@ namespace UnityEngine
 		public void AddForce(Vector2 f, ForceMode2D mode) => velocity += f / Mathf.Max(mass, 1e-4f) * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
 		public void AddTorque(float t) => AddTorque(t, ForceMode2D.Force);
 		public void AddTorque(float t, ForceMode2D mode) => angularVelocity += t / Mathf.Max(mass, 1e-4f) * Mathf.Rad2Deg * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
-		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float a) => rotation = a;
-		public bool IsSleeping() => false;
-		public void WakeUp() { }
-		public void Sleep() { }
 	}
 
 	public class PhysicsMaterial2D : Object { public float friction = 0.4f, bounciness; }
@@ -52,7 +46,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -64,16 +57,6 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		protected override Vector2[] Corners() => new[] { new Vector2(-radius, -radius), new Vector2(radius, radius), new Vector2(-radius, radius), new Vector2(radius, -radius) };
-	}
-	public class PolygonCollider2D : Collider2D
-	{
-		public Vector2[] points = new Vector2[0];
-		protected override Vector2[] Corners() => points.Length > 0 ? points : base.Corners();
-	}
-	public class EdgeCollider2D : Collider2D
-	{
-		public Vector2[] points = new Vector2[0];
-		protected override Vector2[] Corners() => points.Length > 0 ? points : base.Corners();
 	}
 
 	public struct ContactPoint2D
@@ -103,44 +86,27 @@ namespace UnityEngine
 	}
 
 	public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
-	public struct JointSuspension2D { public float dampingRatio, frequency, angle; }
-	public struct JointAngleLimits2D { public float min, max; }
 
 	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
-		public Vector2 anchor, connectedAnchor;
-		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
 	}
-	public class AnchoredJoint2D : Joint2D { }
-	public class HingeJoint2D : AnchoredJoint2D
-	{
-		public JointMotor2D motor;
-		public bool useMotor, useLimits;
-		public JointAngleLimits2D limits;
-	}
-	public class WheelJoint2D : AnchoredJoint2D
+	public class HingeJoint2D : Joint2D
 	{
 		public JointMotor2D motor;
 		public bool useMotor;
-		public JointSuspension2D suspension;
 	}
-	public class SpringJoint2D : AnchoredJoint2D { public float distance, frequency; }
-	public class DistanceJoint2D : AnchoredJoint2D { public float distance; }
+	public class WheelJoint2D : Joint2D
+	{
+		public JointMotor2D motor;
+		public bool useMotor;
+	}
 
 	public static class Physics2D
 	{
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-		static readonly HashSet<int> ignored = new HashSet<int>();
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-		internal static void Reset() { touching.Clear(); ignored.Clear(); }
-
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-		{
-			if (ignore) { ignored.Add(a * 32 + b); ignored.Add(b * 32 + a); }
-			else { ignored.Remove(a * 32 + b); ignored.Remove(b * 32 + a); }
-		}
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains(a * 32 + b);
+		internal static void Reset() => touching.Clear();
 
 		static Collider2D[] Colliders() => Object.FindObjectsOfType<Collider2D>();
 
@@ -161,7 +127,7 @@ namespace UnityEngine
 					Collider2D a = cols[i], b = cols[j];
 					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((ra == null && rb == null) || (ra != null && ReferenceEquals(ra, rb))) continue;
-					if (ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer) || !bounds[i].Intersects(bounds[j])) continue;
+					if (!bounds[i].Intersects(bounds[j])) continue;
 					var key = (a, b);
 					now.Add(key);
 					if (touching.Contains(key)) continue;
@@ -211,13 +177,12 @@ namespace UnityEngine
 			}
 			return best;
 		}
-		public static Collider2D OverlapPoint(Vector2 p) => Colliders().FirstOrDefault(c => c.bounds.Contains(p));
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public float mass = 1;
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f / mass * (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1 : Time.fixedDeltaTime);
 		public void AddExplosionForce(float force, Vector3 position, float radius)
@@ -237,8 +202,6 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
 	}
-	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class MeshCollider : Collider { public Mesh sharedMesh; }
 
 	public struct RaycastHit
 	{

@@ -13,11 +13,7 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width, height;
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 	public enum TextureFormat { ARGB32, RGB24, RGBA32, Alpha8 }
 
 	public class Texture2D : Texture
@@ -27,8 +23,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
 		public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-		public Color[] GetPixels() => (Color[])pixels.Clone();
-		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
 		public void Apply() { }
 		// There is no frame buffer: what is read is a blank screen.
 		public void ReadPixels(Rect source, int destX, int destY) { }
@@ -53,13 +47,9 @@ namespace UnityEngine
 		public Shader shader;
 		public Material(Shader s) { shader = s; }
 		public Material(Material m) { color = m.color; shader = m.shader; textures = new Dictionary<string, Texture>(m.textures); offsets = new Dictionary<string, Vector2>(m.offsets); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 		public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
 		public void SetTexture(string name, Texture t) => textures[name] = t;
-		public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var o) ? o : Vector2.zero;
 		public void SetTextureOffset(string name, Vector2 o) => offsets[name] = o;
-		public void SetColor(string name, Color c) { if (name == "_Color") color = c; }
 	}
 
 	public class Renderer : Component
@@ -86,24 +76,15 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
+		public bool flipX;
 	}
 	public class MeshRenderer : Renderer { }
-	public class LineRenderer : Renderer
-	{
-		Vector3[] points = new Vector3[2];
-		public void SetVertexCount(int n) => Array.Resize(ref points, n);
-		public void SetPosition(int i, Vector3 p) => points[i] = p;
-		public void SetWidth(float a, float b) { }
-	}
-	public class TrailRenderer : Renderer { public float time = 5, startWidth, endWidth; public void Clear() { } }
+	public class LineRenderer : Renderer { }
+	public class TrailRenderer : Renderer { }
 
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
-		public void RecalculateBounds() { }
 	}
 	public class MeshFilter : Component { public Mesh sharedMesh; public Mesh mesh { get => sharedMesh; set => sharedMesh = value; } }
 
@@ -111,20 +92,13 @@ namespace UnityEngine
 	{
 		bool playing;
 		public bool playOnAwake = true, loop = true;
-		public Color startColor = Color.white;
-		public float startSize = 1, startSpeed = 5, startLifetime = 5, duration = 5, emissionRate = 10;
 		public bool isPlaying => playing;
-		public bool isStopped => !playing;
 		public void Play() => playing = true;
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
-		public void Clear() { }
-		public void Emit(int count) { }
 		void Awake() { if (playOnAwake) playing = true; }
 	}
 
 	public class AudioClip : Object { public float length; }
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 	public class AudioSource : Behaviour
 	{
 		bool playing;
@@ -134,8 +108,6 @@ namespace UnityEngine
 		public bool isPlaying => playing;
 		public void Play() { playing = true; Engine.Log("sound: " + (clip != null ? clip.name : name)); }
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
-		public void PlayOneShot(AudioClip c, float v = 1) => Engine.Log("sound: " + (c != null ? c.name : name));
 		void Awake() { if (playOnAwake && clip != null) Play(); }
 	}
 
@@ -171,9 +143,6 @@ namespace UnityEngine
 		public void Play(string state, int layer) => Begin(state);
 		public void Play(string state, int layer, float time) => Begin(state);
 		public void SetTrigger(string name) => Begin(name);
-		public void SetBool(string name, bool v) { }
-		public void SetFloat(string name, float v) { }
-		public void SetInteger(string name, int v) { }
 	}
 	public class Animation : ClipPlayer
 	{
@@ -183,20 +152,13 @@ namespace UnityEngine
 		public bool isPlaying => currentClip != null;
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
-		public int cullingMask = -1;
 		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? FindObjectOfType<Camera>();
 		public static Camera current => main;
 		public float aspect => (float)Screen.width / Screen.height;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			float h = orthographicSize, w = h * aspect;
@@ -210,6 +172,5 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
 		public Vector3 WorldToScreenPoint(Vector3 p) { var v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(s), transform.forward);
 	}
 }

@@ -20,9 +20,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime => frame;
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static float fixedTime => time;
 		public static int frameCount { get; private set; }
 		internal static void BeginFrame(float dt)
 		{
@@ -42,22 +40,13 @@ namespace UnityEngine
 		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, Mouse0, Mouse1, Mouse2
 	}
 
-	public struct Touch { public Vector2 position; public int fingerId; }
-
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-		public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0 + b);
-		public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
-		public static int touchCount => held.Contains(KeyCode.Mouse0) ? 1 : 0;
-		public static Touch GetTouch(int i) => new Touch { position = mousePosition };
 		/// <summary>Not a Unity API: the host and tests press and release keys and mouse buttons.</summary>
 		public static void SetKey(KeyCode k, bool pressed)
 		{
@@ -77,7 +66,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int v) => prefs[key] = v;
 		public static void SetFloat(string key, float v) => prefs[key] = v;
 		public static void SetString(string key, string v) => prefs[key] = v ?? "";
-		public static bool HasKey(string key) => prefs.ContainsKey(key);
 		public static void DeleteKey(string key) => prefs.Remove(key);
 		public static void DeleteAll() => prefs.Clear();
 		public static void Save() { }
@@ -110,7 +98,7 @@ namespace UnityEngine
 		public TextAsset(string text, byte[] bytes) { this.text = text; this.bytes = bytes; }
 	}
 
-	public class AsyncOperation { public bool isDone = true; }
+	public class AsyncOperation { }
 
 	public static class Resources
 	{
@@ -132,28 +120,21 @@ namespace UnityEngine
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
-
 	public static class Application
 	{
 		public static string loadedLevelName => Engine.SceneName;
-		public static int loadedLevel => 0;
 		public static void LoadLevel(string name) => Engine.RequestScene(name);
 		public static void Quit() { Engine.Log("quit"); Engine.QuitRequested = true; }
 		public static void OpenURL(string url) => Engine.Log("url: " + url);
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => false;
 	}
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 768;
-		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+		public static Resolution currentResolution => new Resolution { width = width, height = height };
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
-		public static int sleepTimeout;
 	}
 
 	public static class Debug
@@ -164,16 +145,12 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color;
 		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawSphere(Vector3 c, float r) { }
 	}
 
 	public struct LayerMask
