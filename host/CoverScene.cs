@@ -1,5 +1,5 @@
-// The Cover scene: the title screen with its camera, the start button, the social and share buttons,
-// and the analytics object kept across scene loads.
+// The Cover scene: the game's first scene, with its expiry check, the title screen's camera, the start
+// button, the social and share buttons, and the analytics object kept across scene loads.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,6 +34,7 @@ public static partial class World
 
 			var analytics = Add<KeepGoogleAnalyticsSingle>("GoogleAnalytics");
 			Object.DontDestroyOnLoad(analytics.gameObject);
+			Add<LimitePlayByDate>("LimitePlayByDate");
 		});
 	}
 

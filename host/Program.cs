@@ -18,6 +18,8 @@ public static class Program
 		for (int i = 0; i < args.Length; i++)
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
 			else if (args[i] == "--scene" && i + 1 < args.Length) scene = args[++i];
+		// The game's scenes are entered from the Cover, past its expiry check; --scene opens only the SDK demo's.
+		if (scene != "SDKDemo" && scene != "SDKDemoGame") scene = "Cover";
 		if (args.Contains("--fresh") && File.Exists(prefs)) File.Delete(prefs);
 		var host = new Host(prefs);
 		Console.Write(host.Start(scene));

@@ -9,7 +9,6 @@ public static partial class World
 	public static void Setup()
 	{
 		Engine.Reset();
-		UnityEngine.Random.InitState(1);
 		Engine.BuildAsset(() => { RegisterMain(); RegisterRunPrefabs(); RegisterWindows(); return null; });
 		RegisterCover();
 		RegisterGarage();

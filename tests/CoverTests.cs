@@ -13,7 +13,7 @@ public class CoverTests
 	[Fact]
 	public void TheSocialAndShareButtonsOpenTheirPagesAndLogTheirEvents()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		var log = Do("tap FacebookButton", "tap TweetButton", "tap MoreGamesButton", "tap PublisherButton", "tap ShareFacebook", "tap ShareTwitter", "tap TwitterButton")
 			.Split('\n');
 		Assert.Equal(new[] { FaceBookButton.PageUrl, "https://twitter.com/example_studio", VascoGames.MoreGames.MoreGamesManager.MoreGamesUrl,
@@ -28,7 +28,7 @@ public class CoverTests
 	public void TheAnalyticsObjectKeepsTheNewestInstanceAndNamesThemApart()
 	{
 		KeepGoogleAnalyticsSingle.count = 0;
-		host.Start();
+		host.StartBehindTheCheck();
 		var first = KeepGoogleAnalyticsSingle.KeepGoogleAnalyticsSingleInstance;
 		Engine.LoadScene("Cover");
 		Assert.Equal("GoogleAnalytics_1_Destroyed", first.name);
@@ -42,7 +42,7 @@ public class CoverTests
 	[Fact]
 	public void InterstitialsShowAtTheRunStartAndAtGameOverAndNoneOnceAdsAreRemoved()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		Assert.Contains("ad: interstitial", Do("tap StartButton", "wait 0.1"));
 		InGame.single.Gameover();
 		Assert.Contains("ad: interstitial", Do("wait 3.2"));
@@ -55,12 +55,23 @@ public class CoverTests
 	}
 
 	[Fact]
-	public void TheExpiryCheckQuitsFromMay2015AndTheQuitEndsTheRun()
+	public void TheCoversExpiryCheckQuitsFromMayToDecemberAndTheQuitEndsTheRun()
 	{
-		host.Start();
-		World.Add<LimitePlayByDate>("Limit");
-		Assert.Equal("Debug: out\nquit\n", Do("wait 5"));
-		Assert.True(Engine.QuitRequested);
-		Assert.True(Time.time < 0.1f);
+		string log = host.Start() + host.Execute("wait 5");
+		bool expired = System.DateTime.UtcNow.Month >= 5;
+		Assert.Equal(expired, Engine.QuitRequested);
+		Assert.Equal(expired, log.Contains("Debug: out\nquit\n"));
+		Assert.Equal(expired, Time.time < 0.1f);
+	}
+}
+
+/// <summary>The tests begin behind the Cover's expiry check, as no start can: the quit its first frame asks for is cleared.</summary>
+public static class BehindTheCheck
+{
+	public static string StartBehindTheCheck(this Host host)
+	{
+		string log = host.Start();
+		Engine.QuitRequested = false;
+		return log;
 	}
 }

@@ -38,7 +38,7 @@ public class GarageTests : IDisposable
 	[Fact]
 	public void TheGarageBuildsTheCarShowsTheUpgradesAndOpensItsWindows()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		PlayerPrefs.SetInt("CoverIsFirst", 0);
 		PlayerPrefs.SetInt("Garagejiaocheng", 0);
 		PlayerPrefs.SetInt("NowDay", Today);

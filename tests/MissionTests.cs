@@ -48,7 +48,7 @@ public class MissionTests : IDisposable
 		try
 		{
 			host = new Host(prefs);
-			host.Start();
+			host.StartBehindTheCheck();
 			Missions.nowKill = 9;
 			StartRun();
 			Assert.Equal(0, Missions.nowKill);
@@ -60,7 +60,7 @@ public class MissionTests : IDisposable
 			Assert.Equal(0, PlayerPrefs.GetInt("Mission7"));
 			Assert.Contains("ShowNewMissionComplete: Mission complete!", Do("screen"));
 
-			new Host(prefs).Start();
+			new Host(prefs).StartBehindTheCheck();
 			Assert.Equal(0, Missions.nowKill);
 			Assert.Equal((30, 5), (Missions.totleKill, Missions.totleHeadShot));
 			Assert.Equal(1, PlayerPrefs.GetInt("Mission13"));
@@ -154,7 +154,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void ATopTenScoreIsSubmittedWithTheTypedNameAndTheTableShowsTenRows()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		StartRun();
 		GameOver(3, 0);
 		PlayerPrefs.SetString("LastSaveName", "Ann");
@@ -171,7 +171,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void AnEmptyNameIsEnteredAsPlayerAndClosingAFullTableInTheRunShowsTheRatePromptWhichRatesPutsOffOrRefuses()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		StartRun();
 		GameOver(0, 0);
 		for (int i = 0; i < 9; i++) TopTenCtrl.AddNewScore("p" + i, 100, 1000 - i);
@@ -197,7 +197,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void MainsRecordsComeFromTheDataFileAndAnUnreadableFileLeavesThemAsTheyWere()
 	{
-		host.Start();
+		host.StartBehindTheCheck();
 		var car2 = M.GetData().GetCarDateByName("car2");
 		Assert.Equal((2000, 17f, 2.5f), (car2.money, car2.carSpeed, car2.resetTime));
 		Assert.Equal(17, M.GetData().missionList.Length);
@@ -208,7 +208,7 @@ public class MissionTests : IDisposable
 		try
 		{
 			Engine.ResourcesPath = dir;
-			host.Start();
+			host.StartBehindTheCheck();
 			var prefab = Engine.Prefab<GameObject>("Main").GetComponentInChildren<DataList>();
 			car2 = M.GetData().GetCarDateByName("car2");
 			Assert.Equal((prefab.carDateList[1].money, prefab.carDateList[1].carSpeed), (car2.money, car2.carSpeed));

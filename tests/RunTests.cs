@@ -12,7 +12,11 @@ public class RunTests
 	static Worm Worm => InGame.single.worm.GetComponent<Worm>();
 	static MissionSystem Missions => MissionSystem.Sington();
 
-	public RunTests() => World.Setup();
+	public RunTests()
+	{
+		World.Setup();
+		UnityEngine.Random.InitState(1);
+	}
 
 	string Do(params string[] commands) => string.Concat(commands.Select(host.Execute));
 

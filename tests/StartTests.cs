@@ -12,7 +12,7 @@ public class StartTests
 	public void ANewPlayerTapsStartAndAfterTheIntroReadsTheRunsDistanceAndCoinsThenANewStartGoesToTheGarage()
 	{
 		var host = new Host(prefs);
-		Assert.StartsWith("scene: Cover", host.Start());
+		Assert.StartsWith("scene: Cover", host.StartBehindTheCheck());
 		Assert.Contains("scene: Game", host.Execute("tap StartButton"));
 		host.Execute("wait 8");
 		string screen = host.Execute("screen");
@@ -21,7 +21,7 @@ public class StartTests
 		Assert.Contains("  CoinText: " + InGame.single.coin + "\n", screen);
 		Assert.NotNull(GameObject.Find("pet3"));
 		var again = new Host(prefs);
-		again.Start();
+		again.StartBehindTheCheck();
 		Assert.Contains("scene: Garage", again.Execute("tap StartButton"));
 		File.Delete(prefs);
 	}
@@ -30,7 +30,7 @@ public class StartTests
 	public void MainsCoinsAndSelectionsSurviveASceneLoadAndANewStart()
 	{
 		var host = new Host(prefs);
-		host.Start();
+		host.StartBehindTheCheck();
 		var main = Main.Sington();
 		main.ChangeCoin(250);
 		(main.nowCar, main.nowHull, main.nowGun) = ("car2", "hull4", "gun2");
@@ -40,7 +40,7 @@ public class StartTests
 		Assert.Same(main, Main.Sington());
 		Assert.Equal("car2(Clone)", InGame.single.car.name);
 		Assert.Equal(750, main.coins);
-		new Host(prefs).Start();
+		new Host(prefs).StartBehindTheCheck();
 		Assert.NotSame(main, Main.Sington());
 		Assert.Equal((750, "car2", "hull4", "gun2"), (Main.Sington().coins, Main.Sington().nowCar, Main.Sington().nowHull, Main.Sington().nowGun));
 		File.Delete(prefs);

@@ -9,6 +9,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 
+// The tests begin behind the game's expiry check: they alone may clear the quit it asks for.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine
 {
 	public static class Engine
