@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static partial class World
 {
-	/// <summary>Where the scene's road starts (a valley at 300 to 330), where the car is made and the worm waits (x = 205 is 0 m).</summary>
+	/// <summary>Where the scene's road starts (a hill at 300 to 330), where the car is made and the worm waits (x = 205 is 0 m).</summary>
 	public const float RoadStart = 60, CarStartX = 255, WormStartX = 150;
 
 	static partial void RegisterGame()
@@ -27,6 +27,8 @@ public static partial class World
 			var worm = Add<Worm>("worm", null, WormStartX, 0, w =>
 			{
 				w.layer = LayerMask.GetMask("Road");
+				// Gains 3 a second (0.03 more each second, 1 more while the car has no throttle) and loses 6 while it boosts.
+				(w.startSpeed, w.addSpeed, w.carHitAddSpeed, w.carBoostSubSpeed) = (3, 0.03f, 1, 6);
 				w.offset = new Vector3(3, 10, 0);
 				w.followPoint = Obj("followPoint", w.transform, 5.5f).transform;
 				w.xi = Obj("xi", w.transform, 5, 2).transform;
@@ -55,7 +57,7 @@ public static partial class World
 			bg.bg2s = bg.bg1s.GetRange(1, 1);
 			bg.bg3s = bg.bg1s.GetRange(2, 1);
 			bg.bg1s = bg.bg1s.GetRange(0, 1);
-			bg.road = Enumerable.Range(0, 10).Select(i => RoadPiece("road", i == 6 ? 30 : 40, i == 6 ? -8 : 0, null, RoadStart + 40 * i - (i > 6 ? 10 : 0)).gameObject).ToList();
+			bg.road = Enumerable.Range(0, 10).Select(i => RoadPiece("road", i == 6 ? 30 : 40, i == 6 ? 6 : 0, null, RoadStart + 40 * i - (i > 6 ? 10 : 0)).gameObject).ToList();
 			bg.zombies = zombies;
 			bg.items = pickups;
 			var park = Add<ParkStage>("parkStage", null, -500, 0);

@@ -16,6 +16,11 @@ public static partial class World
 			cam.gameObject.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
 			Art("mainscene", null, 0, 1);
+			var floor = Obj("floor", null, 0, -1);
+			floor.layer = Layer("Ground");
+			var floorBox = floor.AddComponent<BoxCollider2D>();
+			floorBox.size = new Vector2(20, 1);
+			floorBox.offset = new Vector2(0, -0.5f);
 			Art("ScenePai", null, -3, 2);
 			Add<CoinCtrl>("Coins", null, 3, 2.2f, c => c.text = c.gameObject.AddComponent<tk2dTextMesh>());
 

@@ -102,7 +102,6 @@ public static partial class World
 		var c = car.AddComponent<Car>();
 		c.roadHitLayer = LayerMask.GetMask("Road");
 		c.groundDistance = 2.5f;
-		car.AddComponent<RoadContact>();
 		foreach (var glow in new[] { "boostEffect", "boostEffectBig" })
 			Add<SpriteRenderer>(glow, car.transform, -1.8f, 0, s => s.color = new Color(1, 1, 1, 0));
 		Obj("HullPoint", car.transform, 0, 0.5f);
@@ -200,22 +199,3 @@ public static partial class World
 	}
 }
 
-/// <summary>The road's push back, which the stand-in's physics leaves out: a grounded car rests on the road at its
-/// wheels' height, settles level on it when it lands less than 60 degrees off (the roads are flat), and does not spin
-/// on it; the downward force Car adds while grounded does not push it in.</summary>
-public class RoadContact : MonoBehaviour
-{
-	public float rideHeight = 1;
-
-	void FixedUpdate()
-	{
-		var car = GetComponent<Car>();
-		if (!car.isground) return;
-		rigidbody2D.angularVelocity = 0;
-		if (Mathf.Abs(Mathf.DeltaAngle(0, transform.eulerAngles.z)) < 60) transform.rotation = Quaternion.identity;
-		if (rigidbody2D.velocity.y < 0) rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
-		var hit = Physics2D.Raycast(transform.position, -Vector2.up, car.groundDistance, car.roadHitLayer);
-		if (hit.collider != null && transform.position.y < hit.point.y + rideHeight)
-			transform.position = new Vector3(transform.position.x, hit.point.y + rideHeight, transform.position.z);
-	}
-}

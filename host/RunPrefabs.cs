@@ -13,27 +13,35 @@ public static partial class World
 	static GameObject carExplode, rotateEffect, wormBlood;
 
 	/// <summary>Road pieces shared by both road scenes (the skin tells them apart): two flat ones and a
-	/// valley the car flies over, and the flat piece scene changes stretch.</summary>
+	/// hill the car climbs and flies off, and the flat piece scene changes stretch.</summary>
 	static void BuildRoads()
 	{
-		roadPieces = new[] { RoadPiece("road1", 40, 0), RoadPiece("road2", 60, 0), RoadPiece("road3", 30, -8) };
+		roadPieces = new[] { RoadPiece("road1", 40, 0), RoadPiece("road2", 60, 0), RoadPiece("road3", 30, 6) };
 		flatPiece = RoadPiece("flat", 10, 0);
 		dust = Obj("dust");
 		dust.AddComponent<SpriteRenderer>();
 	}
 
-	/// <summary>A road piece: origin at the left end of its surface, "end" at the right end, layer Road, a box whose
-	/// top is the surface (floor below the ends for a valley).</summary>
-	public static Transform RoadPiece(string name, float length, float floor, Transform parent = null, float x = 0)
+	/// <summary>A road piece: origin at the left end of its surface, "end" at the right end, layer Road, boxes whose
+	/// tops are the surface. A hill climbs from the start in steps a wheel takes (0.5 up every 0.75) to its height
+	/// and drops off at 0.6 of the piece.</summary>
+	public static Transform RoadPiece(string name, float length, float hill, Transform parent = null, float x = 0)
 	{
 		var road = Obj(name, parent, x);
 		road.layer = Layer("Road");
 		road.AddComponent<Ferr2DT_PathTerrain>();
-		var box = road.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(length, 20);
-		box.offset = new Vector2(length / 2, floor - 10);
+		RoadBox(road, 0, length, 0);
+		for (int i = 1; i <= hill / 0.5f; i++) RoadBox(road, (i - 1) * 0.75f, length * 0.6f, i * 0.5f);
 		Obj("end", road.transform, length);
 		return road.transform;
+	}
+
+	/// <summary>A box of the road from one x to another, its top at that height, 20 deep.</summary>
+	static void RoadBox(GameObject road, float from, float to, float top)
+	{
+		var box = road.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(to - from, 20);
+		box.offset = new Vector2((from + to) / 2, top - 10);
 	}
 
 	static partial void RegisterRunPrefabs()
@@ -76,7 +84,8 @@ public static partial class World
 		var z = Obj(name);
 		z.tag = "Zombie";
 		z.layer = Layer("Zombie");
-		z.AddComponent<Rigidbody2D>();
+		// A flying zombie holds its height.
+		z.AddComponent<Rigidbody2D>().gravityScale = type == Zombie.ZombieType.fly ? 0 : 1;
 		var box = z.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(0.8f, 2);
 		box.offset = new Vector2(0, 1);
@@ -130,7 +139,7 @@ public static partial class World
 	static GameObject Pickup(string name, string itemName, GameObject add)
 	{
 		var fly = Obj(name);
-		fly.AddComponent<Rigidbody2D>();
+		fly.AddComponent<Rigidbody2D>().gravityScale = 0;
 		fly.AddComponent<BoxCollider2D>();
 		var f = fly.AddComponent<FlyItem>();
 		f.lightimage = Add<SpriteRenderer>("light", fly.transform).gameObject;

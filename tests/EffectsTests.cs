@@ -61,6 +61,7 @@ public class EffectsTests
 		Assert.Equal(new Vector3(1, 0, 0), blood.bloodPoints[2].position);
 
 		var drop = Body<Rigidbody2D>("drop", 0, 3);
+		drop.gravityScale = 0;
 		var image = World.Obj("image", drop.transform);
 		drop.gameObject.AddComponent<BloodK>().image = image.transform;
 		drop.GetComponent<BloodK>().blood = stain;

@@ -110,7 +110,7 @@ public class GarageTests : IDisposable
 		Assert.True(Shown("Play"));
 		Assert.Equal("hull8(Clone)", G.hull.name);
 		Assert.Same(G.car.transform, G.hull.transform.parent);
-		Assert.Equal(G.car.transform.Find("HullPoint").position, G.hull.transform.position);
+		Assert.Equal(0, Vector3.Distance(G.car.transform.Find("HullPoint").position, G.hull.transform.position), 4);
 		Do("tap Back", "wait 0.6");
 		Assert.True(Shown("Parts"));
 		Assert.False(Shown("Items"));
@@ -130,6 +130,22 @@ public class GarageTests : IDisposable
 		Assert.Equal("hull1(Clone)", G.hull.name);
 		Do("tap Back", "tap RightButton", "tap ChooseButton");
 		Assert.Equal(new[] { "hull1", "hull2", "hull4", "hull5", "hull6", "hull8", "hull10", "hull11", "hull12" }, Listed);
+	}
+
+	[Fact]
+	public void EachChassisSwapPutsTheCarDownOnTheFloorWhereItStood()
+	{
+		PlayerPrefs.SetInt("car2", 1);
+		PlayerPrefs.SetInt("car3", 1);
+		Visit(0);
+		var floor = G.car.transform.position;
+		Do("tap ChooseButton");
+		foreach (var car in new[] { "car2", "car3", "car1", "car2" })
+		{
+			Do("tap item " + car, "wait 2.5");
+			Assert.Equal(car + "(Clone)", G.car.name);
+			Assert.Equal(floor.y, G.car.transform.position.y, 3);
+		}
 	}
 
 	[Fact]

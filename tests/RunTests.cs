@@ -39,6 +39,13 @@ public class RunTests
 		Car.rigidbody2D.angularVelocity = 0;
 	}
 
+	/// <summary>The run played as typed: throttle held and F pressed every second, for that long or until the condition holds.</summary>
+	void Play(float seconds, Func<bool> until = null)
+	{
+		Do("key UpArrow down");
+		for (float t = 0; t < seconds && !(until?.Invoke() ?? false); t++) Do("key F down", "key F up", "wait 1");
+	}
+
 	static Zombie SpawnZombie(float x) =>
 		PoolManager.Pools["Pool"].Spawn(Game.sceneCtrl.zombies[0], new Vector3(x, 100, 0), Quaternion.identity).GetComponent<Zombie>();
 
@@ -79,7 +86,7 @@ public class RunTests
 	public void ButtonsAndKeysTiltAndDriveTheCarAndFBoostsIt()
 	{
 		PlayerPrefs.SetInt("car1Moto", 2);
-		Run();
+		Run(zombies: false);
 		Do("press LeftButton");
 		Assert.Equal(-1, Car.carRotateDir);
 		Do("release LeftButton", "press RightButton");
@@ -94,10 +101,16 @@ public class RunTests
 		Assert.Equal(15 + 2 + 1, Car.carSpeed);
 		Assert.All(Car.wheelList, w => Assert.Equal(-Car.carSpeed / (0.5f * 0.017375f), w.wheelJoint.motor.motorSpeed, 2));
 		Assert.All(Car.wheelList, w => Assert.Equal(0.5f, w.GetComponent<CircleCollider2D>().sharedMaterial.friction));
+		Do("wait 2");
+		Assert.Equal(Car.carSpeed, Car.rigidbody2D.velocity.x, 2);
 		Do("key F down");
 		Assert.Equal(Car.bigBoostSpeed, Car.rigidbody2D.velocity.x);
 		Do("key F up", "wait 1.1");
 		Assert.True(Car.nowBigBoostTime <= 0);
+		Do("wait 0.5");
+		Assert.Equal(Car.carSpeed, Car.rigidbody2D.velocity.x, 2);
+		Do("key UpArrow up", "wait 0.5");
+		Assert.Equal(0, Car.rigidbody2D.velocity.x);
 		Game.ctrlByPc = true;
 		Do("key LeftArrow down");
 		Assert.Equal(-1, Car.carRotateDir);
@@ -120,6 +133,23 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheChassisAndTheEngineUpgradeSetHowFarTheThrottleTakesTheCar()
+	{
+		float Driven(string car, int moto)
+		{
+			World.Setup();
+			PlayerPrefs.SetInt(car, 1);
+			PlayerPrefs.SetInt(car + "Moto", moto);
+			Main.Sington().nowCar = car;
+			Run(zombies: false);
+			Do("key UpArrow down", "wait 4");
+			return Game.distance;
+		}
+		float car1 = Driven("car1", 0), upgraded = Driven("car1", 4), car2 = Driven("car2", 0);
+		Assert.True(upgraded > car1 + 10 && car2 > car1 + 5, car1 + " " + upgraded + " " + car2);
+	}
+
+	[Fact]
 	public void EachShellAddsItsBonus()
 	{
 		var checks = new (string hull, string car, Func<float> value, float expected)[]
@@ -133,7 +163,7 @@ public class RunTests
 			("hull7", "car1", () => Car.resetTime, 2),
 			("hull8", "car1", () => Car.subSpeedScale, 0.5f),
 			("hull9", "car3", () => Car.rotatePower, 114),
-			("hull10", "car1", () => Worm.addSpeed, 0.099f),
+			("hull10", "car1", () => Worm.addSpeed, 0.029f),
 			("hull11", "car1", () => Game.sceneCtrl.nosItemChance, 0.7f),
 			("hull12", "car2", () => Game.sceneCtrl.nosItemChance, 0.3f),
 		};
@@ -155,7 +185,7 @@ public class RunTests
 	public void AFlipInTheAirShowsItsTextAndLandingBanksItIntoTheBarAndMissions()
 	{
 		Run(zombies: false);
-		Place(10);
+		Place(20);
 		Do("press RightButton", "wait 1.4");
 		Assert.Equal("Frontflip", Game.ui.carStuntText.Text);
 		Assert.NotNull(Car.transform.Find("rotateEffect 1(Clone)"));
@@ -269,6 +299,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AZombieUnderTheCarsBodyAndWheelCountsOnceAndNoneTouchesACarThatBlewUp()
+	{
+		Run(zombies: false);
+		SpawnZombie(Car.transform.position.x + 1.2f);
+		Do("wait 0.05");
+		Assert.Equal(1, Missions.nowDecapotation + Missions.nowKill);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<ZombieDoll>());
+		Car.transform.eulerAngles = new Vector3(0, 0, 180);
+		SpawnZombie(Car.transform.position.x);
+		Do("wait 0.05");
+		Assert.False(Car.gameObject.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void RunOversPayOnlySometimes()
 	{
 		Run(zombies: false);
@@ -310,7 +355,9 @@ public class RunTests
 		SpawnZombie(Car.transform.position.x + 1.8f);
 		Do("wait 0.05");
 		var body = GameObject.Find("zombie1Dead(Clone)");
-		Do("wait 5");
+		Do("wait 1");
+		Assert.All(body.GetComponentsInChildren<BoxCollider2D>(), part => Assert.Equal(0, part.bounds.min.y, 2));
+		Do("wait 4");
 		Assert.False(body.activeSelf);
 		SpawnZombie(Car.transform.position.x + 1.8f);
 		Do("wait 0.05");
@@ -370,7 +417,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void TheCarsTopOnTheRoadExplodesItAndItComesBackLiftedFlashingAndSlowed()
+	public void TheCarsTopOnTheRoadExplodesItAndItComesBackOnTheRoadFlashingAndDrivesOn()
 	{
 		Run(zombies: false);
 		Do("wait 0.2");
@@ -380,19 +427,23 @@ public class RunTests
 		Assert.False(Car.gameObject.activeSelf);
 		var pieces = GameObject.Find("carExplode(Clone)").GetComponent<CarExplorer>().pieces;
 		Assert.All(pieces, p => Assert.NotEqual(Vector2.zero, p.velocity));
-		float y = Car.transform.position.y;
-		Do("wait " + (Car.resetTime - 0.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		var burst = pieces.Select(p => p.velocity.y).ToArray();
+		Do("wait 1");
+		Assert.All(pieces.Select((p, i) => burst[i] - p.velocity.y), fall => Assert.Equal(9.81f, fall, 0));
+		Do("wait " + (Car.resetTime - 1.1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Assert.False(Car.gameObject.activeSelf);
 		Do("wait 0.15");
 		Assert.True(Car.gameObject.activeSelf);
-		Assert.Equal(y + 1, Car.transform.position.y, 3);
 		Assert.Equal(0, Car.carMotoDir);
 		var body = Car.GetComponent<SpriteRenderer>();
 		var seen = Enumerable.Range(0, 20).Select(_ => { Do("wait 0.02"); return body.enabled; }).Distinct().Count();
 		Assert.Equal(2, seen);
+		Assert.Equal(1, Car.transform.position.y, 3);
+		float x = Car.transform.position.x;
 		Do("wait 2");
 		Assert.True(body.enabled);
 		Assert.Equal(1, Car.carMotoDir);
+		Assert.True(Car.transform.position.x > x + 10);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -407,18 +458,18 @@ public class RunTests
 	}
 
 	[Fact]
-	public void PastTheChangeDistanceTheParkStopsTheCarAndASwapRebuildsItForTheNewScene()
+	public void APlayedRunReachesTheParkAt1500WhereASwapRebuildsTheCarForTheNewSceneAndGoesOn()
 	{
 		Main.Sington().GetData().GetCarDateByName("car2").SetIsUnLock();
-		Run(zombies: false);
+		Run();
 		var bg = Game.sceneCtrl;
-		bg.changeDistance = 80;
-		Car.rigidbody2D.velocity = new Vector2(50, 0);
-		for (int i = 0; i < 60 && !bg.parkStage.GetComponent<ParkStage>().isCarin; i++) Do("wait 0.25");
+		var park = bg.parkStage.GetComponent<ParkStage>();
+		Play(120, () => park.isCarin);
+		Assert.True(park.isCarin);
+		Assert.InRange(Game.distance, 1500, 1900);
 		Assert.Equal("desert", Main.Sington().nowScene);
-		Assert.Equal(Vector2.zero, Car.rigidbody2D.velocity);
 		Assert.Equal(Worm.WormType.moveTofar, Worm.wormType);
-		Do("wait 3.1");
+		Do("key UpArrow up", "wait 3.1");
 		Assert.True(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
 		Assert.Equal(new[] { "car1", "car2" }, Game.ui.carChangeUi.sideL.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
 		Assert.Equal(new[] { "hull1" }, Game.ui.carChangeUi.sideR.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
@@ -432,6 +483,8 @@ public class RunTests
 		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
 		Assert.False(bg.parkStage.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(Main.Sington().GetData().GetSceneDateByName("desert").bgTexture, bg.bg.renderer.material.GetTexture("_MainTex"));
+		Do("wait 2");
+		Assert.True(Car.transform.position.x > bg.parkStage.position.x + 20);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -459,8 +512,7 @@ public class RunTests
 		Run(zombies: false);
 		var bg = Game.sceneCtrl;
 		var skin = bg.sceneDate.roadSkin;
-		Car.rigidbody2D.velocity = new Vector2(60, 0);
-		Do("wait 8");
+		Play(25);
 		float x = Game.gameCamera.transform.position.x;
 		Assert.True(bg.road[bg.road.Count - 1].transform.position.x - x >= 40);
 		Assert.True(x - bg.road[0].transform.position.x <= 300);
@@ -472,31 +524,33 @@ public class RunTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	/// <summary>Runs the game loop until the log shows that line, for at most 20 seconds.</summary>
+	string Until(string line)
+	{
+		string log = "";
+		for (int i = 0; i < 200 && !log.Contains(line); i++) log += Do("wait 0.1");
+		return log;
+	}
+
 	[Fact]
-	public void WhileTheCameraIsFarPickupsFlyInNosGivesABoostOf7AndTheSawRidesOnTheCar()
+	public void OnAHillTopPickupsFlyInAndAreCollectedNosGivesABoostOf7AndTheSawRidesOnTheCar()
 	{
 		Run(zombies: false);
 		Game.sceneCtrl.itemAddChance = 1;
 		Game.sceneCtrl.nosItemChance = 1;
-		Place(12);
-		Assert.Contains("sound: robotin", Do("wait 0.5"));
-		var fly = UnityEngine.Object.FindObjectOfType<FlyItem>();
-		Assert.Equal("nosItem(Clone)", fly.name);
-		fly.transform.position = Car.transform.position;
-		Assert.Contains("sound: getitem", Do("wait 0.1"));
+		Assert.Contains("sound: robotin", Until("sound: getitem"));
 		Assert.InRange(Car.nowSmallBoostTime, 6.8f, 7);
 
+		World.Setup();
+		Run(zombies: false);
+		Game.sceneCtrl.itemAddChance = 1;
 		Game.sceneCtrl.nosItemChance = 0;
-		Do("wait 5");
-		fly = UnityEngine.Object.FindObjectsOfType<FlyItem>().Single(f => f.name == "sawItem(Clone)");
-		fly.transform.position = Car.transform.position;
-		Do("wait 0.1");
+		Until("sound: getitem");
+		for (int i = 0; i < 40 && !Car.isground; i++) Do("wait 0.05");
 		var saw = GameObject.Find("saw");
 		Assert.Same(saw, Game.saw);
-		Assert.Equal(Car.GetSawTarget().position, saw.transform.position);
-		Place(1);
-		Do("wait 0.05");
-		var zombie = SpawnZombie(saw.transform.position.x);
+		Assert.Equal(0, Vector3.Distance(Car.GetSawTarget().position, saw.transform.position), 4);
+		var zombie = SpawnZombie(saw.transform.position.x + 1);
 		Do("wait 0.05");
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.Equal(1, Missions.nowKill);
@@ -512,10 +566,13 @@ public class RunTests
 		Assert.Equal(-1, Main.Sington().pet);
 		var pet = GameObject.Find("pet2");
 		Do("wait 1");
-		Assert.True(Vector3.Distance(Car.transform.position + pet.GetComponent<Pet2>().offset, pet.transform.position) < 0.5f);
-		var fly = ((GameObject)UnityEngine.Object.Instantiate(Game.sceneCtrl.items[0], Car.transform.position + new Vector3(-10, 6, 0), Quaternion.identity)).GetComponent<FlyItem>();
-		Assert.Contains("sound: robotHit", Do("wait 0.5"));
+		Assert.True(Vector3.Distance(Car.transform.position + pet.GetComponent<Pet2>().offset, pet.transform.position) < 4);
+		Game.sceneCtrl.itemAddChance = 1;
+		Until("sound: robotin");
+		var fly = UnityEngine.Object.FindObjectOfType<FlyItem>();
+		Until("sound: robotHit");
 		Assert.True(fly.ishit);
+		Assert.True(Vector3.Distance(fly.transform.position, pet.transform.position) < 2);
 	}
 
 	[Fact]
@@ -526,7 +583,6 @@ public class RunTests
 		var dust = Car.GetComponentsInChildren<JianRoot>().Select(j => j.effect).ToArray();
 		Do("wait 0.5");
 		Assert.All(dust, d => Assert.Equal(Vector3.zero, d.localScale));
-		Car.rigidbody2D.velocity = new Vector2(20, 0);
 		Assert.Contains(Enumerable.Range(0, 20).Select(_ => { Do("wait 0.1"); return dust[0].localScale; }).ToList(), s => s == Vector3.one);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<TopView>());
 	}

@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's physics: plain 2D physics (a non-kinematic Rigidbody2D moves by its
-// velocity and angular velocity each fixed step; forces and torques change them by mass; no gravity and
-// no contact response; joints and motors only hold their values), contacts from overlapping collider
-// bounds sent as OnCollisionEnter2D / OnTriggerEnter2D, bounds raycasts, and the same for 3D raycasts.
+// Stand-in for the Unity engine's physics: plain 2D physics (a non-kinematic Rigidbody2D falls by gravity
+// and moves by its velocity and angular velocity each fixed step; forces and torques change them by mass;
+// it rests on the road and the ground under it; a wheel joint's motor drives its body while it rests;
+// no other contact response), contacts from overlapping collider bounds sent as OnCollisionEnter2D /
+// OnTriggerEnter2D to active objects' enabled scripts, bounds raycasts, and the same for 3D raycasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,7 +70,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider, otherCollider;
 		public ContactPoint2D[] contacts;
-		public Vector2 relativeVelocity;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Rigidbody2D rigidbody => collider.attachedRigidbody;
@@ -106,57 +106,129 @@ namespace UnityEngine
 	{
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 		public static Vector2 gravity = new Vector2(0, -9.81f);
+		/// <summary>How near two colliders count as touching, so a body resting on the road keeps touching it.</summary>
+		const float Skin = 0.01f;
 		internal static void Reset() => touching.Clear();
 
 		static Collider2D[] Colliders() => Object.FindObjectsOfType<Collider2D>();
 
 		internal static void Step(float dt)
 		{
+			var cols = Colliders();
+			var own = cols.Select(c => c.attachedRigidbody).ToArray();
+			// Each collider moves with the body that carries it: its own, or for a kinematic part (a wheel) the body it is on.
+			var carriers = own.Select(r => r == null ? null : Carrier(r) ?? r).ToArray();
+			int groundMask = LayerMask.GetMask("Road", "Ground");
+			var ground = cols.Where((c, i) => own[i] == null && !c.isTrigger && (groundMask & 1 << c.gameObject.layer) != 0).Select(c => (c, c.bounds)).ToArray();
 			foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (body.isKinematic || !body.simulated) continue;
+				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (!body.fixedAngle && body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt, Space.World);
+				var shape = cols.Where((c, i) => !c.isTrigger && ReferenceEquals(carriers[i], body)).ToArray();
+				var under = Rest(body, shape, ground);
+				if (under != null) Drive(body, shape[0], under, dt);
 			}
-			var cols = Colliders();
 			var bounds = cols.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++)
 				{
 					Collider2D a = cols[i], b = cols[j];
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || (ra != null && ReferenceEquals(ra, rb))) continue;
-					if (!bounds[i].Intersects(bounds[j])) continue;
+					if ((own[i] == null && own[j] == null) || (carriers[i] != null && ReferenceEquals(carriers[i], carriers[j]))) continue;
+					// An earlier message of this step may have switched one of them off or sent it back to its pool.
+					if (!Touch(bounds[i], bounds[j]) || !Live(a) || !Live(b)) continue;
 					var key = (a, b);
 					now.Add(key);
 					if (touching.Contains(key)) continue;
 					Vector3 lo = Vector3.Max(bounds[i].min, bounds[j].min), hi = Vector3.Min(bounds[i].max, bounds[j].max);
 					Vector2 point = (lo + hi) / 2;
-					Contact(a, b, point, ra, rb);
-					if (a && b) Contact(b, a, point, rb, ra);
+					Contact(a, b, point, own[i]);
+					Contact(b, a, point, own[j]);
 				}
 			touching.Clear();
 			touching.UnionWith(now);
 		}
-		static void Contact(Collider2D own, Collider2D other, Vector2 point, Rigidbody2D ownBody, Rigidbody2D otherBody)
+
+		static bool Live(Collider2D c) => c && c.enabled && c.gameObject.activeInHierarchy;
+		static bool Touch(Bounds a, Bounds b) =>
+			a.min.x <= b.max.x + Skin && a.max.x >= b.min.x - Skin && a.min.y <= b.max.y + Skin && a.max.y >= b.min.y - Skin;
+
+		/// <summary>The non-kinematic body a kinematic one rides on (the car a wheel is on), or the body itself.</summary>
+		static Rigidbody2D Carrier(Rigidbody2D r)
 		{
-			if (!own || !other) return;
+			for (var t = r.transform; t != null; t = t.parent)
+				if (t.GetComponent<Rigidbody2D>() is Rigidbody2D b && !b.isKinematic) return b;
+			return null;
+		}
+
+		static Bounds Union(Collider2D[] shape)
+		{
+			var b = shape[0].bounds;
+			foreach (var c in shape) { b.Encapsulate(c.bounds.min); b.Encapsulate(c.bounds.max); }
+			return b;
+		}
+
+		/// <summary>A body whose lowest point has reached the road or ground under it is lifted onto its top (at most
+		/// to its own middle in a step, so it takes steps and comes up out of what it was put in) and stops falling;
+		/// landing less than 60 degrees off, it settles level and stops spinning. Returns what it rests on.</summary>
+		static Collider2D Rest(Rigidbody2D body, Collider2D[] shape, (Collider2D, Bounds)[] ground)
+		{
+			if (shape.Length == 0) return null;
+			var b = Union(shape);
+			Collider2D under = null;
+			float top = float.NegativeInfinity;
+			foreach (var (g, gb) in ground)
+			{
+				if (gb.max.x <= b.min.x || gb.min.x >= b.max.x || gb.max.y < b.min.y - Skin || gb.min.y > b.center.y) continue;
+				if (gb.max.y > top) { top = gb.max.y; under = g; }
+			}
+			if (under == null) return null;
+			if (Mathf.Abs(Mathf.DeltaAngle(0, body.transform.eulerAngles.z)) < 60)
+			{
+				body.transform.rotation = Quaternion.identity;
+				body.angularVelocity = 0;
+				b = Union(shape);
+			}
+			float lift = Mathf.Min(top, b.center.y) - b.min.y;
+			if (lift > 0) body.transform.position += new Vector3(0, lift, 0);
+			if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
+			return under;
+		}
+
+		/// <summary>On the ground, each wheel joint's motor moves the body's speed toward the motor's speed along the road
+		/// (the motor turns its wheel in degrees a second, backwards for forwards), by its torque over the body's mass a
+		/// second; a speed of 0 brakes. A body without a motor slows by the friction of what it slides on.</summary>
+		static void Drive(Rigidbody2D body, Collider2D own, Collider2D under, float dt)
+		{
+			var v = body.velocity;
+			var motors = body.GetComponents<WheelJoint2D>().Where(j => j.enabled && j.useMotor && j.connectedBody != null).ToArray();
+			foreach (var j in motors)
+			{
+				var wheel = j.connectedBody.GetComponent<CircleCollider2D>();
+				float speed = -j.motor.motorSpeed * (wheel != null ? wheel.radius : 1) * 0.017375f;
+				v.x = Mathf.MoveTowards(v.x, speed, j.motor.maxMotorTorque / Mathf.Max(body.mass, 1e-4f) * dt);
+			}
+			if (motors.Length == 0)
+				v.x = Mathf.MoveTowards(v.x, 0, Mathf.Sqrt(Friction(own) * Friction(under)) * -gravity.y * body.gravityScale * dt);
+			body.velocity = v;
+		}
+		static float Friction(Collider2D c) => c.sharedMaterial != null ? c.sharedMaterial.friction : 0.4f;
+
+		static void Contact(Collider2D own, Collider2D other, Vector2 point, Rigidbody2D ownBody)
+		{
+			if (!Live(own) || !Live(other)) return;
 			bool trigger = own.isTrigger || other.isTrigger;
 			var targets = new List<GameObject> { own.gameObject };
 			if (ownBody != null && !ReferenceEquals(ownBody.gameObject, own.gameObject)) targets.Add(ownBody.gameObject);
-			object arg;
-			if (trigger) arg = other;
-			else
+			object arg = trigger ? other : (object)new Collision2D
 			{
-				Vector2 rel = (otherBody != null ? otherBody.velocity : Vector2.zero) - (ownBody != null ? ownBody.velocity : Vector2.zero);
-				arg = new Collision2D
-				{
-					collider = other, otherCollider = own, relativeVelocity = rel,
-					contacts = new[] { new ContactPoint2D { point = point, normal = ((Vector2)(own.bounds.center - other.bounds.center)).normalized, collider = other, otherCollider = own } }
-				};
-			}
-			foreach (var g in targets) Engine.Send(g, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg);
+				collider = other, otherCollider = own,
+				contacts = new[] { new ContactPoint2D { point = point, normal = ((Vector2)(own.bounds.center - other.bounds.center)).normalized, collider = other, otherCollider = own } }
+			};
+			foreach (var g in targets)
+				if (g.activeInHierarchy) Engine.Send(g, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg, true);
 		}
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, -1);
