@@ -38,6 +38,9 @@ public static partial class World
 				w.blood = wormBlood;
 				w.animator = Add<SkeletonAnimation>("wormSkeleton", w.transform);
 				w.animator.gameObject.AddComponent<SpineEvent>();
+				// The worm's skeleton data: its animations' lengths in seconds.
+				foreach (var (name, length) in new[] { ("run", 0.8f), ("run2", 0.6f), ("runangry", 1.5f), ("eat", 1.2f) })
+					Spine.AnimationState.Durations[name] = length;
 			});
 			var wormBox = worm.gameObject.AddComponent<BoxCollider2D>();
 			wormBox.size = new Vector2(10, 12);

@@ -66,8 +66,17 @@ public static partial class World
 			Engine.RegisterPrefab("Gun/" + g.Item1, GunPrefab(g.Item1, g.Item3));
 		})).ToArray();
 		data.sceneDateList = new[] { Scene("city", false), Scene("desert", true) };
-		data.missionList = new MissionDate[0];
+		// The missions as the Inspector holds them (the data file, when it reads, replaces them): name, goal, reward.
+		data.missionList = new (string, float, int)[]
+		{
+			("游戏时间", 1, 500), ("距离", 2000, 300), ("分数", 5000, 300), ("前空翻", 20, 200), ("后空翻", 20, 200),
+			("爆头", 50, 200), ("断头", 50, 200), ("杀僵尸", 200, 300), ("双杀", 20, 200), ("三杀", 10, 300),
+			("单场前空翻", 3, 100), ("单场后空翻", 3, 100), ("单场爆头", 5, 100), ("单场杀僵尸", 30, 100),
+			("单场双杀", 3, 100), ("单场三杀", 1, 150), ("单场断头", 5, 100),
+		}.Select(m => new MissionDate { missionName = m.Item1, value = m.Item2, money = m.Item3 }).ToArray();
 		Engine.RegisterPrefab("Main", main);
+		// The audio controller's music playlist: the run's tracks.
+		AudioController.musicPlaylist = new[] { "bg1", "bg2" };
 		RegisterPets();
 	}
 

@@ -10,7 +10,7 @@ public static partial class World
 	static GameObject dust;
 	/// <summary>The run's prefabs the Game scene wires into its pools, BgCtrl and the worm.</summary>
 	static GameObject[] zombies, pickups;
-	static GameObject carExplode, rotateEffect, wormBlood;
+	static GameObject carExplode, rotateEffect, wormBlood, stain;
 
 	/// <summary>Road pieces shared by both road scenes (the skin tells them apart): two flat ones and a
 	/// hill the car climbs and flies off, and the flat piece scene changes stretch.</summary>
@@ -46,10 +46,14 @@ public static partial class World
 
 	static partial void RegisterRunPrefabs()
 	{
+		stain = Obj("bloodStain");
+		stain.AddComponent<SpriteRenderer>();
+		stain.AddComponent<DestroyByTime>().destroyTime = 10;
 		zombies = new[] { ZombiePrefab("zombie1", 1, 1.5f, Zombie.ZombieType.walk), ZombiePrefab("zombie2", 2, 2.5f, Zombie.ZombieType.walk), ZombiePrefab("zombie3", 3, 4, Zombie.ZombieType.fly) };
 
 		carExplode = Obj("carExplode");
-		carExplode.AddComponent<CarExplorer>().pieces = Enumerable.Range(1, 4).Select(i =>
+		var explorer = carExplode.AddComponent<CarExplorer>();
+		explorer.pieces = Enumerable.Range(1, 4).Select(i =>
 		{
 			var piece = Obj("piece" + i, carExplode.transform);
 			piece.AddComponent<SpriteRenderer>();
@@ -57,6 +61,7 @@ public static partial class World
 			body.mass = 0.1f;
 			return body;
 		}).ToArray();
+		carExplode.AddComponent<CarExpoEffect>().bodys = explorer.pieces.Select(p => p.gameObject).ToArray();
 
 		rotateEffect = Obj("rotateEffect 1");
 		rotateEffect.AddComponent<ParticleSystem>();
@@ -111,6 +116,7 @@ public static partial class World
 			part.AddComponent<SpriteRenderer>();
 			part.AddComponent<Rigidbody2D>();
 			part.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+			part.AddComponent<BloodMaker>().blood = stain;
 			part.AddComponent<ZombieBodyReset>();
 			if (p.Item1 != "body") part.AddComponent<HingeJoint2D>();
 			return part;

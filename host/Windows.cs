@@ -46,6 +46,7 @@ public static partial class World
 		{
 			var buy = Tap("Buy" + (i + 1), shop.transform, shop.gameObject, "OnBuy" + (i + 1), 0, 1 - i * 0.6f);
 			shop.list[i] = buy.gameObject.AddComponent<EasyFontTextMesh>();
+			shop.list[i].Text = new[] { "2000", "4000", "7500", "20000" }[i] + "+No Ads";
 		}
 		Tap("ShopBack", shop.transform, shop.gameObject, "OnBack", 2, 1.5f, "Back");
 		return shop.gameObject;

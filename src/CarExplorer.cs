@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Pooled car explosion. ClearExplorer bursts the pieces up and forward; with toTarget they are
-/// then pulled into the target and hidden on arrival. The effect goes back to "Pool" after lifeTime.
+/// Pooled car explosion. ClearExplorer bursts the pieces up and forward through the CarExpoEffect
+/// beside it; with toTarget they are then pulled into the target and hidden on arrival. The effect
+/// goes back to "Pool" after lifeTime.
 /// </summary>
 public class CarExplorer : MonoBehaviour {
 
@@ -21,17 +22,13 @@ public class CarExplorer : MonoBehaviour {
 		this.target = target;
 		this.toTarget = toTarget;
 		drawTime = drawDelay;
-		// Same burst as CarExpoEffect: an angle of 0 to 90 degrees and an impulse of 0.5 to power.
+		// A pooled effect's pieces are shown again and stilled before the burst.
 		for (int i = 0; i < pieces.Length; i++) {
 			pieces[i].gameObject.SetActive(true);
-			pieces[i].transform.localPosition = Vector3.zero;
 			pieces[i].velocity = Vector2.zero;
 			pieces[i].angularVelocity = 0;
-			float degree = Random.Range(0, Mathf.PI / 2);
-			float force = Random.Range(0.5f, power);
-			pieces[i].AddTorque(Random.Range(0.05f, 0.1f), ForceMode2D.Impulse);
-			pieces[i].AddForce(new Vector2(force * Mathf.Cos(degree), force * Mathf.Sin(degree)), ForceMode2D.Impulse);
 		}
+		GetComponent<CarExpoEffect>().Init(power);
 		CancelInvoke("Clear");
 		Invoke("Clear", lifeTime);
 	}

@@ -6,7 +6,15 @@ namespace ExtensityMethodLibrary
 	{
 		public static void DestroyObject(GameObject target)
 		{
-			Object.Destroy(target);
+			// Outside play (an editor menu) a deferred destroy would never come: the object goes at once.
+			if (Application.isPlaying)
+			{
+				Object.Destroy(target);
+			}
+			else
+			{
+				Object.DestroyImmediate(target);
+			}
 		}
 
 		public static void SetGameObjectLayer(GameObject target, int layer, bool withChildren)

@@ -402,6 +402,10 @@ public class InGame : MonoBehaviour {
        
         
         gameCamera.isForceCar=true;
+        if (car.transform.GetComponentInChildren<CarHullAdd>())
+        {
+            car.transform.GetComponentInChildren<CarHullAdd>().OutData();
+        }
         Destroy(car.gameObject);
         car = null;
         CreatCar();

@@ -22,8 +22,8 @@ public class TopTenCtrl : MonoBehaviour
     public void CloseWindow()
     {
         // In the Game scene the rate panel is moved into view only once row 9 has a non-zero
-        // distance.
-        if (Application.loadedLevelName == "Game"&&PlayerPrefs.GetInt("PlayerDis" + 9, 0)!=0)
+        // distance, and not after the player has rated or refused.
+        if (Application.loadedLevelName == "Game"&&PlayerPrefs.GetInt("PlayerDis" + 9, 0)!=0&&PlayerPrefs.GetInt("norate", 0)==0)
         {
             InGame.single.ui.rate.transform.localPosition = new Vector3(0, 0, -3.33f);
         }

@@ -26,6 +26,7 @@ public class DemoTests
 		Do("tap PriorityOwnAd");
 		Assert.StartsWith("Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):3\nAdmob ID: ", Shown("Info"));
 		Assert.Contains("ad: interstitial (priority 1)", Do("tap Reload", "wait 0.1", "tap ShowAd"));
+		Assert.Equal("ads: Advertisement.Initialize null\nads: Advertisement.Initialize \"\"\n", Do("tap NullAdsID", "tap EmptyAdsID"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

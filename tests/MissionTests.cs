@@ -192,10 +192,13 @@ public class MissionTests : IDisposable
 			Assert.Equal(norate, PlayerPrefs.GetInt("norate"));
 		}
 		Assert.Single(Engine.LogLines, "url: market://details?id=com.example.app");
+		UnityEngine.Object.Instantiate(Resources.Load("Top10"));
+		Do("wait 0.1", "tap CloseTop10");
+		Assert.DoesNotContain("RateButton", Do("screen"));
 	}
 
 	[Fact]
-	public void MainsRecordsComeFromTheDataFileAndAnUnreadableFileLeavesThemAsTheyWere()
+	public void MainsRecordsComeFromTheDataFileAndAnUnreadableFileLeavesThePrefabsRecordsWhoseMissionsShow()
 	{
 		host.StartBehindTheCheck();
 		var car2 = M.GetData().GetCarDateByName("car2");
@@ -212,7 +215,10 @@ public class MissionTests : IDisposable
 			var prefab = Engine.Prefab<GameObject>("Main").GetComponentInChildren<DataList>();
 			car2 = M.GetData().GetCarDateByName("car2");
 			Assert.Equal((prefab.carDateList[1].money, prefab.carDateList[1].carSpeed), (car2.money, car2.carSpeed));
-			Assert.Empty(M.GetData().missionList);
+			Assert.Equal(17, M.GetData().missionList.Length);
+			UnityEngine.Object.Instantiate(Resources.Load("Achievements"));
+			host.Execute("wait 0.5");
+			Assert.Equal(17, UnityEngine.Object.FindObjectsOfType<MissionBar>().Length);
 		}
 		finally
 		{

@@ -52,7 +52,7 @@ public class RunTests
 	static float Alpha(SpriteRenderer r) => r.color.a;
 
 	[Fact]
-	public void IntroWakesTheWormAfterFiveSecondsAndStartsTheRunTwoLater()
+	public void IntroWakesTheWormAfterFiveSecondsStartsTheRunTwoLaterAndNearTheCarTheWormRunsFaster()
 	{
 		Run(skip: false);
 		Do("wait 4.9");
@@ -66,6 +66,9 @@ public class RunTests
 		Assert.Equal(Vector3.one, Game.ui.ui.localScale);
 		Assert.NotEmpty(Game.sceneCtrl.sceneZombieList);
 		Assert.Contains("DistanceText: 50m", Do("screen"));
+		Assert.Equal("run", Worm.animator.AnimationName);
+		Assert.Contains("sound: wind", Until("sound: wind"));
+		Assert.Equal("run2", Worm.animator.AnimationName);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -357,6 +360,7 @@ public class RunTests
 		var body = GameObject.Find("zombie1Dead(Clone)");
 		Do("wait 1");
 		Assert.All(body.GetComponentsInChildren<BoxCollider2D>(), part => Assert.Equal(0, part.bounds.min.y, 2));
+		Assert.NotNull(GameObject.Find("bloodStain(Clone)"));
 		Do("wait 4");
 		Assert.False(body.activeSelf);
 		SpawnZombie(Car.transform.position.x + 1.8f);
@@ -425,7 +429,9 @@ public class RunTests
 		string log = Do("wait 0.05");
 		Assert.Contains("sound: explo", log);
 		Assert.False(Car.gameObject.activeSelf);
-		var pieces = GameObject.Find("carExplode(Clone)").GetComponent<CarExplorer>().pieces;
+		var effect = GameObject.Find("carExplode(Clone)");
+		var pieces = effect.GetComponent<CarExplorer>().pieces;
+		Assert.Equal(pieces.Select(p => p.gameObject), effect.GetComponent<CarExpoEffect>().bodys);
 		Assert.All(pieces, p => Assert.NotEqual(Vector2.zero, p.velocity));
 		var burst = pieces.Select(p => p.velocity.y).ToArray();
 		Do("wait 1");
@@ -458,10 +464,13 @@ public class RunTests
 	}
 
 	[Fact]
-	public void APlayedRunReachesTheParkAt1500WhereASwapRebuildsTheCarForTheNewSceneAndGoesOn()
+	public void APlayedRunReachesTheParkAt1500WhereASwapRebuildsTheCarForTheNewSceneAndGoesOnWithItsMusic()
 	{
 		Main.Sington().GetData().GetCarDateByName("car2").SetIsUnLock();
+		PlayerPrefs.SetInt("hull2", 1);
+		Main.Sington().nowHull = "hull2";
 		Run();
+		Assert.Equal(1, Game.killAddcoin);
 		var bg = Game.sceneCtrl;
 		var park = bg.parkStage.GetComponent<ParkStage>();
 		Play(120, () => park.isCarin);
@@ -471,13 +480,17 @@ public class RunTests
 		Assert.Equal(Worm.WormType.moveTofar, Worm.wormType);
 		Do("key UpArrow up", "wait 3.1");
 		Assert.True(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
+		Assert.Equal(1, Game.killAddcoin);
 		Assert.Equal(new[] { "car1", "car2" }, Game.ui.carChangeUi.sideL.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
-		Assert.Equal(new[] { "hull1" }, Game.ui.carChangeUi.sideR.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
+		Assert.Equal(new[] { "hull1", "hull2" }, Game.ui.carChangeUi.sideR.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
 		Do("tap car2Box", "wait 0.1");
 		Assert.Equal("car2", Main.Sington().nowCar);
 		Assert.Equal("car2(Clone)", Car.name);
+		Assert.Equal(1, Game.killAddcoin);
 		Assert.Equal(bg.parkStage.position.x, Car.transform.position.x, 3);
-		Do("tap ExitParkButton");
+		string log = Do("tap ExitParkButton");
+		Assert.Contains("music: bg1", log);
+		Assert.DoesNotContain("playlist is empty", log);
 		Assert.Equal(1, Car.carMotoDir);
 		Do("wait 0.6");
 		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
@@ -597,7 +610,8 @@ public class RunTests
 		Assert.Contains("ResumeButton: Resume", Do("wait 1", "screen"));
 		Assert.Equal(x, Worm.transform.position.x);
 		Assert.True(UITweenCtrl.SingTon().Get("DarkBg").isTweening);
-		Do("tap ResumeButton", "wait 1");
+		Assert.Contains("Buy4: 20000+No Ads", Do("tap RemoveAd", "screen"));
+		Do("tap ShopBack", "tap ResumeButton", "wait 1");
 		Assert.Equal(1, Time.timeScale);
 		Assert.NotEqual(x, Worm.transform.position.x);
 		Assert.DoesNotContain("ResumeButton", Do("screen"));

@@ -83,11 +83,15 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void ReplaceObjectPutsACopyOfItsTargetInTheSamePlaceAndSlot()
+	public void ReplaceObjectPutsACopyOfItsTargetInTheSamePlaceAndSlotFromItsMenuOrInPlay()
 	{
 		var crate = Engine.BuildAsset(() => { var g = new GameObject("Crate"); g.AddComponent<BoxCollider2D>(); return g; });
 		var row = new GameObject("Row").transform;
-		Child("A", row);
+		var a = Child("A", row);
+		var menu = a.AddComponent<ReplaceObject>();
+		menu.targetObject = crate;
+		Menu(menu, "Replace");
+		Assert.False(a);
 		var b = Child("B", row, 2, 1);
 		b.transform.localEulerAngles = new Vector3(0, 0, 30);
 		b.transform.localScale = Vector3.one * 2;

@@ -36,6 +36,7 @@ namespace UnityEngine
 		public static event Action OnReset;
 		public static bool AssetMode;
 		public static bool QuitRequested { get; internal set; }
+		public static bool Playing { get; private set; }
 		public static string SceneName { get; private set; } = "";
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string SettingsPath = Path.Combine(AppContext.BaseDirectory, "ProjectSettings");
@@ -71,7 +72,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
 			objects.Clear(); scripts.Clear(); deferred.Clear(); doomed.Clear(); invokes.Clear(); routines.Clear();
 			prefabs.Clear(); scenes.Clear(); LogLines.Clear(); Exceptions.Clear();
-			batch = 0; pendingScene = null; fixedClock = 0; SceneName = ""; QuitRequested = false; AssetMode = false;
+			batch = 0; pendingScene = null; fixedClock = 0; SceneName = ""; QuitRequested = Playing = false; AssetMode = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Physics2D.Reset();
 			OnReset?.Invoke();
 		}
@@ -90,6 +91,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			Playing = true;
 			Time.BeginFrame(FrameTime);
 			RunStarts();
 			fixedClock += Time.deltaTime;

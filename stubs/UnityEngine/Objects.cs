@@ -38,6 +38,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
 		public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0);
+		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object obj) => Engine.KeepOnLoad(obj);
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();

@@ -123,6 +123,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName => Engine.SceneName;
+		/// <summary>True once the game loop runs; false in the editor's own calls before it.</summary>
+		public static bool isPlaying => Engine.Playing;
 		public static void LoadLevel(string name) => Engine.RequestScene(name);
 		public static void Quit() { Engine.Log("quit"); Engine.QuitRequested = true; }
 		public static void OpenURL(string url) => Engine.Log("url: " + url);

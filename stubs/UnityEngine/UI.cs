@@ -90,7 +90,7 @@ namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
-		public static void Initialize(string appId, bool testMode) => Engine.Log("ads: Advertisement.Initialize");
+		public static void Initialize(string appId, bool testMode) => Engine.Log("ads: Advertisement.Initialize " + (appId == null ? "null" : "\"" + appId + "\""));
 	}
 }
 
