@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static partial class World
 {
-	/// <summary>Where the scene's road starts (a hill at 300 to 330), where the car is made and the worm waits (x = 205 is 0 m).</summary>
+	/// <summary>Where the scene's road starts (a hill at 300 to 340), where the car is made and the worm waits (x = 205 is 0 m).</summary>
 	public const float RoadStart = 60, CarStartX = 255, WormStartX = 150;
 
 	static partial void RegisterGame()
@@ -60,7 +60,7 @@ public static partial class World
 			bg.bg2s = bg.bg1s.GetRange(1, 1);
 			bg.bg3s = bg.bg1s.GetRange(2, 1);
 			bg.bg1s = bg.bg1s.GetRange(0, 1);
-			bg.road = Enumerable.Range(0, 10).Select(i => RoadPiece("road", i == 6 ? 30 : 40, i == 6 ? 6 : 0, null, RoadStart + 40 * i - (i > 6 ? 10 : 0)).gameObject).ToList();
+			bg.road = Enumerable.Range(0, 10).Select(i => RoadPiece("road", 40, i == 6 ? 10 : 0, null, RoadStart + 40 * i).gameObject).ToList();
 			bg.zombies = zombies;
 			bg.items = pickups;
 			var park = Add<ParkStage>("parkStage", null, -500, 0);

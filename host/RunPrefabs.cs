@@ -16,7 +16,7 @@ public static partial class World
 	/// hill the car climbs and flies off, and the flat piece scene changes stretch.</summary>
 	static void BuildRoads()
 	{
-		roadPieces = new[] { RoadPiece("road1", 40, 0), RoadPiece("road2", 60, 0), RoadPiece("road3", 30, 6) };
+		roadPieces = new[] { RoadPiece("road1", 40, 0), RoadPiece("road2", 60, 0), RoadPiece("road3", 40, 10) };
 		flatPiece = RoadPiece("flat", 10, 0);
 		dust = Obj("dust");
 		dust.AddComponent<SpriteRenderer>();

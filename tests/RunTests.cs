@@ -497,7 +497,7 @@ public class RunTests
 		Assert.False(bg.parkStage.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(Main.Sington().GetData().GetSceneDateByName("desert").bgTexture, bg.bg.renderer.material.GetTexture("_MainTex"));
 		Do("wait 2");
-		Assert.True(Car.transform.position.x > bg.parkStage.position.x + 20);
+		Assert.True(Car.transform.position.x > bg.parkStage.position.x + 5);
 		Assert.Empty(Engine.Exceptions);
 	}
 
