@@ -116,7 +116,6 @@ public class Host
 					handled = true; break;
 				case tk2dButton button when kind == "tap": button.SimulateClick(); handled = true; break;
 				case IPointerClickHandler click when kind == "tap": click.OnPointerClick(data); handled = true; break;
-				case IPointerDownHandler down when kind == "press": down.OnPointerDown(data); handled = true; break;
 				case IPointerUpHandler up when kind != "press": up.OnPointerUp(data); handled = true; break;
 				case Button b when kind == "tap": b.onClick.Invoke(); handled = true; break;
 			}

@@ -1,5 +1,5 @@
 // The window prefabs the garage and the run open: Dialog, Shop, Top10 with its ScoreBar row, NewScore,
-// WalkThrough, Achievements with its MissionBar row, the two daily bonus windows, and the garage's
+// WalkThrough, Achievements with its MissionBar row, the daily bonus window, and the garage's
 // part `item`, with their buttons wired to the scripts' messages.
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,7 +17,6 @@ public static partial class World
 		Engine.RegisterPrefab("WalkThrough", WalkThroughPrefab());
 		Engine.RegisterPrefab("Achievements", AchievementsPrefab());
 		Engine.RegisterPrefab("DailyBouns", DailyBounsPrefab());
-		Engine.RegisterPrefab("DailyBonus", DailyBonusPrefab());
 		Engine.RegisterPrefab("item", ItemPrefab());
 	}
 
@@ -141,30 +140,6 @@ public static partial class World
 		d.closeButton = Tap("CloseBonus", d.transform, d.gameObject, "Close", 2.5f, 1.5f, "Close").gameObject;
 		d.closeButton.transform.localScale = Vector3.zero;
 		return d.gameObject;
-	}
-
-	/// <summary>The canvas window of five DayItems; DailyBonusCtrl sits on the panel under the root it closes.</summary>
-	static GameObject DailyBonusPrefab()
-	{
-		var root = Obj("DailyBonus");
-		root.AddComponent<Canvas>();
-		var c = Add<DailyBonusCtrl>("DailyBonusPanel", root.transform);
-		c.list = new DayItem[c.days];
-		for (int i = 0; i < c.days; i++)
-		{
-			var item = Obj("DayItem" + (i + 1), c.transform, -200 + i * 100);
-			item.AddComponent<Animator>();
-			c.list[i] = item.AddComponent<DayItem>();
-			c.list[i].coins = new[] { 100, 200, 300, 500, 1000 }[i];
-			c.list[i].day = Add<Text>("Day" + (i + 1) + "Label", item.transform, 0, 40, t => t.text = "DAY " + (i + 1));
-			c.list[i].money = Add<Text>("Day" + (i + 1) + "Coins", item.transform, 0, -40);
-			c.list[i].image = Add<Image>("Day" + (i + 1) + "Image", item.transform);
-			c.list[i].hasImage = Add<Image>("Day" + (i + 1) + "Got", item.transform, 0, 0, g => g.enabled = false);
-			c.list[i].sound = new AudioClip { name = "getcoins" };
-		}
-		c.closeButton = Tap("CloseDaily", c.transform, c.gameObject, "Close", 250, 150, "Close").gameObject;
-		c.closeButton.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
-		return root;
 	}
 
 	/// <summary>The garage's part button: ChooseItem, its picture, price, info and the five level stars.</summary>

@@ -9,7 +9,6 @@ public class CarExplorer : MonoBehaviour {
 
 	public Rigidbody2D[] pieces;
 	public float lifeTime = 3f;
-	[Header("开始吸向目标的时间:")]
 	public float drawDelay = 0.3f;
 	public float drawSpeed = 20f;
 

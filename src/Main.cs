@@ -37,10 +37,6 @@ public class Main : MonoBehaviour
 			obj.name = "Main";
 			DontDestroyOnLoad(obj);
 			single = obj.GetComponent<Main>();
-			if (single == null)
-			{
-				single = obj.AddComponent<Main>();
-			}
 			single.Load();
 			ImportExcelDate.ImportDate();
 		}

@@ -10,16 +10,7 @@ public class ParkStage : MonoBehaviour {
 
 	void OnCollisionEnter2D(Collision2D coll)
 	{
-		CarTouch(coll.gameObject);
-	}
-
-	void OnTriggerEnter2D(Collider2D other)
-	{
-		CarTouch(other.gameObject);
-	}
-
-	void CarTouch(GameObject obj)
-	{
+		GameObject obj = coll.gameObject;
 		// Only the car's own colliders (layer Car) count; bullets on that layer do not.
 		if (isCarin || LayerMask.LayerToName(obj.layer) != "Car" || obj.tag == "Bullet")
 		{

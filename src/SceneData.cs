@@ -18,11 +18,9 @@ public class SceneData
 	public GameObject groundEffect;
 	public Sprite[] topView;
 
-	[Header("路段(RoadPool):")]
 	public Transform[] roads;
 	public Transform flatRoad;
 
-	[Header("三层背景图和每张的长度:")]
 	public Sprite[] bg1;
 	public Sprite[] bg2;
 	public Sprite[] bg3;

@@ -7,10 +7,6 @@ using Holoville.HOTween;
 /// </summary>
 public class UITween : MonoBehaviour
 {
-	/// <summary>
-	/// The name UITweenCtrl finds it by; empty means the GameObject's name.
-	/// </summary>
-	public string tweenName = string.Empty;
 	public Vector3 showPosition;
 	public Vector3 hidePosition;
 	public float duration = 0.5f;
@@ -26,11 +22,6 @@ public class UITween : MonoBehaviour
 	{
 		transform.localPosition = startShown ? showPosition : hidePosition;
 		isTweening = startShown;
-	}
-
-	public string GetName()
-	{
-		return string.IsNullOrEmpty(tweenName) ? gameObject.name : tweenName;
 	}
 
 	public void Show()

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows and hides the current scene's UITween panels by name (a UITween's tweenName, or its
-/// GameObject's name when that is empty). Panels are looked up on each call, so scene loads
-/// need no bookkeeping.
+/// Shows and hides the current scene's UITween panels by their GameObject's name. Panels are looked
+/// up on each call, so scene loads need no bookkeeping.
 /// </summary>
 public class UITweenCtrl
 {
@@ -50,7 +49,7 @@ public class UITweenCtrl
 		UITween[] tweens = Object.FindObjectsOfType<UITween>();
 		for (int i = 0; i < tweens.Length; i++)
 		{
-			if (tweens[i].GetName() == name)
+			if (tweens[i].gameObject.name == name)
 			{
 				return tweens[i];
 			}

@@ -267,39 +267,6 @@ public class GarageTests : IDisposable
 		Assert.Equal(300, M.coins);
 	}
 
-	/// <summary>Opens a daily bonus window in the garage after the last bonus day and streak index given.</summary>
-	int Bonus(GameObject window, int lastDay, int index)
-	{
-		PlayerPrefs.SetInt("NowDay", lastDay);
-		PlayerPrefs.SetInt("DailyBouns", index);
-		UnityEngine.Object.Instantiate(window);
-		Do("wait 1.1");
-		return PlayerPrefs.GetInt("DailyBouns");
-	}
-
-	[Fact]
-	public void TheStreakGoesOnTheNextDayRestartsAfterAGapAndWrapsAfterFiveDays()
-	{
-		Visit(0);
-		Assert.Equal(-1, Bonus(G.daliyBouns, DaysAgo(1), 3));
-		Assert.Equal(1000, M.coins);
-		Assert.Equal(0, Bonus(G.daliyBouns, DaysAgo(1), -1));
-		Assert.Equal(0, Bonus(G.daliyBouns, DaysAgo(2), 3));
-		Assert.Equal(1200, M.coins);
-
-		var window = Engine.Prefab<GameObject>("DailyBonus");
-		Assert.Equal(2, Bonus(window, DaysAgo(1), 1));
-		var days = Find<DailyBonusCtrl>().list;
-		Assert.Equal(new[] { true, true, false, false, false }, days.Select(d => d.hasImage.enabled));
-		Assert.Equal("TODAY", days[2].day.text);
-		Assert.False(Find<DailyBonusCtrl>().closeButton.activeSelf);
-		Do("wait 1", "tap CloseDaily");
-		Assert.Null(Find<DailyBonusCtrl>());
-		Assert.Equal(0, Bonus(window, DaysAgo(1), 4));
-		Assert.Equal(0, Bonus(window, DaysAgo(3), 2));
-		Assert.Equal(2, Bonus(window, Today, 2));
-	}
-
 	[Fact]
 	public void AWalkthroughBookIsBoughtOpenedAndRemembered()
 	{

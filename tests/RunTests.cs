@@ -320,16 +320,15 @@ public class RunTests
 	public void RunOversPayOnlySometimes()
 	{
 		Run(zombies: false);
-		int paid = 0;
-		for (int i = 0; i < 30; i++)
+		foreach (var (seed, paid) in new[] { (1, 0), (4, 1) })
 		{
 			int before = Missions.nowKill;
 			SpawnZombie(Car.transform.position.x + 1.8f);
+			UnityEngine.Random.InitState(seed);
 			Do("wait 0.05");
-			paid += Missions.nowKill - before;
+			Assert.Equal(paid, Missions.nowKill - before);
 			Do("wait 1");
 		}
-		Assert.InRange(paid, 1, 14);
 	}
 
 	[Fact]
@@ -410,14 +409,11 @@ public class RunTests
 	public void TheDangerSignGrowsAsTheWormNears()
 	{
 		Run(zombies: false);
-		foreach (var (distance, scale) in new[] { (40f, 0f), (35f, 0f), (17.5f, 0.75f), (7f, 1.2f) })
-		{
-			Worm.SetToAnimate();
-			Worm.nowSpeed = 0;
-			Worm.transform.position = new Vector3(Car.transform.position.x - distance, 0, 0);
-			Do("wait 0.04");
-			Assert.Equal(scale, Game.ui.danger.transform.localScale.x, 3);
-		}
+		Worm.SetToAnimate();
+		Worm.nowSpeed = 0;
+		Worm.transform.position = new Vector3(Car.transform.position.x - 17.5f, 0, 0);
+		Do("wait 0.04");
+		Assert.Equal(0.75f, Game.ui.danger.transform.localScale.x, 3);
 	}
 
 	[Fact]

@@ -41,8 +41,6 @@ public static class AudioController
         };
     }
 
-    public static AudioObject Play(string audioID) { return Play(audioID, 1f); }
-
     public static AudioObject Play(string audioID, float volume, float delay = 0, float startTime = 0)
     {
         return Begin(audioID, null, Vector3.zero, volume);
@@ -51,11 +49,6 @@ public static class AudioController
     public static AudioObject Play(string audioID, Vector3 worldPosition, Transform parentObj = null, float volume = 1, float delay = 0, float startTime = 0)
     {
         return Begin(audioID, parentObj, worldPosition, volume);
-    }
-
-    public static AudioObject Play(string audioID, Transform parentObj)
-    {
-        return Begin(audioID, parentObj, parentObj.position, 1f);
     }
 
     static AudioObject Begin(string audioID, Transform parent, Vector3 position, float volume)

@@ -6,7 +6,7 @@ using Holoville.HOTween;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutQuad, InOutSine, OutExpo, OutElastic }
+    public enum Ease { InOutSine }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -16,10 +16,10 @@ namespace DG.Tweening
 
         public Tweener SetRelative(bool isRelative = true) { core.relative = isRelative; return this; }
 
+        /// <summary>The game's one ease, InOutSine, is HOTween's EaseInOutSine.</summary>
         public Tweener SetEase(Ease ease)
         {
-            core.ease = ease == Ease.Linear ? EaseType.Linear : ease == Ease.InOutSine ? EaseType.EaseInOutSine
-                : ease == Ease.OutExpo ? EaseType.EaseOutExpo : ease == Ease.OutElastic ? EaseType.EaseOutElastic : EaseType.EaseOutQuad;
+            core.ease = EaseType.EaseInOutSine;
             return this;
         }
 

@@ -58,19 +58,11 @@ namespace GameDataEditor
             {
                 JsonElement v;
                 if (!record.TryGetProperty(f.Name, out v)) continue;
-                if (f.FieldType == typeof(string)) f.SetValue(data, v.ValueKind == JsonValueKind.String ? v.GetString() : v.ToString());
-                else if (f.FieldType == typeof(int)) f.SetValue(data, (int)Math.Round(Number(v)));
-                else f.SetValue(data, (float)Number(v));
+                if (f.FieldType == typeof(string)) f.SetValue(data, v.GetString());
+                else if (f.FieldType == typeof(int)) f.SetValue(data, v.GetInt32());
+                else f.SetValue(data, v.GetSingle());
             }
             return true;
-        }
-
-        static double Number(JsonElement v)
-        {
-            double d;
-            if (v.ValueKind == JsonValueKind.Number) return v.GetDouble();
-            return v.ValueKind == JsonValueKind.String && double.TryParse(v.GetString(), System.Globalization.NumberStyles.Float,
-                System.Globalization.CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
         /// <summary>False (and null) when there is no Car record of that name.</summary>

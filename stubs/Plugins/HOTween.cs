@@ -86,8 +86,6 @@ namespace Holoville.HOTween
             return running.RemoveAll(t => ReferenceEquals(t.target, target) && t.fromDOTween == dotween);
         }
 
-        public bool isComplete { get; private set; }
-
         static void UpdateAll()
         {
             Exception error = null;
@@ -133,7 +131,6 @@ namespace Holoville.HOTween
             foreach (var prop in props) Set(prop.member, Lerp(prop.start, prop.end, p));
             if (!done) return;
             running.Remove(this);
-            isComplete = true;
             if (onComplete != null) onComplete();
             if (onCompleteWParms != null) onCompleteWParms(new TweenEvent { tween = this, parms = onCompleteParms });
         }

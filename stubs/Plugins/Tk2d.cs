@@ -1,22 +1,18 @@
 // Stand-in for the 2D Toolkit plug-in: tk2dSprite and tk2dTextMesh hold their values (nothing is
-// drawn); tk2dUIItem and tk2dButton raise their events and send the message they are wired to, as
-// tk2d does, when the host simulates a finger on them (SimulateDown, SimulateRelease, SimulateClick).
+// drawn); tk2dUIItem raises its events and sends the messages it is wired to, and tk2dButton raises
+// its press event, as tk2d does, when the host simulates a finger on them (SimulateDown,
+// SimulateRelease, SimulateClick).
 using System;
 using UnityEngine;
 
 public class tk2dSprite : MonoBehaviour
 {
     [SerializeField] Color _color = Color.white;
-    /// <summary>The name of the sprite shown, from the sprite collection.</summary>
-    public string spriteName = "";
 
     public Color color { get { return _color; } set { _color = value; } }
 
-    public bool SetSprite(string newSpriteName)
-    {
-        spriteName = newSpriteName;
-        return true;
-    }
+    /// <summary>Shows another sprite of the collection; nothing is drawn here.</summary>
+    public bool SetSprite(string newSpriteName) { return true; }
 }
 
 public class tk2dTextMesh : MonoBehaviour
@@ -46,14 +42,10 @@ public class tk2dUIItem : MonoBehaviour
     public string SendMessageOnReleaseMethodName = "";
     public string SendMessageOnClickMethodName = "";
 
-    public event Action OnDown;
-    public event Action OnRelease;
     public event Action OnClick;
-    public event Action<tk2dUIItem> OnDownUIItem;
-    public event Action<tk2dUIItem> OnReleaseUIItem;
     public event Action<tk2dUIItem> OnClickUIItem;
 
-    public bool IsPressed { get; private set; }
+    bool pressed;
 
     /// <summary>The finger pressing the item: it follows the mouse or touch position.</summary>
     public tk2dUITouch Touch
@@ -63,22 +55,18 @@ public class tk2dUIItem : MonoBehaviour
 
     public void SimulateDown()
     {
-        IsPressed = true;
-        if (OnDown != null) OnDown();
-        if (OnDownUIItem != null) OnDownUIItem(this);
+        pressed = true;
         Send(SendMessageOnDownMethodName);
     }
 
     /// <summary>The finger lifts off the item: a click, then the release.</summary>
     public void SimulateRelease()
     {
-        if (!IsPressed) return;
-        IsPressed = false;
+        if (!pressed) return;
+        pressed = false;
         if (OnClick != null) OnClick();
         if (OnClickUIItem != null) OnClickUIItem(this);
         Send(SendMessageOnClickMethodName);
-        if (OnRelease != null) OnRelease();
-        if (OnReleaseUIItem != null) OnReleaseUIItem(this);
         Send(SendMessageOnReleaseMethodName);
     }
 
@@ -96,36 +84,13 @@ public class tk2dUIItem : MonoBehaviour
 
 public class tk2dButton : MonoBehaviour
 {
-    public GameObject targetObject;
-    public string messageName = "";
-
     public delegate void ButtonHandlerDelegate(tk2dButton source);
 
-    public event ButtonHandlerDelegate ButtonDownEvent;
-    public event ButtonHandlerDelegate ButtonUpEvent;
     public event ButtonHandlerDelegate ButtonPressedEvent;
 
-    bool pressed;
-
-    public void SimulateDown()
-    {
-        pressed = true;
-        if (ButtonDownEvent != null) ButtonDownEvent(this);
-    }
-
-    /// <summary>The finger lifts off the button: the press event, then the wired message.</summary>
-    public void SimulateRelease()
-    {
-        if (!pressed) return;
-        pressed = false;
-        if (ButtonUpEvent != null) ButtonUpEvent(this);
-        if (ButtonPressedEvent != null) ButtonPressedEvent(this);
-        if (targetObject != null && !string.IsNullOrEmpty(messageName)) targetObject.SendMessage(messageName);
-    }
-
+    /// <summary>A finger down and up on the button: its press event.</summary>
     public void SimulateClick()
     {
-        SimulateDown();
-        SimulateRelease();
+        if (ButtonPressedEvent != null) ButtonPressedEvent(this);
     }
 }

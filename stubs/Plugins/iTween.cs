@@ -1,5 +1,5 @@
-// Stand-in for the iTween animation plug-in: the camera fade (its value only, no overlay is drawn)
-// and ShakePosition of an object, which StopByName stops, putting the object back where it was.
+// Stand-in for the iTween animation plug-in: the camera fade (nothing is drawn) and ShakePosition of
+// an object, which StopByName stops, putting the object back where it was.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,10 +17,6 @@ public class iTween
 
     static readonly List<Shake> shakes = new List<Shake>();
     static bool fadeAdded;
-    static float fadeFrom, fadeTime, fadeElapsed;
-
-    /// <summary>The camera fade's current opacity (0 clear, 1 covered).</summary>
-    public static float CameraFadeAlpha { get; private set; }
 
     static iTween()
     {
@@ -29,8 +25,6 @@ public class iTween
         {
             shakes.Clear();
             fadeAdded = false;
-            CameraFadeAlpha = 0;
-            fadeTime = 0;
         };
     }
 
@@ -44,20 +38,15 @@ public class iTween
     public static void CameraFadeAdd()
     {
         fadeAdded = true;
-        CameraFadeAlpha = 0;
     }
 
-    /// <summary>The fade starts at amount and clears over time seconds.</summary>
+    /// <summary>The screen starts covered by amount and clears over time seconds.</summary>
     public static void CameraFadeFrom(float amount, float time)
     {
         if (!fadeAdded)
         {
             Debug.LogError("iTween Error: You must call CameraFadeAdd before fading");
-            return;
         }
-        fadeFrom = CameraFadeAlpha = amount;
-        fadeTime = time;
-        fadeElapsed = 0;
     }
 
     /// <summary>Args: x, y, z (or amount), time (default 1), islocal, name.</summary>
@@ -95,11 +84,6 @@ public class iTween
 
     static void Update()
     {
-        if (fadeTime > 0 && fadeElapsed < fadeTime)
-        {
-            fadeElapsed += Time.deltaTime;
-            CameraFadeAlpha = fadeFrom * Mathf.Max(0f, 1f - fadeElapsed / fadeTime);
-        }
         foreach (Shake s in shakes.ToArray())
         {
             if (s.target == null)

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's runtime. `Engine` is not a Unity API: it is the small runtime class the
 // host and the tests drive the stand-in through (register scenes and prefabs, step frames, read the log).
-// It keeps the live objects, calls the scripts' lifecycle methods by reflection, runs Invoke and
-// coroutines on scaled time, clones hierarchies the engine's way and loads scenes.
+// It keeps the live objects, calls the scripts' lifecycle methods by reflection, runs Invoke on scaled
+// time, clones hierarchies the engine's way and loads scenes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +24,6 @@ namespace UnityEngine
 		static readonly List<Component> deferred = new List<Component>();
 		static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
-		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int batch;
 		static string pendingScene;
@@ -70,7 +69,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in objects.ToArray()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-			objects.Clear(); scripts.Clear(); deferred.Clear(); doomed.Clear(); invokes.Clear(); routines.Clear();
+			objects.Clear(); scripts.Clear(); deferred.Clear(); doomed.Clear(); invokes.Clear();
 			prefabs.Clear(); scenes.Clear(); LogLines.Clear(); Exceptions.Clear();
 			batch = 0; pendingScene = null; fixedClock = 0; SceneName = ""; QuitRequested = Playing = false; AssetMode = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Physics2D.Reset();
@@ -83,7 +82,6 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
 			foreach (var g in objects.Where(o => o.transform.parent == null && !o.keep).ToArray()) DestroyNow(g);
 			SceneName = name;
-			Time.timeSinceLevelLoad = 0;
 			Log("scene: " + name);
 			Build(() => { build(); return 0; });
 		}
@@ -105,10 +103,8 @@ namespace UnityEngine
 			}
 			ForScripts("Update");
 			RunInvokes();
-			RunRoutines(false);
 			try { OnFrame?.Invoke(); } catch (Exception e) { Report(e); }
 			ForScripts("LateUpdate");
-			RunRoutines(true);
 			Input.EndFrame();
 			foreach (var d in doomed.Where(d => d.at <= Time.time).ToArray()) { doomed.Remove(d); DestroyNow(d.obj); }
 			// A new scene's scripts start before anything can touch it, as they do on the engine's next frame.
@@ -125,8 +121,7 @@ namespace UnityEngine
 				if (!c.started && c.awoken && Enabled(c))
 				{
 					c.started = true;
-					var r = Call(c, "Start");
-					if (r is IEnumerator e && c is MonoBehaviour m) StartCoroutine(m, e);
+					Call(c, "Start");
 				}
 		}
 		static void ForScripts(string method)
@@ -260,13 +255,11 @@ namespace UnityEngine
 			invokes.RemoveAll(i => ReferenceEquals(i.target, c));
 		}
 
-		// --- Invoke and coroutines ---
+		// --- Invoke ---
 		internal static void AddInvoke(Component c, string method, float time, float rate) =>
 			invokes.Add(new Invocation { target = c, method = method, at = Time.time + time, rate = rate });
 		internal static void CancelInvoke(Component c, string method) =>
 			invokes.RemoveAll(i => ReferenceEquals(i.target, c) && (method == null || i.method == method));
-		internal static bool IsInvoking(Component c, string method) =>
-			invokes.Any(i => ReferenceEquals(i.target, c) && i.method == method);
 		static void RunInvokes()
 		{
 			foreach (var i in invokes.Where(i => i.at <= Time.time + 1e-5f).OrderBy(i => i.at).ToArray())
@@ -276,31 +269,6 @@ namespace UnityEngine
 				if (!i.target.destroyed) Call(i.target, i.method);
 			}
 		}
-		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator e)
-		{
-			var co = new Coroutine { routine = e, owner = m };
-			routines.Add(co);
-			Advance(co);
-			return co;
-		}
-		static void RunRoutines(bool endOfFrame)
-		{
-			foreach (var co in routines.ToArray())
-			{
-				bool atEnd = co.routine.Current is WaitForEndOfFrame;
-				if (atEnd != endOfFrame) continue;
-				Advance(co);
-			}
-		}
-		static void Advance(Coroutine co)
-		{
-			try
-			{
-				if (co.owner.destroyed || !co.routine.MoveNext()) routines.Remove(co);
-			}
-			catch (Exception e) { routines.Remove(co); Report(e); }
-		}
-
 		// --- Instantiate: the engine's way of cloning a hierarchy ---
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
 		{

@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
 
 	public class Object
@@ -89,7 +88,6 @@ namespace UnityEngine
 			activeSelf_ = value;
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, activeInHierarchy);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t)
@@ -123,8 +121,7 @@ namespace UnityEngine
 			return default;
 		}
 
-		public void SendMessage(string method, object value = null, SendMessageOptions opt = SendMessageOptions.RequireReceiver) => Engine.Send(this, method, value);
-		public void SendMessage(string method, SendMessageOptions opt) => Engine.Send(this, method, null);
+		public void SendMessage(string method, object value = null) => Engine.Send(this, method, value);
 
 		public static GameObject Find(string name)
 		{
@@ -146,9 +143,7 @@ namespace UnityEngine
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Camera camera => GetComponent<Camera>();
-		public Collider2D collider2D => GetComponent<Collider2D>();
 		public AudioSource audio => GetComponent<AudioSource>();
-		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 		public Animation animation => GetComponent<Animation>();
 	}
 
@@ -159,7 +154,6 @@ namespace UnityEngine
 		public virtual Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public Component GetComponent(string t) => gameObject.GetComponent(t);
@@ -167,14 +161,12 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string method, object value = null, SendMessageOptions opt = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value);
+		public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
 		public Rigidbody2D rigidbody2D => gameObject.rigidbody2D;
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Renderer renderer => gameObject.renderer;
 		public Camera camera => gameObject.camera;
-		public Collider2D collider2D => gameObject.collider2D;
 		public AudioSource audio => gameObject.audio;
-		public ParticleSystem particleSystem => gameObject.particleSystem;
 		public Animation animation => gameObject.animation;
 	}
 
@@ -199,14 +191,11 @@ namespace UnityEngine
 		public void InvokeRepeating(string method, float time, float rate) => Engine.AddInvoke(this, method, time, rate);
 		public void CancelInvoke() => Engine.CancelInvoke(this, null);
 		public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
-		public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 	}
 
-	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
 	public class WaitForEndOfFrame { }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parent_;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -306,7 +295,6 @@ namespace UnityEngine
 			parent_.children.Remove(this);
 			parent_.children.Insert(Mathf.Clamp(i, 0, parent_.children.Count), this);
 		}
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
 
 	public class RectTransform : Transform

@@ -76,7 +76,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 	}
 	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer { }
@@ -104,7 +103,7 @@ namespace UnityEngine
 		bool playing;
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		public bool isPlaying => playing;
 		public void Play() { playing = true; Engine.Log("sound: " + (clip != null ? clip.name : name)); }
 		public void Stop() => playing = false;
@@ -156,7 +155,7 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
-		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? FindObjectOfType<Camera>();
+		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? FindObjectOfType<Camera>();
 		public static Camera current => main;
 		public float aspect => (float)Screen.width / Screen.height;
 		public Vector3 ViewportToWorldPoint(Vector3 v)

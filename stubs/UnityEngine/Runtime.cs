@@ -19,18 +19,12 @@ namespace UnityEngine
 		public static float deltaTime => inFixed ? fixedDeltaTime : frame * timeScale;
 		public static float unscaledDeltaTime => frame;
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount { get; private set; }
 		internal static void BeginFrame(float dt)
 		{
 			frame = dt;
 			time += dt * timeScale;
-			timeSinceLevelLoad += dt * timeScale;
-			unscaledTime += dt;
-			frameCount++;
 		}
-		internal static void Reset() { frame = 0; time = unscaledTime = timeSinceLevelLoad = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixed = false; }
+		internal static void Reset() { frame = 0; time = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixed = false; }
 	}
 
 	public enum KeyCode
