@@ -26,8 +26,9 @@ public static partial class World
 		demo.levelIndexInputField = DemoUi<InputField>("LevelIndex", canvas, 200, 540);
 		demo.levelIndexInputField.onValueChange.AddListener(_ => demo.LevelIndexChange());
 
-		float y = 480;
-		void Row(string name, string label, Action click) => DemoButton(name, canvas, label, 200, y -= 40, click);
+		// Three columns of buttons, each from its top down.
+		float x = 200, y = 480;
+		void Row(string name, string label, Action click) => DemoButton(name, canvas, label, x, y -= 40, click);
 		Row("PriorityAdmob", "Admob first", () => demo.change_priority(1));
 		Row("PriorityUnityAds", "Unity Ads first", () => demo.change_priority(2));
 		Row("PriorityOwnAd", "Own ad first", () => demo.change_priority(3));
@@ -39,16 +40,15 @@ public static partial class World
 		Row("LoadGame", "Load game", demo.LoadGameScene);
 		Row("LoadGameCover", "Play the game", () => demo.LoadLevel("Cover"));
 		Row("Reload", "Reload", demo.Reload);
-		y = 480;
-		void Row2(string name, string label, Action click) => DemoButton(name, canvas, label, 500, y -= 40, click);
-		Row2("CompleteLevel", "Complete level", demo.TriggerComplete);
-		Row2("Rateme", "Rate me", demo.ShowRateme);
-		Row2("ResetRateme", "Reset rate me", demo.ResetShowRateme);
-		Row2("MoreGames", "More games", demo.ShowMoreGames);
-		Row2("PublisherPage", "Publisher page", demo.ShowPublishPage);
-		Row2("Freeze", "Freeze time", demo.SetTimeScaleFreeze);
-		Row2("NormalTime", "Normal time", demo.SetTimeScaleNormal);
-		Row2("Quit", "Quit", demo.QuitGame);
+		(x, y) = (500, 480);
+		Row("CompleteLevel", "Complete level", demo.TriggerComplete);
+		Row("Rateme", "Rate me", demo.ShowRateme);
+		Row("ResetRateme", "Reset rate me", demo.ResetShowRateme);
+		Row("MoreGames", "More games", demo.ShowMoreGames);
+		Row("PublisherPage", "Publisher page", demo.ShowPublishPage);
+		Row("Freeze", "Freeze time", demo.SetTimeScaleFreeze);
+		Row("NormalTime", "Normal time", demo.SetTimeScaleNormal);
+		Row("Quit", "Quit", demo.QuitGame);
 
 		var banner = Add<ZallalinAdMobBanner>("AdMobBanner");
 		var size = DemoUi<FoldItem>("BannerSize", canvas, 900, 440);
@@ -63,11 +63,10 @@ public static partial class World
 		});
 		size.onValueChanged.AddListener(() => test.ChangeSizeType(size));
 		layout.onValueChanged.AddListener(() => test.ChangeLayoutPosition(layout));
-		y = 360;
-		void Row3(string name, string label, Action click) => DemoButton(name, canvas, label, 900, y -= 40, click);
-		Row3("ShowBanner", "Show banner", test.ShowBannerAd);
-		Row3("CloseBanner", "Close banner", test.CloseBannerAd);
-		Row3("BannerTestAd", "Interstitial", test.ShowAd);
+		(x, y) = (900, 360);
+		Row("ShowBanner", "Show banner", test.ShowBannerAd);
+		Row("CloseBanner", "Close banner", test.CloseBannerAd);
+		Row("BannerTestAd", "Interstitial", test.ShowAd);
 	}
 
 	/// <summary>A UI element on the canvas, at a position in screen pixels.</summary>
