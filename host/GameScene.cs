@@ -65,9 +65,11 @@ public static partial class World
 			bg.items = pickups;
 			var park = Add<ParkStage>("parkStage", null, -500, 0);
 			park.gameObject.AddComponent<SpriteRenderer>();
+			// The park's wall, on the Ground layer so it stops the car: just ahead of the spawn point the park becomes.
+			park.gameObject.layer = Layer("Ground");
 			var parkBox = park.gameObject.AddComponent<BoxCollider2D>();
 			parkBox.size = new Vector2(2, 8);
-			parkBox.offset = new Vector2(0, 3);
+			parkBox.offset = new Vector2(3, 3);
 			parkBox.enabled = false;
 			bg.parkStage = park.transform;
 			bg.nextstation = Add<NestStation>("nextstation", null, -500, 30);

@@ -185,7 +185,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void AFlipInTheAirShowsItsTextAndLandingBanksItIntoTheBarAndMissions()
+	public void AFlipInTheAirShowsItsTextAndLandingOnItsNoseItFallsOntoItsWheelsAndBanksItIntoTheBarAndMissions()
 	{
 		Run(zombies: false);
 		Place(20);
@@ -194,8 +194,10 @@ public class RunTests
 		Assert.NotNull(Car.transform.Find("rotateEffect 1(Clone)"));
 		Do("release RightButton", "wait 0.2");
 		Assert.Equal(0, Missions.nowFrontFlip);
-		Place(1);
-		Do("wait 0.1");
+		Place(3);
+		Car.transform.eulerAngles = new Vector3(0, 0, 273);
+		for (int i = 0; i < 150 && !Car.isground; i++) Do("wait 0.02");
+		Assert.Equal(0, Car.transform.eulerAngles.z);
 		Assert.Equal(1, Missions.nowFrontFlip);
 		Assert.Equal(Car.addBoostSpeed, Car.boostBar, 4);
 		Assert.True(Car.nowSmallBoostTime > 0);
@@ -417,18 +419,20 @@ public class RunTests
 	}
 
 	[Fact]
-	public void TheCarsTopOnTheRoadExplodesItAndItComesBackOnTheRoadFlashingAndDrivesOn()
+	public void ACarOnItsEndFallsOntoItsTopOnTheRoadWhichExplodesItAndItComesBackOnTheRoadFlashingAndDrivesOn()
 	{
 		Run(zombies: false);
 		Do("wait 0.2");
-		Car.transform.eulerAngles = new Vector3(0, 0, 180);
-		string log = Do("wait 0.05");
+		Car.transform.eulerAngles = new Vector3(0, 0, 265);
+		string log = "";
+		for (int i = 0; i < 150 && Car.gameObject.activeSelf; i++) log += Do("wait 0.02");
 		Assert.Contains("sound: explo", log);
 		Assert.False(Car.gameObject.activeSelf);
 		var effect = GameObject.Find("carExplode(Clone)");
 		var pieces = effect.GetComponent<CarExplorer>().pieces;
 		Assert.Equal(pieces.Select(p => p.gameObject), effect.GetComponent<CarExpoEffect>().bodys);
-		Assert.All(pieces, p => Assert.NotEqual(Vector2.zero, p.velocity));
+		// The burst: each piece flies out forward and up from the centre, spinning.
+		Assert.All(pieces, p => Assert.True(p.velocity.x > 0 && p.velocity.y > 0 && p.angularVelocity > 0, p.velocity + " " + p.angularVelocity));
 		var burst = pieces.Select(p => p.velocity.y).ToArray();
 		Do("wait 1");
 		Assert.All(pieces.Select((p, i) => burst[i] - p.velocity.y), fall => Assert.Equal(9.81f, fall, 0));
@@ -474,7 +478,10 @@ public class RunTests
 		Assert.InRange(Game.distance, 1500, 1900);
 		Assert.Equal("desert", Main.Sington().nowScene);
 		Assert.Equal(Worm.WormType.moveTofar, Worm.wormType);
-		Do("key UpArrow up", "wait 3.1");
+		// F pressed on through the wait and the swap screen: the park's wall holds the car.
+		Play(5);
+		var wall = bg.parkStage.GetComponent<BoxCollider2D>().bounds;
+		Assert.InRange(Car.transform.position.x, bg.parkStage.position.x, wall.min.x);
 		Assert.True(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
 		Assert.Equal(1, Game.killAddcoin);
 		Assert.Equal(new[] { "car1", "car2" }, Game.ui.carChangeUi.sideL.ItemList.Select(b => b.GetComponent<CarBox>().resouceName));
@@ -484,6 +491,8 @@ public class RunTests
 		Assert.Equal("car2(Clone)", Car.name);
 		Assert.Equal(1, Game.killAddcoin);
 		Assert.Equal(bg.parkStage.position.x, Car.transform.position.x, 3);
+		Do("wait 0.5");
+		Assert.Equal(bg.parkStage.position.y + 1, Car.transform.position.y, 3);
 		string log = Do("tap ExitParkButton");
 		Assert.Contains("music: bg1", log);
 		Assert.DoesNotContain("playlist is empty", log);

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's physics: plain 2D physics (a non-kinematic Rigidbody2D falls by gravity
 // and moves by its velocity and angular velocity each fixed step; forces and torques change them by mass;
-// it rests on the road and the ground under it; a wheel joint's motor drives its body while it rests;
-// no other contact response), contacts from overlapping collider bounds sent as OnCollisionEnter2D /
-// OnTriggerEnter2D to active objects' enabled scripts, bounds raycasts, and the same for 3D raycasts.
+// it rests on the road and the ground under it, falls over from its end and stops against what is too
+// high to step onto; a wheel joint's motor drives its body while it rests; no other contact response),
+// contacts from overlapping collider bounds sent as OnCollisionEnter2D / OnTriggerEnter2D to active
+// objects' enabled scripts, bounds raycasts, and the same for 3D raycasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,11 +124,13 @@ namespace UnityEngine
 			foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (body.isKinematic || !body.simulated) continue;
+				var shape = cols.Where((c, i) => !c.isTrigger && ReferenceEquals(carriers[i], body)).ToArray();
+				var was = shape.Length > 0 ? Union(shape) : default;
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (!body.fixedAngle && body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt, Space.World);
-				var shape = cols.Where((c, i) => !c.isTrigger && ReferenceEquals(carriers[i], body)).ToArray();
-				var under = Rest(body, shape, ground);
+				if (shape.Length > 0) Block(body, shape, was, ground);
+				var under = Rest(body, shape, ground, dt);
 				if (under != null) Drive(body, shape[0], under, dt);
 			}
 			var bounds = cols.Select(c => c.bounds).ToArray();
@@ -170,10 +173,28 @@ namespace UnityEngine
 			return b;
 		}
 
+		/// <summary>A body that moves into the side of a road or ground collider too high to step onto (its top above
+		/// the body's own top) is put back against it and stops moving that way.</summary>
+		static void Block(Rigidbody2D body, Collider2D[] shape, Bounds was, (Collider2D, Bounds)[] ground)
+		{
+			var b = Union(shape);
+			foreach (var (g, gb) in ground)
+			{
+				if (gb.max.y <= b.max.y || gb.min.y > b.center.y) continue;
+				float back = was.max.x <= gb.min.x && b.max.x > gb.min.x ? gb.min.x - b.max.x - Skin / 2
+					: was.min.x >= gb.max.x && b.min.x < gb.max.x ? gb.max.x - b.min.x + Skin / 2 : 0;
+				if (back == 0) continue;
+				body.transform.position += new Vector3(back, 0, 0);
+				body.velocity = new Vector2(0, body.velocity.y);
+				b = Union(shape);
+			}
+		}
+
 		/// <summary>A body whose lowest point has reached the road or ground under it is lifted onto its top (at most
 		/// to its own middle in a step, so it takes steps and comes up out of what it was put in) and stops falling;
-		/// landing less than 60 degrees off, it settles level and stops spinning. Returns what it rests on.</summary>
-		static Collider2D Rest(Rigidbody2D body, Collider2D[] shape, (Collider2D, Bounds)[] ground)
+		/// landing less than 60 degrees off, it settles level and stops spinning; on its end (60 to 120 degrees off)
+		/// gravity turns it over toward the side it leans to. Returns what it rests on.</summary>
+		static Collider2D Rest(Rigidbody2D body, Collider2D[] shape, (Collider2D, Bounds)[] ground, float dt)
 		{
 			if (shape.Length == 0) return null;
 			var b = Union(shape);
@@ -185,12 +206,15 @@ namespace UnityEngine
 				if (gb.max.y > top) { top = gb.max.y; under = g; }
 			}
 			if (under == null) return null;
-			if (Mathf.Abs(Mathf.DeltaAngle(0, body.transform.eulerAngles.z)) < 60)
+			float off = Mathf.DeltaAngle(0, body.transform.eulerAngles.z);
+			if (Mathf.Abs(off) < 60)
 			{
 				body.transform.rotation = Quaternion.identity;
 				body.angularVelocity = 0;
 				b = Union(shape);
 			}
+			else if (Mathf.Abs(off) < 120)
+				body.angularVelocity += Mathf.Sign(off) * (Mathf.Abs(off) < 90 ? -1 : 1) * -gravity.y * body.gravityScale * Mathf.Rad2Deg * dt;
 			float lift = Mathf.Min(top, b.center.y) - b.min.y;
 			if (lift > 0) body.transform.position += new Vector3(0, lift, 0);
 			if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
