@@ -267,6 +267,27 @@ public class GarageTests : IDisposable
 		Assert.Equal(300, M.coins);
 	}
 
+	/// <summary>Opens the garage's daily bonus window after the last bonus day and streak index given.</summary>
+	int Bonus(int lastDay, int index)
+	{
+		PlayerPrefs.SetInt("NowDay", lastDay);
+		PlayerPrefs.SetInt("DailyBouns", index);
+		UnityEngine.Object.Instantiate(G.daliyBouns);
+		Do("wait 1.1");
+		return PlayerPrefs.GetInt("DailyBouns");
+	}
+
+	[Fact]
+	public void TheStreakGoesOnTheNextDayRestartsAfterAGapAndWrapsAfterFiveDays()
+	{
+		Visit(0);
+		Assert.Equal(-1, Bonus(DaysAgo(1), 3));
+		Assert.Equal(1000, M.coins);
+		Assert.Equal(0, Bonus(DaysAgo(1), -1));
+		Assert.Equal(0, Bonus(DaysAgo(2), 3));
+		Assert.Equal(1200, M.coins);
+	}
+
 	[Fact]
 	public void AWalkthroughBookIsBoughtOpenedAndRemembered()
 	{

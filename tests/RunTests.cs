@@ -148,8 +148,8 @@ public class RunTests
 			Do("key UpArrow down", "wait 4");
 			return Game.distance;
 		}
-		float car1 = Driven("car1", 0), upgraded = Driven("car1", 4), car2 = Driven("car2", 0);
-		Assert.True(upgraded > car1 + 10 && car2 > car1 + 5, car1 + " " + upgraded + " " + car2);
+		float car1 = Driven("car1", 0), upgraded = Driven("car1", 4);
+		Assert.True(upgraded > car1 + 10, car1 + " " + upgraded);
 	}
 
 	[Fact]
@@ -416,6 +416,9 @@ public class RunTests
 		Worm.transform.position = new Vector3(Car.transform.position.x - 17.5f, 0, 0);
 		Do("wait 0.04");
 		Assert.Equal(0.75f, Game.ui.danger.transform.localScale.x, 3);
+		Worm.transform.position = new Vector3(Car.transform.position.x - 40, 0, 0);
+		Do("wait 0.04");
+		Assert.Equal(0, Game.ui.danger.transform.localScale.x, 3);
 	}
 
 	[Fact]

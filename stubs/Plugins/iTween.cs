@@ -40,7 +40,7 @@ public class iTween
         fadeAdded = true;
     }
 
-    /// <summary>The screen starts covered by amount and clears over time seconds.</summary>
+    /// <summary>Draws nothing (there is no screen to cover); only reports a fade asked for before CameraFadeAdd.</summary>
     public static void CameraFadeFrom(float amount, float time)
     {
         if (!fadeAdded)

@@ -159,10 +159,10 @@ namespace UnityEngine
 			Exceptions.Add(e);
 			Log("Exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 		}
-		internal static void Send(GameObject g, string method, object arg, bool enabledOnly = false)
+		internal static void Send(GameObject g, string method, object arg)
 		{
 			foreach (var c in g.components.ToArray())
-				if (!(c is Transform) && (!enabledOnly || !(c is Behaviour b) || b.enabled)) Call(c, method, arg);
+				if (!(c is Transform)) Call(c, method, arg);
 		}
 
 		// --- object registry and lifecycle ---

@@ -2,8 +2,8 @@
 // and moves by its velocity and angular velocity each fixed step; forces and torques change them by mass;
 // it rests on the road and the ground under it, falls over from its end and stops against what is too
 // high to step onto; a wheel joint's motor drives its body while it rests; no other contact response),
-// contacts from overlapping collider bounds sent as OnCollisionEnter2D / OnTriggerEnter2D to active
-// objects' enabled scripts, bounds raycasts, and the same for 3D raycasts.
+// contacts from overlapping bounds of live colliders sent as OnCollisionEnter2D / OnTriggerEnter2D to
+// the scripts of each collider's object and body, bounds raycasts, and the same for 3D raycasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,18 +11,15 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 		public float angularVelocity;
 		public bool isKinematic;
-		public float mass = 1, gravityScale = 1, drag, angularDrag = 0.05f;
-		public bool fixedAngle, simulated = true;
+		public float mass = 1, gravityScale = 1;
 		public Vector2 centerOfMass;
-		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
 		public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);
 		public void AddForce(Vector2 f, ForceMode2D mode) => velocity += f / Mathf.Max(mass, 1e-4f) * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
 		public void AddTorque(float t) => AddTorque(t, ForceMode2D.Force);
@@ -63,7 +60,7 @@ namespace UnityEngine
 
 	public struct ContactPoint2D
 	{
-		public Vector2 point, normal;
+		public Vector2 point;
 		public Collider2D collider, otherCollider;
 	}
 
@@ -72,18 +69,12 @@ namespace UnityEngine
 		public Collider2D collider, otherCollider;
 		public ContactPoint2D[] contacts;
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
 	}
 
 	public struct RaycastHit2D
 	{
-		public Vector2 point, normal;
-		public float distance, fraction;
+		public Vector2 point;
 		public Collider2D collider;
-		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
 	public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
@@ -92,11 +83,7 @@ namespace UnityEngine
 	{
 		public Rigidbody2D connectedBody;
 	}
-	public class HingeJoint2D : Joint2D
-	{
-		public JointMotor2D motor;
-		public bool useMotor;
-	}
+	public class HingeJoint2D : Joint2D { }
 	public class WheelJoint2D : Joint2D
 	{
 		public JointMotor2D motor;
@@ -123,12 +110,12 @@ namespace UnityEngine
 			var ground = cols.Where((c, i) => own[i] == null && !c.isTrigger && (groundMask & 1 << c.gameObject.layer) != 0).Select(c => (c, c.bounds)).ToArray();
 			foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
-				if (body.isKinematic || !body.simulated) continue;
+				if (body.isKinematic) continue;
 				var shape = cols.Where((c, i) => !c.isTrigger && ReferenceEquals(carriers[i], body)).ToArray();
 				var was = shape.Length > 0 ? Union(shape) : default;
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
-				if (!body.fixedAngle && body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt, Space.World);
+				if (body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt, Space.World);
 				if (shape.Length > 0) Block(body, shape, was, ground);
 				var under = Rest(body, shape, ground, dt);
 				if (under != null) Drive(body, shape[0], under, dt);
@@ -242,21 +229,18 @@ namespace UnityEngine
 
 		static void Contact(Collider2D own, Collider2D other, Vector2 point, Rigidbody2D ownBody)
 		{
-			if (!Live(own) || !Live(other)) return;
 			bool trigger = own.isTrigger || other.isTrigger;
 			var targets = new List<GameObject> { own.gameObject };
 			if (ownBody != null && !ReferenceEquals(ownBody.gameObject, own.gameObject)) targets.Add(ownBody.gameObject);
 			object arg = trigger ? other : (object)new Collision2D
 			{
 				collider = other, otherCollider = own,
-				contacts = new[] { new ContactPoint2D { point = point, normal = ((Vector2)(own.bounds.center - other.bounds.center)).normalized, collider = other, otherCollider = own } }
+				contacts = new[] { new ContactPoint2D { point = point, collider = other, otherCollider = own } }
 			};
 			foreach (var g in targets)
-				if (g.activeInHierarchy) Engine.Send(g, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg, true);
+				Engine.Send(g, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", arg);
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, -1);
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, -1);
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			var best = new RaycastHit2D();
@@ -268,7 +252,7 @@ namespace UnityEngine
 				if (Physics.RayBox(origin, direction, c.bounds, out float t) && t <= distance && t < bestT)
 				{
 					bestT = t;
-					best = new RaycastHit2D { collider = c, point = origin + direction * t, distance = t, fraction = float.IsInfinity(distance) ? 0 : t / distance, normal = -direction };
+					best = new RaycastHit2D { collider = c, point = origin + direction * t };
 				}
 			}
 			return best;
@@ -278,9 +262,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool isKinematic;
 		public float mass = 1;
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f / mass * (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1 : Time.fixedDeltaTime);
+		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f / mass * (mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime);
 		public void AddExplosionForce(float force, Vector3 position, float radius)
 		{
 			Vector3 d = transform.position - position;
@@ -301,10 +284,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public static class Physics
@@ -315,10 +296,9 @@ namespace UnityEngine
 			var hits = new List<RaycastHit>();
 			foreach (var c in Object.FindObjectsOfType<Collider>())
 				if ((layerMask & (1 << c.gameObject.layer)) != 0 && RayBox(origin, direction, c.bounds, out float t) && t <= distance)
-					hits.Add(new RaycastHit { collider = c, point = origin + direction * t, distance = t, normal = -direction });
+					hits.Add(new RaycastHit { collider = c, point = origin + direction * t });
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = -1) => RaycastAll(ray.origin, ray.direction, distance, layerMask);
 
 		// Slab test of a ray against a box, in x and y (z too when the box has depth).
 		internal static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t)
