@@ -467,7 +467,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void APlayedRunReachesTheParkAt1500WhereASwapRebuildsTheCarForTheNewSceneAndGoesOnWithItsMusic()
+	public void APlayedRunReachesTheParkAt1500WhoseWallHoldsTheCarWhereASwapRebuildsItForTheNewSceneAndItGoesOnWithItsMusicAndZombies()
 	{
 		Main.Sington().GetData().GetCarDateByName("car2").SetIsUnLock();
 		PlayerPrefs.SetInt("hull2", 1);
@@ -504,7 +504,7 @@ public class RunTests
 		Assert.False(UITweenCtrl.SingTon().Get("ChangeCar").isTweening);
 		Assert.False(bg.parkStage.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(Main.Sington().GetData().GetSceneDateByName("desert").bgTexture, bg.bg.renderer.material.GetTexture("_MainTex"));
-		Do("wait 2");
+		Assert.Contains("sound: carhit", Do("wait 2"));
 		Assert.True(Car.transform.position.x > bg.parkStage.position.x + 5);
 		Assert.Empty(Engine.Exceptions);
 	}
