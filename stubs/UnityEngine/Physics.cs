@@ -116,8 +116,8 @@ namespace UnityEngine
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt, Space.World);
-				if (shape.Length > 0) Block(body, shape, was, ground);
-				var under = Rest(body, shape, ground, dt);
+				if (shape.Length == 0) continue;
+				var under = Rest(body, shape, Block(body, shape, was, ground), ground, dt);
 				if (under != null) Drive(body, shape[0], under, dt);
 			}
 			var bounds = cols.Select(c => c.bounds).ToArray();
@@ -161,8 +161,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>A body that moves into the side of a road or ground collider too high to step onto (its top above
-		/// the body's own top) is put back against it and stops moving that way.</summary>
-		static void Block(Rigidbody2D body, Collider2D[] shape, Bounds was, (Collider2D, Bounds)[] ground)
+		/// the body's own top) is put back against it and stops moving that way. Returns the body's bounds after.</summary>
+		static Bounds Block(Rigidbody2D body, Collider2D[] shape, Bounds was, (Collider2D, Bounds)[] ground)
 		{
 			var b = Union(shape);
 			foreach (var (g, gb) in ground)
@@ -175,16 +175,15 @@ namespace UnityEngine
 				body.velocity = new Vector2(0, body.velocity.y);
 				b = Union(shape);
 			}
+			return b;
 		}
 
 		/// <summary>A body whose lowest point has reached the road or ground under it is lifted onto its top (at most
 		/// to its own middle in a step, so it takes steps and comes up out of what it was put in) and stops falling;
 		/// landing less than 60 degrees off, it settles level and stops spinning; on its end (60 to 120 degrees off)
-		/// gravity turns it over toward the side it leans to. Returns what it rests on.</summary>
-		static Collider2D Rest(Rigidbody2D body, Collider2D[] shape, (Collider2D, Bounds)[] ground, float dt)
+		/// gravity turns it over toward the side it leans to. Takes the body's bounds; returns what it rests on.</summary>
+		static Collider2D Rest(Rigidbody2D body, Collider2D[] shape, Bounds b, (Collider2D, Bounds)[] ground, float dt)
 		{
-			if (shape.Length == 0) return null;
-			var b = Union(shape);
 			Collider2D under = null;
 			float top = float.NegativeInfinity;
 			foreach (var (g, gb) in ground)
