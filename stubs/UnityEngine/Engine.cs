@@ -194,7 +194,7 @@ namespace UnityEngine
 		{
 			if (c.destroyed || !c.gameObject.activeInHierarchy) return;
 			if (!c.awoken) { c.awoken = true; Call(c, "Awake"); }
-			if (!c.destroyed && (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
+			if (Enabled(c)) Call(c, "OnEnable");
 		}
 		internal static void ActiveChanged(GameObject g, bool active)
 		{
