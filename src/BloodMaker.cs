@@ -16,9 +16,8 @@ public class BloodMaker : MonoBehaviour
 
 	void OnCollisionEnter2D (Collision2D coll)
 	{
-		// The check allows hits while times is 0, so one more stain than times is made, four with
-		// the default 3.
-		if (times < 0) {
+		// Each road hit makes one stain until times is used up, three with the default.
+		if (times <= 0) {
 			return;
 		}
 		if (LayerMask.LayerToName (coll.gameObject.layer) == "Road") {

@@ -22,6 +22,7 @@ public class Bullet : MonoBehaviour {
 	void Start () {
 		transform.Rotate (0f, 0f, Random.Range (-randomAngle, randomAngle));
 		Invoke ("Dispose", lifeTime);
+		oldPosition = transform.position;
 	}
 	
 	public Vector2 GetPowerForce(){
@@ -38,8 +39,8 @@ public class Bullet : MonoBehaviour {
 		// movement.
 		transform.position = transform.position + vec * Time.deltaTime;
 		transform.Translate (speed * Time.deltaTime, 0f, 0f);
-		// Measured velocity over the last frame; the first frame measures from the origin since
-		// oldPosition starts at zero.
+		// Measured velocity over the last frame; the first frame measures from where Start found
+		// the bullet.
 		speedVec = (transform.position - oldPosition)/Time.deltaTime;
 		oldPosition = transform.position;
 	}

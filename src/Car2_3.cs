@@ -8,18 +8,20 @@ public class Car2_3 : MonoBehaviour {
 	public float angleOffset;
 	public Vector3 positionOffset;
 	public bool useLerp;
+	private Vector3 lerpPosition;
 	void Start () {
-	
+		lerpPosition = transform.position;
 	}
 	
 	// Update is called once per frame
 	void LateUpdate () {
-		// useLerp makes the follow smooth at 5 per second toward the midpoint of p0 and p1.
-		// Otherwise it snaps to the midpoint.
+		// useLerp makes the follow smooth at 5 per second toward the midpoint of p0 and p1, lerping
+		// from the last frame's point before its offset. Otherwise it snaps to the midpoint.
 		if(useLerp)
 		{
 			Vector3 temp =  Vector3.Lerp(p0.transform.position,p1.transform.position,0.5f);
-			transform.position = Vector3.Lerp(transform.position,temp,5 * Time.deltaTime);
+			lerpPosition = Vector3.Lerp(lerpPosition,temp,5 * Time.deltaTime);
+			transform.position = lerpPosition;
 		}
 		else
 		{

@@ -17,11 +17,11 @@ public class CarKillInfoCtrl : MonoBehaviour {
 		// For example, 3 notices give -1.2.
 		if(infos.Count == 0)
 		{
-			transform.localPosition = new Vector3(0,transform.position.y,transform.position.z);
+			transform.localPosition = new Vector3(0,transform.localPosition.y,transform.localPosition.z);
 		}
 		else
 		{
-			transform.localPosition = Vector3.Lerp(transform.localPosition,new Vector3(-0.6f*infos.Count + 0.6f,transform.position.y,transform.position.z),3 * Time.deltaTime);
+			transform.localPosition = Vector3.Lerp(transform.localPosition,new Vector3(-0.6f*infos.Count + 0.6f,transform.localPosition.y,transform.localPosition.z),3 * Time.deltaTime);
 			for (int i = 0; i < infos.Count; i++) {
 				infos[i].transform.localPosition = new Vector3(i* 1.2f,0,0);
 				// Each notice fades slowly while its alpha is above 0.9, then faster.

@@ -56,7 +56,7 @@ public class ColorSlot : MonoBehaviour {
 
 	public void SetH(InputField targetInput)
 	{
-		h = GetIntValue (targetInput, h);
+		h = GetIntValue (targetInput, h, maxH);
 	}
 
 	public int s{
@@ -133,9 +133,9 @@ public class ColorSlot : MonoBehaviour {
 
 	/// <summary>
 	/// Empty text or "0" gives 0, unparsable text keeps the current value, and the result is
-	/// clamped to 0..maxRgb. Hue is clamped to 255 here as well, though maxH is 359.
+	/// clamped to 0..maxValue (maxRgb when none is given; hue passes maxH).
 	/// </summary>
-	public int GetIntValue(InputField targetInput,int defaultValue){
+	public int GetIntValue(InputField targetInput,int defaultValue,int maxValue = -1){
 		if (targetInput != null) {
 			int tempTargetValue = defaultValue;
 			if(targetInput.text.Length == 0 || targetInput.text == "0"){
@@ -143,7 +143,7 @@ public class ColorSlot : MonoBehaviour {
 			}else if( int.TryParse(targetInput.text,out tempTargetValue ) ){
 				defaultValue = tempTargetValue;
 			}
-			defaultValue = Mathf.Clamp(defaultValue,0,maxRgb);	
+			defaultValue = Mathf.Clamp(defaultValue,0,maxValue < 0 ? maxRgb : maxValue);	
 		}
 		return defaultValue;
 	}
@@ -243,6 +243,14 @@ public class ColorSlot : MonoBehaviour {
 
 	[ContextMenu("GetColorTexture")]
 	public void GetColorTexture(){
+		// The previous texture and the sprite made from it are destroyed, so a hue drag, which
+		// redraws every frame, leaves none behind.
+		if (colorTexture != null) {
+			if (colorTextureImage != null && colorTextureImage.sprite != null && colorTextureImage.sprite.texture == colorTexture) {
+				Destroy (colorTextureImage.sprite);
+			}
+			Destroy (colorTexture);
+		}
 		// Builds a 256x256 texture with saturation on x and brightness on y, both scaled to
 		// 0..100, all at the current hue.
 		int tempMaxRgb = maxRgb;
@@ -427,6 +435,7 @@ public class ColorSlot : MonoBehaviour {
 		screenShot.ReadPixels(rect, 0, 0);
 		screenShot.Apply();
 		Color32 pixelColor = screenShot.GetPixel((int)Input.mousePosition.x, (int)Input.mousePosition.y);
+		Destroy(screenShot);
 		if (callback!=null){
 			callback(pixelColor);
 		}

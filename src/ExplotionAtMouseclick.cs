@@ -19,8 +19,9 @@ public class ExplotionAtMouseclick : MonoBehaviour
 		{
 			var mouse = Input.mousePosition;
 
-			// ScreenToWorldPoint reads z as the distance in front of the camera.
-			mouse.z = transform.position.z;
+			// ScreenToWorldPoint reads z as the distance in front of the camera, so the point lands
+			// on this object's plane.
+			mouse.z = transform.position.z - Camera.main.transform.position.z;
 
 			var explosionPosition = Camera.main.ScreenToWorldPoint(mouse);
 

@@ -189,8 +189,9 @@ public class GameUI : MonoBehaviour
     {
         if (value >= 1)
         {
-            // At 1 or more the bar snaps into place with no tween. Its x offset is value times
-            // 1.28064, e.g. 0.5 gives 0.64032.
+            // At 1 or more the bar snaps into place with no tween, and a running one is stopped so
+            // it cannot move it back. Its x offset is value times 1.28064, e.g. 0.5 gives 0.64032.
+            HOTween.Kill(boostBar.transform);
             boostBarbg.transform.localPosition = new Vector3(value * 1.28064f, boostBar.transform.localPosition.y, boostBarbg.transform.localPosition.z);
             boostBar.transform.localPosition = new Vector3(value * 1.28064f, boostBar.transform.localPosition.y, boostBar.transform.localPosition.z);
         }

@@ -56,15 +56,15 @@ public class ImageSlot : MonoBehaviour {
 			ToggleWarning (false);
 		}
 		if(currentPercent != targetPercent){
-			// The percent is a 0..1 fraction, so the default speed of 100 jumps to the target in
-			// almost one frame.
-			currentPercent = Mathf.MoveTowards (currentPercent, targetPercent, maxDelataSpeed * Time.deltaTime);
-			FreshPercentInfo ();
+			// The direction is taken before the move, which at the default speed of 100 reaches
+			// the 0..1 target in one frame.
 			if (currentPercent > targetPercent) {
 				ToggleFillTweening (downFillTweening, true);
 			} else {
 				ToggleFillTweening (upFillTweening, true);
 			}
+			currentPercent = Mathf.MoveTowards (currentPercent, targetPercent, maxDelataSpeed * Time.deltaTime);
+			FreshPercentInfo ();
 		}else{
 			ToggleFillTweening (upFillTweening, false);
 			ToggleFillTweening (downFillTweening, false);

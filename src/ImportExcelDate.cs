@@ -24,8 +24,12 @@ public class ImportExcelDate : MonoBehaviour
         foreach (var v in Main.Sington().GetData().carDateList)
         {
             GDECarData cd;
-            // Every car needs a Car entry in the data file keyed by its exact resouceName.
-            GDEDataManager.DataDictionary.TryGetGDECarData(v.resouceName, out cd);
+            // A car with no Car entry in the data file, keyed by its exact resouceName, keeps its
+            // own values.
+            if (!GDEDataManager.DataDictionary.TryGetGDECarData(v.resouceName, out cd))
+            {
+                continue;
+            }
             //能项
             v.money = cd.money;
 

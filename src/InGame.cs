@@ -708,7 +708,7 @@ public class InGame : MonoBehaviour {
                 }
                 else
                 {
-                    car.carAngle = 360f - car.transform.eulerAngles.z;
+                    car.carAngle = car.transform.eulerAngles.z - 360f;
                 }
 
             }

@@ -309,6 +309,7 @@ public class MissionSystemCtrl : MonoBehaviour {
         istouch = true;
         oldPagePosition = page.localPosition;
         oldPosition = GameObject.Find("tk2dCamera").camera.ScreenToWorldPoint(touchzone.Touch.position);
+        oldy = oldPosition.y;
     }
     void OutTouch()
     {

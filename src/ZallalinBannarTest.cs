@@ -70,7 +70,7 @@ public class ZallalinBannarTest : MonoBehaviour
 
     public List<string> GetEnumStringList(System.Type enumType)
     {
-        System.Reflection.FieldInfo[] fieldInfoArray = enumType.GetFields();
+        System.Reflection.FieldInfo[] fieldInfoArray = enumType.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
 
 
         List<string> resultList = new List<string>();

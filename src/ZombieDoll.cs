@@ -13,6 +13,7 @@ public class ZombieBodyReset : MonoBehaviour
     public BloodMaker oldBloodMaker;
     public int oldBloodMakerTime;
     public bool isActiveFrist = true;
+    private bool isAwake;
    
     public void SetActive()
     {
@@ -20,6 +21,7 @@ public class ZombieBodyReset : MonoBehaviour
     }
     void Awake()
     {
+        isAwake = true;
         oldLayer = this.gameObject.layer;
         oldLocalPosition = this.transform.localPosition;
         oldLocalRotation=this.transform.localEulerAngles;
@@ -38,6 +40,12 @@ public class ZombieBodyReset : MonoBehaviour
     /// </summary>
     public void ResetBody()
     {
+        // A part that was never active, such as an unused head chip, has recorded nothing and
+        // has not moved.
+        if (!isAwake)
+        {
+            return;
+        }
         this.transform.localPosition = oldLocalPosition;
         this.transform.localEulerAngles = oldLocalRotation;
         LANVOZATool.SetLayerWithChild(this.gameObject, oldLayer);
@@ -65,8 +73,9 @@ public class ZombieDoll : MonoBehaviour
     public ZombieHead head;
     void Awake()
     {
-        // Parts are collected once; parts added later are not reset.
-        resetList = transform.GetComponentsInChildren<ZombieBodyReset>();
+        // Parts are collected once, inactive ones such as head chips included; parts added later
+        // are not reset.
+        resetList = transform.GetComponentsInChildren<ZombieBodyReset>(true);
         particle = transform.GetComponentsInChildren<ParticleSystem>();
         for (int i = 0; i < bodylist.Length; i++)
 		{

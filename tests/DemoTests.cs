@@ -75,14 +75,14 @@ public class DemoTests
 	}
 
 	[Fact]
-	public void TheBannerTestListsSizesAndPositionsAppliesAChangeAndOnlyLogsAnUnknownValue()
+	public void TheBannerTestListsSizesAndPositionsAppliesAChangeAndWrapsToTheFirst()
 	{
 		Assert.Equal("Universal_Banner_320x50", Shown("BannerSize"));
 		Assert.Equal("Bottom_Centered", Shown("BannerPosition"));
 		Assert.Equal("ad: banner Universal_Banner_320x50 at Bottom_Left\n", Do("tap BannerPosition"));
 		Assert.Equal("ad: banner Tablets_IAB_LeaderBoard_728x90 at Bottom_Left", Do("tap BannerSize", "tap BannerSize", "tap BannerSize", "tap BannerSize").TrimEnd().Split('\n').Last());
-		Assert.StartsWith("Error: ", Do("tap BannerSize"));
-		Assert.Equal("value__", Shown("BannerSize"));
-		Assert.Equal("ad: banner closed\nad: banner Tablets_IAB_LeaderBoard_728x90 at Bottom_Left\n", Do("tap CloseBanner", "tap ShowBanner"));
+		Assert.Equal("ad: banner Universal_Banner_320x50 at Bottom_Left\n", Do("tap BannerSize"));
+		Assert.Equal("Universal_Banner_320x50", Shown("BannerSize"));
+		Assert.Equal("ad: banner closed\nad: banner Universal_Banner_320x50 at Bottom_Left\n", Do("tap CloseBanner", "tap ShowBanner"));
 	}
 }

@@ -84,7 +84,7 @@ public class EffectsTests
 			piece.transform.position = Vector3.zero;
 			Engine.Run(0.05f);
 		}
-		Assert.Equal(5, Count("Stain(Clone)"));
+		Assert.Equal(4, Count("Stain(Clone)"));
 	}
 
 	[Fact]
@@ -100,6 +100,7 @@ public class EffectsTests
 		var splash = World.Add<GunBlood>("gunBlood", arm.transform);
 		var p0 = World.Obj("p0", null, 2, 0).transform;
 		var car = World.Add<Car2_3>("body", null, 0, 0, c => { c.p0 = p0; c.p1 = World.Obj("p1").transform; c.angleOffset = 90; c.positionOffset = Vector3.right; });
+		var smooth = World.Add<Car2_3>("smoothBody", null, 0, 0, c => { c.p0 = p0; c.p1 = car.p1; c.positionOffset = Vector3.right; c.useLerp = true; });
 		var eye = World.Add<LookTarget>("eye", null, 0, 0, l => l.target = World.Obj("prey", null, -1, 1).transform);
 		Engine.Step();
 		Assert.Equal(bone.transform.position, skin.transform.position);
@@ -114,6 +115,8 @@ public class EffectsTests
 		eye.target.position = new Vector3(-1, -1, 0);
 		Engine.Step();
 		Assert.Equal(51, eye.transform.eulerAngles.z, 3);
+		Engine.Run(5);
+		Assert.Equal(2, smooth.transform.position.x, 3);
 	}
 
 	[Fact]
@@ -141,7 +144,6 @@ public class EffectsTests
 		var near = World.Add<Rigidbody>("near", null, 1, 0);
 		var far = World.Add<Rigidbody>("far", null, 30, 0);
 		var blast = World.Add<ExplotionAtMouseclick>("blast", null, 0, 0, e => { e.force = 10; e.radius = 5; });
-		blast.transform.position = new Vector3(0, 0, 10);
 		Engine.Step();
 		var body = drifter.GetComponent<Rigidbody>();
 		Assert.True(Mathf.Abs(body.velocity.x) <= 5 && Mathf.Abs(body.velocity.y) <= 5 && body.velocity.z == 0);

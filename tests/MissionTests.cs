@@ -139,6 +139,9 @@ public class MissionTests : IDisposable
 		Assert.Same(nearest.transform, ctrl.target);
 		Assert.Equal(ctrl.point.position.y, ctrl.target.position.y, 2);
 		Assert.True(ctrl.page.localPosition.y > y + 0.5f);
+		var target = ctrl.target;
+		Do("mouse 640 100 up", "press MissionTouch", "release MissionTouch", "wait 2");
+		Assert.Same(target, ctrl.target);
 	}
 
 	[Fact]

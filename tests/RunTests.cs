@@ -337,6 +337,7 @@ public class RunTests
 	public void KillsWithin08SecondsCountDoubleAndTriple()
 	{
 		Run(zombies: false);
+		Game.ui.ui.position = new Vector3(0, 1, 0);
 		Game.KillOneZombie(1);
 		Do("wait 0.7");
 		Game.KillOneZombie(1);
@@ -350,23 +351,32 @@ public class RunTests
 		Game.KillOneZombie(1);
 		Assert.Equal((1, 1, 5), (Missions.nowDouble, Missions.nowTrip, Missions.nowKill));
 		Assert.Equal(2, Game.ui.carkillCtrl.infos.Count);
+		Assert.Equal(1.2f, Game.ui.carkillCtrl.transform.localPosition.y, 3);
 	}
 
 	[Fact]
 	public void DeadBodiesBreakAndGoBackToThePool()
 	{
 		Run(zombies: false);
+		foreach (var prefabChip in Game.sceneCtrl.zombies[0].GetComponent<Zombie>().deadBody.GetComponent<ZombieDoll>().head.headChips) prefabChip.SetActive(false);
 		SpawnZombie(Car.transform.position.x + 1.8f);
+		UnityEngine.Random.InitState(4);
 		Do("wait 0.05");
 		var body = GameObject.Find("zombie1Dead(Clone)");
+		var chip = body.transform.Find("chip1");
+		Assert.True(chip.gameObject.activeSelf);
 		Do("wait 1");
 		Assert.All(body.GetComponentsInChildren<BoxCollider2D>(), part => Assert.Equal(0, part.bounds.min.y, 2));
 		Assert.NotNull(GameObject.Find("bloodStain(Clone)"));
 		Do("wait 4");
 		Assert.False(body.activeSelf);
 		SpawnZombie(Car.transform.position.x + 1.8f);
+		UnityEngine.Random.InitState(1);
 		Do("wait 0.05");
 		Assert.True(body.activeSelf);
+		Assert.True(body.GetComponent<ZombieDoll>().head.gameObject.activeSelf);
+		Assert.False(chip.gameObject.activeSelf);
+		Assert.Equal(new Vector3(0, 1.75f, 0), chip.localPosition);
 	}
 
 	[Fact]

@@ -208,12 +208,12 @@ public class ToolsTests
 	{
 		var slot = Picker();
 		Type(slot.rInputField, "255");
-		Type(slot.hInputField, "300");
-		Assert.Equal(new[] { "254", "100", "100", "63", "0", "255" }, Fields(slot));
+		Type(slot.hInputField, "400");
+		Assert.Equal(new[] { "359", "100", "100", "255", "0", "4" }, Fields(slot));
 		Type(slot.gInputField, "abc");
 		Assert.Equal("0", slot.gInputField.text);
 		Type(slot.bInputField, "");
-		Assert.Equal(new[] { "0", "100", "24", "63", "0", "0" }, Fields(slot));
+		Assert.Equal(new[] { "0", "100", "100", "255", "0", "0" }, Fields(slot));
 	}
 
 	[Fact]
@@ -225,10 +225,12 @@ public class ToolsTests
 		Assert.Same(slot.slotTexture, slot.slotTextureImage.sprite.texture);
 		Assert.Equal(new Color(1, 1, 1, 1), slot.colorTexture.GetPixel(0, 255));
 		Type(slot.rInputField, "255");
+		var square = slot.colorTextureImage.sprite;
 		slot.inChangeSlotFlag = true;
 		Input.mousePosition = new Vector3(40, 240, 0);
 		Engine.Step();
 		slot.inChangeSlotFlag = false;
+		Assert.False(square || square.texture);
 		Assert.Equal(new Vector2(0, 240), slot.hArrowTransform.anchoredPosition);
 		Assert.Equal(new[] { "240", "100", "100", "0", "0", "255" }, Fields(slot));
 		Input.mousePosition = new Vector3(25, 150, 0);
@@ -295,6 +297,11 @@ public class ToolsTests
 		Engine.Step();
 		Assert.True(bar.downFillTweening[0].isTweening);
 		Assert.Equal(0.5f - 0.5f / 60, bar.currentImage.fillAmount, 4);
+		bar.maxDelataSpeed = 100;
+		bar.FreshInfo(10);
+		Engine.Step();
+		Assert.Equal(0.1f, bar.currentImage.fillAmount, 4);
+		Assert.False(bar.upFillTweening[0].isTweening);
 	}
 
 	[Fact]
