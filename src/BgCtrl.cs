@@ -120,9 +120,9 @@ public class BgCtrl : MonoBehaviour {
 			// Integer Random.Range excludes the max, and with (-4,-5) it yields -4 here.
 			itemPostion.y += Random.Range(-4,-5);
 			if (Random.Range(0f,1f) < nosItemChance) {
-				GameObject item = Instantiate(items[0],itemPostion,Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+				Instantiate(items[0],itemPostion,Quaternion.Euler(0.0f, 0.0f, 0.0f));
 			}else{
-				GameObject item = Instantiate(items[1],itemPostion,Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+				Instantiate(items[1],itemPostion,Quaternion.Euler(0.0f, 0.0f, 0.0f));
 
 			}
 		}
@@ -199,9 +199,9 @@ public class BgCtrl : MonoBehaviour {
 	void ChangeScene(){
 		// Builds a flat stretch in the old scene, fills backgrounds up to 100 past the last road
 		// piece, then swaps data and builds a flat stretch of the new scene.
-		GameObject road = sceneDate.CreatFlatRoad (this, 100f);
+		sceneDate.CreatFlatRoad (this, 100f);
 		int num = 0;
-		while(bg3s[bg3s.Count-1].transform.position.x + 30 < this.road [this.road.Count - 1].transform.position.x + 100){
+		while(bg3s[bg3s.Count-1].transform.position.x + 30 < road [road.Count - 1].transform.position.x + 100){
 			sceneDate.CreatBgs(this);
 			num++;
 			// Caps background creation at 16 batches so a background list that never advances
@@ -213,8 +213,8 @@ public class BgCtrl : MonoBehaviour {
 		sceneDate = sceneData2;
 		parkStage.gameObject.GetComponent<BoxCollider2D>().enabled = true;
 		// The park stage sits at the end of the old scene's flat road, where the new scene begins.
-		parkStage.transform.position = new Vector3 (this.road [this.road.Count - 1].transform.position.x + 100f, this.road [this.road.Count - 1].transform.position.y, 0);
-		road = sceneDate.CreatFlatRoad (this, 100f);
+		parkStage.transform.position = new Vector3 (road [road.Count - 1].transform.position.x + 100f, road [road.Count - 1].transform.position.y, 0);
+		sceneDate.CreatFlatRoad (this, 100f);
 	}
 
 	public void ExitPark(){

@@ -55,7 +55,7 @@ public class Bullet : MonoBehaviour {
 		// Only hits on the Road layer spawn sparks and remove the bullet; other collisions leave
 		// it to lifeTime.
 		if (LayerMask.LayerToName (coll.gameObject.layer) == "Road") {
-			GameObject initMesh = Instantiate(hitRoadEffect,transform.position,Quaternion.Euler(0.0f, 0.0f, 0.0f)) as GameObject;
+			Instantiate(hitRoadEffect,transform.position,Quaternion.Euler(0.0f, 0.0f, 0.0f));
 			Destroy(gameObject);
 		}
 	}

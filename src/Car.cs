@@ -336,11 +336,11 @@ public class Car : MonoBehaviour {
 			{
 				// The pitch follows the force ratio, capped at 1.2 on the ground and 1.5 in the
 				// air, and moves at most 1 per second.
-				moto.pitch = Mathf.MoveTowards(moto.pitch,(float)nowMotoForce/motoMaxForce * 1.2f,1 * Time.deltaTime);
+				moto.pitch = Mathf.MoveTowards(moto.pitch,nowMotoForce/motoMaxForce * 1.2f,1 * Time.deltaTime);
 			}
 			else
 			{
-				moto.pitch = Mathf.MoveTowards(moto.pitch,(float)nowMotoForce/motoMaxForce * 1.5f,1 * Time.deltaTime);
+				moto.pitch = Mathf.MoveTowards(moto.pitch,nowMotoForce/motoMaxForce * 1.5f,1 * Time.deltaTime);
 			}
 		}
 		else if( Garage.single == null)

@@ -376,8 +376,7 @@ public class ColorSlot : MonoBehaviour {
 		}  
 		// Truncates rather than rounds, so an RGB to HSB to RGB round trip can lose one step per
 		// channel.
-		int[] result = new int[] {(int)(r * 255d), (int)(g * 255d), (int) (b * 255d)};  
-		return result;  
+		return new int[] {(int)(r * 255d), (int)(g * 255d), (int) (b * 255d)};  
 	}
 
 	public Color32 HSB2Color32(int h,int s,int v){

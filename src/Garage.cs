@@ -843,7 +843,7 @@ public class Garage : MonoBehaviour
     void ShowMission()
     {
         // Spawned slightly in front, at z = -4.88, so it draws over the garage.
-        GameObject congo = (GameObject)GameObject.Instantiate(Resources.Load("Achievements"), new Vector3(0, 0, -4.88f), Quaternion.Euler(0, 0, 0));
+        GameObject.Instantiate(Resources.Load("Achievements"), new Vector3(0, 0, -4.88f), Quaternion.Euler(0, 0, 0));
     }
 
     #region 公开方法

@@ -174,7 +174,7 @@ public class InGame : MonoBehaviour {
 
     void ShowMission()
     {
-        GameObject obj=(GameObject)Instantiate(Resources.Load("Achievements"), new Vector3(-100,0,-4.88f),Quaternion.Euler(0,0,0));
+        Instantiate(Resources.Load("Achievements"), new Vector3(-100,0,-4.88f),Quaternion.Euler(0,0,0));
     }
 
     void ShowGameOver()

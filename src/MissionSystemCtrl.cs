@@ -89,7 +89,7 @@ public class MissionSystemCtrl : MonoBehaviour {
         toUnlockBar = new List<MissionBar>();
 		for (int i = 0; i < Main.Sington().GetData().missionList.Length; i++)
 		{
-			MissionBar obj =(MissionBar)Instantiate(item).GetComponent<MissionBar>();
+			MissionBar obj =Instantiate(item).GetComponent<MissionBar>();
 			obj.transform.parent = page;
 			obj.transform.localPosition = new Vector3(0.2399132f, -0.45f * i, 0.2349997f);
 			obj.id = i;

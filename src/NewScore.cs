@@ -26,7 +26,7 @@ public class NewScore : MonoBehaviour {
         {
             TopTenCtrl.AddNewScore("Player", distance, score);
         }
-        GameObject obj = (GameObject)Instantiate(Resources.Load("Top10"), new Vector3(-100, 0, -5), Quaternion.Euler(0, 0, 0));
+        Instantiate(Resources.Load("Top10"), new Vector3(-100, 0, -5), Quaternion.Euler(0, 0, 0));
         Destroy(this.gameObject);
     }
 }

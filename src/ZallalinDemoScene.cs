@@ -127,10 +127,7 @@ public class ZallalinDemoScene : MonoBehaviour
 
     public string GetAdsInfos()
     {
-        string resultText = "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):" + AdsHandler.Priority_Ad + "\nAdmob ID: " + vg_interstitial.admobAdsid + "\nUnity Id " + vg_interstitial.unityAdsid;
-        
-
-        return resultText;
+        return "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):" + AdsHandler.Priority_Ad + "\nAdmob ID: " + vg_interstitial.admobAdsid + "\nUnity Id " + vg_interstitial.unityAdsid;
     }
 
     public void change_priority(int num)
