@@ -19,22 +19,22 @@ public class ReplaceObject : MonoBehaviour
 	[ContextMenu("Replace")]
 	public void Replace()
 	{
-		GameObject gameObject = (GameObject)Object.Instantiate(targetObject);
+		GameObject copy = (GameObject)Object.Instantiate(targetObject);
 		// Reparent first so the copied local position, rotation and scale match the original's.
-		gameObject.transform.parent = base.transform.parent;
-		gameObject.transform.localPosition = base.transform.localPosition;
-		gameObject.transform.localEulerAngles = base.transform.localEulerAngles;
-		gameObject.transform.localScale = base.transform.localScale;
+		copy.transform.parent = transform.parent;
+		copy.transform.localPosition = transform.localPosition;
+		copy.transform.localEulerAngles = transform.localEulerAngles;
+		copy.transform.localScale = transform.localScale;
 		// Needs the new parent; the copy takes the original's slot, shifting it down one.
-		gameObject.transform.SetSiblingIndex(base.transform.GetSiblingIndex());
+		copy.transform.SetSiblingIndex(transform.GetSiblingIndex());
 		if (useTargetObjectName)
 		{
-			gameObject.name = targetObject.name;
+			copy.name = targetObject.name;
 		}
 		else
 		{
-			gameObject.gameObject.name = base.gameObject.name;
+			copy.name = gameObject.name;
 		}
-		ExtensityMethod.DestroyObject(base.gameObject);
+		ExtensityMethod.DestroyObject(gameObject);
 	}
 }

@@ -146,9 +146,9 @@ public class ZallalinDemoScene : MonoBehaviour
 
     }
 
-    public void LoadLevel(string gameScenName)
+    public void LoadLevel(string sceneName)
     {
-        Application.LoadLevel(gameScenName);
+        Application.LoadLevel(sceneName);
     }
 
     public void Reload()

@@ -94,26 +94,26 @@ public class Zombie : MonoBehaviour
         if (coll.gameObject.tag == "Bullet")
         {
             InGame.single.KillOneZombie(this.coin);
-			GameObject toTrans = CreatDeadBody ();
+			GameObject deadBody = CreatDeadBody ();
 			//判断现在的高度是在僵尸的头下巴中间.
 			if(this.transform.InverseTransformPoint(coll.gameObject.transform.position).y>headDown.transform.localPosition.y)
             {
                 if (this.transform.InverseTransformPoint(coll.gameObject.transform.position).y < headUp.transform.localPosition.y)
                 {
-                    toTrans.GetComponent<ZombieDoll>().GunShotHead();
+                    deadBody.GetComponent<ZombieDoll>().GunShotHead();
                     Main.Sington().Play2DSound("hitbig", 1f, 1f, 0f, 0f);
                     InGame.single.AddHeadShot();
                 }
 				else
 				{
-					toTrans.GetComponent<ZombieDoll>().GunShot();
+					deadBody.GetComponent<ZombieDoll>().GunShot();
 					Main.Sington().Play2DSound(zombiesound, 1f, 1f, 0f, 0f);
 					Main.Sington().Play2DSound("carhit", 1f, 1f, 0f, 0f);
 				}
             }
             else
             {
-                toTrans.GetComponent<ZombieDoll>().GunShot();
+                deadBody.GetComponent<ZombieDoll>().GunShot();
                 Main.Sington().Play2DSound(zombiesound, 1f, 1f, 0f, 0f);
                 Main.Sington().Play2DSound("carhit", 1f, 1f, 0f, 0f);
             }
@@ -155,15 +155,15 @@ public class Zombie : MonoBehaviour
                 coll.gameObject.GetComponent<Car>().SubSpeed(breakspeed);
                 coll.gameObject.GetComponent<Car>().AddBlood();
             }
-            GameObject gameObject = CreatDeadBody();
-            gameObject.transform.localScale = transform.localScale;
-            gameObject.GetComponent<ZombieDoll>().SetBodySpeed(rigidbody2D.velocity);
-            gameObject.GetComponent<ZombieDoll>().SetCanNotShot();
+            GameObject deadBody = CreatDeadBody();
+            deadBody.transform.localScale = transform.localScale;
+            deadBody.GetComponent<ZombieDoll>().SetBodySpeed(rigidbody2D.velocity);
+            deadBody.GetComponent<ZombieDoll>().SetCanNotShot();
             //大范围击杀
             if (isBigShot)
             {
                 InGame.single.CarSmallBoost(1);
-                gameObject.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
+                deadBody.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
                 Main.Sington().Play2DSound("carhit", 1f, 1f, 0f, 0f);
                 Main.Sington().Play2DSound("hitbig", 1f, 1f, 0f, 0f);
                 InGame.single.AddDecapotation();
@@ -174,11 +174,11 @@ public class Zombie : MonoBehaviour
                 // call KillOneZombie here.
                 if (Random.Range(0, 10) < 8)
                 {
-                    gameObject.GetComponent<ZombieDoll>().BreakBody();
+                    deadBody.GetComponent<ZombieDoll>().BreakBody();
                 }
                 else
                 {
-                    gameObject.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
+                    deadBody.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
                     InGame.single.KillOneZombie(this.coin);
                 }
                 Main.Sington().Play2DSound("carhit", 1f, 1f, 0f, 0f);
@@ -195,14 +195,14 @@ public class Zombie : MonoBehaviour
             {
                 //被锯死
                 InGame.single.KillOneZombie(this.coin);
-                GameObject gameObject = CreatDeadBody();
-                gameObject.transform.localScale = transform.localScale;
-                gameObject.GetComponent<ZombieDoll>().SetBodySpeed(rigidbody2D.velocity);
-                gameObject.GetComponent<ZombieDoll>().SetCanNotShot();
+                GameObject deadBody = CreatDeadBody();
+                deadBody.transform.localScale = transform.localScale;
+                deadBody.GetComponent<ZombieDoll>().SetBodySpeed(rigidbody2D.velocity);
+                deadBody.GetComponent<ZombieDoll>().SetCanNotShot();
                 Main.Sington().Play2DSound("carhit", 1f, 1f, 0f, 0f);
                 Main.Sington().Play2DSound("saw", 1f, 1f, 0f, 0f);
                 Main.Sington().Play2DSound("hitbig", 1f, 1f, 0f, 0f);
-                gameObject.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
+                deadBody.GetComponent<ZombieDoll>().BreakAndChangeLayerNow();
                 if (coll.gameObject.tag == "Pet")
                 {
                     coll.gameObject.GetComponent<Pet1>().bloodshow.ShowBlood();
