@@ -76,11 +76,11 @@ public class BgCtrl : MonoBehaviour {
 
 		GameObject targetZombie = zombies [0];
 		for (int i = 0; i < zombies.Length; i++){
-			float distance = targetZombie.transform.position.x - cameraTarget.transform.position.x;
-			float distance2 = zombies[i].transform.position.x - cameraTarget.transform.position.x;
+			float targetOffset = targetZombie.transform.position.x - cameraTarget.transform.position.x;
+			float zombieOffset = zombies[i].transform.position.x - cameraTarget.transform.position.x;
 			// Picks the zombie with the smallest positive x offset ahead of the camera; if the
 			// first one starts behind, any zombie ahead replaces it.
-			if (distance2 > 0 && (distance <= 0 || distance2 < distance)) {
+			if (zombieOffset > 0 && (targetOffset <= 0 || zombieOffset < targetOffset)) {
 				targetZombie = zombies[i];
 			}
 		}
@@ -160,8 +160,8 @@ public class BgCtrl : MonoBehaviour {
 					sceneZombieList.Add (obj);
 				} 
 			} else {
-				GameObject obj2 = PathologicalGames.PoolManager.Pools ["Pool"].Spawn (zombies [Random.Range (0, zombies.Length)], new Vector3 (cameraTarget.transform.position.x + Random.Range (0, zombieAddDistance), 100, 0), Quaternion.Euler (0.0f, 0.0f, 0.0f)).gameObject;
-				sceneZombieList.Add(obj2);
+				GameObject obj = PathologicalGames.PoolManager.Pools ["Pool"].Spawn (zombies [Random.Range (0, zombies.Length)], new Vector3 (cameraTarget.transform.position.x + Random.Range (0, zombieAddDistance), 100, 0), Quaternion.Euler (0.0f, 0.0f, 0.0f)).gameObject;
+				sceneZombieList.Add(obj);
 			}
 		}
 
@@ -200,13 +200,13 @@ public class BgCtrl : MonoBehaviour {
 		// Builds a flat stretch in the old scene, fills backgrounds up to 100 past the last road
 		// piece, then swaps data and builds a flat stretch of the new scene.
 		sceneDate.CreatFlatRoad (this, 100f);
-		int num = 0;
+		int batches = 0;
 		while(bg3s[bg3s.Count-1].transform.position.x + 30 < road [road.Count - 1].transform.position.x + 100){
 			sceneDate.CreatBgs(this);
-			num++;
+			batches++;
 			// Caps background creation at 16 batches so a background list that never advances
 			// cannot hang the frame.
-			if(num>15 ){
+			if(batches>15 ){
 				break;
 			}
 		}

@@ -32,8 +32,8 @@ public class BloodK : MonoBehaviour
 	{
 		// Only the Road layer leaves a stain; the drop is destroyed on that hit alone.
 		if (LayerMask.LayerToName (coll.gameObject.layer) == "Road") {
-			GameObject a = (GameObject)Instantiate (blood, transform.position, Quaternion.Euler (0, 0, 0));
-			a.transform.localScale = Vector3.one * Random.Range (0.5f, 1f);
+			GameObject stain = (GameObject)Instantiate (blood, transform.position, Quaternion.Euler (0, 0, 0));
+			stain.transform.localScale = Vector3.one * Random.Range (0.5f, 1f);
 			Destroy (gameObject);
 		}
 	}

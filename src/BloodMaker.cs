@@ -21,8 +21,8 @@ public class BloodMaker : MonoBehaviour
 			return;
 		}
 		if (LayerMask.LayerToName (coll.gameObject.layer) == "Road") {
-			GameObject a = (GameObject)Instantiate (blood, transform.position, Quaternion.Euler (0, 0, 0));
-			a.transform.localScale = Vector3.one * Random.Range (0.1f, 1f);
+			GameObject stain = (GameObject)Instantiate (blood, transform.position, Quaternion.Euler (0, 0, 0));
+			stain.transform.localScale = Vector3.one * Random.Range (0.1f, 1f);
 			times--;
 		}
 	}

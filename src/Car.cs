@@ -64,7 +64,7 @@ public class Car : MonoBehaviour {
 	private SpriteRenderer boostEffect;
 	private SpriteRenderer boostEffectBig;
 	private SpriteRenderer[] bodyImageList;
-	private MeshRenderer[] bodyImageList2;
+	private MeshRenderer[] bodyMeshList;
 	private int oldRoatteDir;
 
 	
@@ -86,7 +86,7 @@ public class Car : MonoBehaviour {
 	private void LoadRender()
 	{
 		bodyImageList = transform.GetComponentsInChildren<SpriteRenderer>();
-		bodyImageList2 = transform.GetComponentsInChildren<MeshRenderer>();
+		bodyMeshList = transform.GetComponentsInChildren<MeshRenderer>();
 	}
 	/// <summary>
 	/// 加载赛车数据
@@ -503,14 +503,14 @@ public class Car : MonoBehaviour {
 				bodyImageList[i].enabled = true;
 			}
 		}
-		for (int i = 0; i < bodyImageList2.Length; i++) {
-			if(bodyImageList2[i].enabled)
+		for (int i = 0; i < bodyMeshList.Length; i++) {
+			if(bodyMeshList[i].enabled)
 			{
-				bodyImageList2[i].enabled = false;
+				bodyMeshList[i].enabled = false;
 			}
 			else
 			{
-				bodyImageList2[i].enabled = true;
+				bodyMeshList[i].enabled = true;
 			}
 		}
 	}
@@ -520,8 +520,8 @@ public class Car : MonoBehaviour {
 		for (int i = 0; i < bodyImageList.Length; i++) {
 			bodyImageList[i].enabled = true;
 		}
-		for (int i = 0; i < bodyImageList2.Length; i++) {
-			bodyImageList2[i].enabled = true;
+		for (int i = 0; i < bodyMeshList.Length; i++) {
+			bodyMeshList[i].enabled = true;
 		}
 	}
 	

@@ -217,17 +217,17 @@ public class DataList : MonoBehaviour
     /// </summary>
     public SceneData ReturnSceneDateExceptName(string sname)
     {
-        var roadNameList = new System.Collections.Generic.List<SceneData>();
+        var otherScenes = new System.Collections.Generic.List<SceneData>();
         for (int i = 0; i < sceneDateList.Length; i++)
         {
             if (sname != sceneDateList[i].roadName)
             {
-                roadNameList.Add(sceneDateList[i]);
+                otherScenes.Add(sceneDateList[i]);
             }
         }
         // The int form of Random.Range excludes the upper bound, so three other scenes give
         // Range(0, 3) and index 0, 1 or 2.
-        return roadNameList[UnityEngine.Random.Range(0, roadNameList.Count)];
+        return otherScenes[UnityEngine.Random.Range(0, otherScenes.Count)];
 
     }
 

@@ -12,10 +12,10 @@ public class CarExpoEffect : MonoBehaviour {
 	{
 		for (int i = 0; i < bodys.Length; i++) {
 			bodys[i].transform.localPosition = Vector3.zero;
-			float degree = UnityEngine.Random.Range(0,Mathf.PI/2);
+			float angle = UnityEngine.Random.Range(0,Mathf.PI/2);
 			float power = UnityEngine.Random.Range(0.5f,tpower);
 			bodys[i].rigidbody2D.AddTorque(UnityEngine.Random.Range(0.05f,0.1f),ForceMode2D.Impulse);
-			bodys[i].rigidbody2D.AddForce(new Vector2(power * Mathf.Cos(degree),power*Mathf.Sin(degree)),ForceMode2D.Impulse);
+			bodys[i].rigidbody2D.AddForce(new Vector2(power * Mathf.Cos(angle),power*Mathf.Sin(angle)),ForceMode2D.Impulse);
 		}
 	}
 }

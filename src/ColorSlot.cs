@@ -414,11 +414,11 @@ public class ColorSlot : MonoBehaviour {
 		// Moves to the mouse in world space, then clamps in anchored space. The clamp needs begin
 		// ≤ end on each axis.
 		targetTransform.position = targetWorldPosition;
-		Vector3 hArror = targetTransform.anchoredPosition;
-		hArror.x = Mathf.Clamp (hArror.x, beginLimit.x, endLimit.x);
-		hArror.y = Mathf.Clamp (hArror.y, beginLimit.y, endLimit.y);
-		hArror.z = Mathf.Clamp (hArror.z, beginLimit.z, endLimit.z);
-		targetTransform.anchoredPosition = hArror;
+		Vector3 clampedPosition = targetTransform.anchoredPosition;
+		clampedPosition.x = Mathf.Clamp (clampedPosition.x, beginLimit.x, endLimit.x);
+		clampedPosition.y = Mathf.Clamp (clampedPosition.y, beginLimit.y, endLimit.y);
+		clampedPosition.z = Mathf.Clamp (clampedPosition.z, beginLimit.z, endLimit.z);
+		targetTransform.anchoredPosition = clampedPosition;
 	}
 
 	public void PickColorResult(Color32 result){

@@ -8,9 +8,9 @@ public class Gunsight : CarHullAdd {
     {
         if (InGame.single)
         {
-            var guns = ((GameObject)Instantiate(Resources.Load("line")));
-            guns.transform.position = InGame.single.car.gun.creatPosition[0].position;
-            guns.transform.parent = InGame.single.car.gun.transform;
+            var sightLine = (GameObject)Instantiate(Resources.Load("line"));
+            sightLine.transform.position = InGame.single.car.gun.creatPosition[0].position;
+            sightLine.transform.parent = InGame.single.car.gun.transform;
         }
     }
     public override void OutData()

@@ -770,14 +770,14 @@ public class InGame : MonoBehaviour {
 
         // Danger icon scale ranges from 0 at a worm distance of 35 or more up to 1.5 at 0.
         // Example: distance 17.5 gives 0.75.
-        float getdangerdistrance = (1 - worm.GetComponent<Worm>().distance / 35)*1.5f;
-        if (getdangerdistrance <= 0)
+        float dangerScale = (1 - worm.GetComponent<Worm>().distance / 35)*1.5f;
+        if (dangerScale <= 0)
         {
-            getdangerdistrance = 0;
+            dangerScale = 0;
         }
-        if (getdangerdistrance > 1.5f)
+        if (dangerScale > 1.5f)
         {
-            getdangerdistrance = 1.5f;
+            dangerScale = 1.5f;
         }
         // Within 12 units the Danger tween is hidden, and beyond that it is shown. isNear switches
         // only once per crossing.
@@ -798,7 +798,7 @@ public class InGame : MonoBehaviour {
                 isNear = false;
             }
         }
-        ui.danger.transform.localScale = Vector3.one * getdangerdistrance;
+        ui.danger.transform.localScale = Vector3.one * dangerScale;
         useTime += Time.deltaTime;
     }
 

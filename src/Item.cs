@@ -33,10 +33,10 @@ public class Item : MonoBehaviour {
             
             if (itemName == "saw")
             {
-                GameObject bb=(GameObject)Instantiate(add);
-                bb.name = add.name;
-                bb.transform.parent = InGame.single.car.transform.parent;
-                bb.GetComponent<Saw>().target = InGame.single.car.GetSawTarget();
+                GameObject saw=(GameObject)Instantiate(add);
+                saw.name = add.name;
+                saw.transform.parent = InGame.single.car.transform.parent;
+                saw.GetComponent<Saw>().target = InGame.single.car.GetSawTarget();
                 Destroy(gameObject);
             }
             

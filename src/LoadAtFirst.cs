@@ -12,8 +12,8 @@ public class LoadAtFirst : MonoBehaviour {
     /// </summary>
     public static void LoadAtFrist(GameObject obj)
     {
-        GameObject aa = (GameObject)Instantiate(obj);
-        Destroy(aa);
+        GameObject copy = (GameObject)Instantiate(obj);
+        Destroy(copy);
     }
 
 }

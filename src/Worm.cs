@@ -71,7 +71,7 @@ public class Worm : MonoBehaviour
         target = tcar;
     }
     /// <summary>
-    /// Scare mode counts time down in FollowSpeedDeal and falls back to follow, not to oldwormType.
+    /// Scare mode counts time down in ScareSpeedDeal and falls back to follow, not to oldwormType.
     /// </summary>
     public void SetScare(float time)
     {
@@ -236,7 +236,7 @@ public class Worm : MonoBehaviour
             }
         }
     }
-    private void FollowSpeedDeal()
+    private void ScareSpeedDeal()
     {
         if (wormType != WormType.scare)
         {
@@ -302,7 +302,7 @@ public class Worm : MonoBehaviour
         MoveToFar();
         AnimateSpeedDeal();
         NomarlSpeedDeal();
-        FollowSpeedDeal();
+        ScareSpeedDeal();
         // S key triggers the angry animation directly.
         if (Input.GetKeyDown(KeyCode.S))
         {

@@ -130,9 +130,9 @@ public class ZallalinDemoScene : MonoBehaviour
         return "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):" + AdsHandler.Priority_Ad + "\nAdmob ID: " + vg_interstitial.admobAdsid + "\nUnity Id " + vg_interstitial.unityAdsid;
     }
 
-    public void change_priority(int num)
+    public void change_priority(int priority)
     {
-        ZallalinSDK.Instance().change_priority(num);
+        ZallalinSDK.Instance().change_priority(priority);
     }
 
     public void LoadCoverScene()
